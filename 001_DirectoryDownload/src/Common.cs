@@ -1,0 +1,52 @@
+using System.Management;
+using System.Net;
+
+namespace DirectoryDownload
+{
+    internal class Common
+    {
+        /// <summary>
+        /// 取得网卡MAC
+        /// </summary>
+        /// <returns></returns>
+        public string GetMAC()
+        {
+            try
+            {
+                string mac="";
+                //用wql语言访问本地计算机
+                ManagementClass mc = new ManagementClass("Win32_NetworkAdapterConfiguration");
+                ManagementObjectCollection moc2 = mc.GetInstances();
+                foreach (ManagementObject mo in moc2)
+                {
+                    //判断该对象是否是IP设置对象
+                    if ((bool)mo["IPEnabled"] == true)
+                    {
+                        mac = mo["MacAddress"].ToString();
+                        mo.Dispose();
+                        break;
+                    }
+                }
+                //释放资源
+                moc2 = null;
+                mc = null;
+                return mac;
+            }
+            catch
+            {
+                return "unknow";
+            }
+        }
+ 
+        /// <summary>
+        /// 获取本机IP
+        /// </summary>
+        /// <returns></returns>
+        public string GetIP()
+        {
+            IPHostEntry IpEntry = Dns.GetHostEntry(Dns.GetHostName());
+            string IpAddr = IpEntry.AddressList[1].ToString();
+            return IpAddr;
+        }
+    }
+}

@@ -1,0 +1,9 @@
+using Newtonsoft.Json.Linq;
+using SunnyUI;
+
+namespace DirectoryDownload
+{
+    partial class DataImoport
+    {
+    }
+}

@@ -1,0 +1,66 @@
+using DirectoryDownload.Helper;
+using DirectoryDownload.Model;
+using Microsoft.Win32.SafeHandles;
+using Newtonsoft.Json;
+using Newtonsoft.Json.Linq;
+using System;
+using System.Data.SqlClient;
+
+namespace DirectoryDownload
+{
+    partial class DataImoport
+    {
+        /// <summary>
+        /// 读取和导入日间手术的限制类型
+        /// </summary>
+        private JObject GetDaySurgeryJsonByTxt(string[] arr)
+        {
+            dynamic json = new JObject();
+            json.updateUserID = GlobalVariables.operatorNO;
+            json.ID = "";
+            json.HospitalDr = GlobalVariables.hospitalDr;
+            json.InterfaceDr = GlobalVariables.interfaceDr_Download;
+            json.Code = arr[1].ToString();
+            json.Name = arr[2].ToString();
+            json.HisType = "8";//日间手术限制
+            json.HisTypeName = "日间手术";
+            json.Connotation = arr[8].ToString();
+            json.ValidFlag = arr[3].ToString();
+            json.Note = arr[9].ToString();
+            json.VersionNO = arr[7].ToString();
+            json.VersionName = arr[10].ToString();
+            json.UseFlag = 1;
+            json.UniqueRecordNO = arr[4].ToString();
+
+            return json;
+        }
+
+        #region Common
+        //组装参数并且调用 ApplyDataToIris 共用方法
+        private JObject applyDataToIris(string code, JArray jaParam)
+        {
+            JObject jo = new JObject();
+            JObject joReturnMsg = new JObject();
+            string retMsg = "";
+            try
+            {
+                jo.Add(new JProperty("params", jaParam));
+                jo.Add("code", code);
+                jo.Add("updateUserID", GlobalVariables.operatorNO);
+
+                InvokeHelper invoker = new InvokeHelper();
+                string param = jo.ToString();
+                joReturnMsg = invoker.invokeInsuService(param, "applyDataToIris");
+                retMsg = joReturnMsg.ToString();
+                return joReturnMsg;
+            }
+            catch (Exception ex)
+            {
+                joReturnMsg = JsonHelper.getIrisExceptionJson(-1, "applyDataToIris", ex.Message);
+                retMsg = joReturnMsg.ToString();
+                return joReturnMsg;
+            }
+        }
+        #endregion
+    }
+}

@@ -1,0 +1,83 @@
+using Newtonsoft.Json;
+using Newtonsoft.Json.Linq;
+using SunnyUI;
+using System.Data;
+using System.Windows.Forms;
+
+namespace DirectoryDownload
+{
+    public partial class Form1 : Form
+    {
+		private void queryCenterDirectory_09010012(int currentPage,int pageSize)
+		{
+			string locID = string.Empty;
+			switch (rbgDirecType_C.SelectedIndex)
+			{
+				case 0:
+					locID = "drugs";
+					break;
+				case 1:
+					locID = "diagnosi";
+					break;
+				case 2:
+					locID = "consumables";
+					break;
+			}
+			dynamic jsonObject = new JObject();
+			jsonObject.pagination = new JArray();
+			jsonObject.session = new JArray();
+			var FindType = new JArray();
+			dynamic param = new JObject();
+			param.code = "";
+			param.descripts = "";
+			param.FindType = new JArray();
+			param.TypeID = "";
+			param.alias = "";
+			param.include = "Hosp";
+			param.groupID = "324";
+			param.hospID = "25";
+			param.type = locID;
+			param.specInput = "";
+			FindType.Add(param);
+			jsonObject.Add("params", JArray.FromObject(FindType));
+			dynamic session = new JObject();
+			session.userID = "";
+			session.locID = "";
+			session.groupID = "";
+			session.hospID = "";
+			session.sessionID = "";
+			session.hospCode = "";
+			session.language = "";
+			session.hostName = "";
+			session.ipv4 = "";
+			session.ipv6 = "";
+			session.mac = "";
+			jsonObject.session.Add(session);
+			dynamic pagination = new JObject();
+			pagination.pageSize = pageSize;
+			pagination.currentPage = currentPage;
+			pagination.sortColumn = "Code";
+			pagination.sortOrder = "asc";
+			jsonObject.pagination.Add(pagination);
+			jsonObject.code = "09010012";
+			//创建索引服务连接
+			IrisServices irisServices = new IrisServices();
+
+			string jsonStr = jsonObject.ToString();
+			//  调用方法并返回值
+			string result = irisServices.Invoke(jsonStr);
+			var resultObj = JObject.Parse(result);
+			if (resultObj["result"]["Data"]==null)
+			{
+				MessageBox.Show("该节点不存在");
+				return;
+			}
+			var resultObj1 = JObject.Parse(result);
+			var dt = (DataTable)resultObj1["result"]["Data"].ToObject(typeof(DataTable));
+			var count=int.Parse(resultObj1["result"]["TotalCount"].ToString());
+			pgCenterDirect.TotalCount = count;
+			pgCenterDirect.PageSize = 50;
+			dgvCenterDirectory.DataSource = dt;
+		}
+	}
+}

@@ -1,0 +1,7 @@
+namespace DordaVik.Forms
+{
+    public class Result
+    {
+        public Data data { get; set; }
+    }
+}

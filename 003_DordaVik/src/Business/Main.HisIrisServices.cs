@@ -1,0 +1,9 @@
+namespace DordaVik.Business
+{
+    /// <summary>
+    /// Has no members.
+    /// </summary>
+    internal class IrisServices
+    {
+    }
+}
