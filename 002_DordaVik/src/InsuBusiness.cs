@@ -10,7 +10,6 @@ using DordaVik;
 using DordaVik.Variables;
 using DordaVik.Helper;
 using DordaVik.Common;
-using DordaVik.Models;
 using DordaVik.Business;
 using DordaVik.Forms;
 

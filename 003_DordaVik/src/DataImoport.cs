@@ -4,7 +4,6 @@ using DordaVik.Common;
 using DordaVik.Helper;
 using DordaVik.Variables;
 using Sunny.UI;
-using Sunny.UI.Win32;
 using System;
 using System.Linq;
 using System.Windows.Forms;

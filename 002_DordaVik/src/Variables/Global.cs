@@ -1,6 +1,4 @@
 using System;
-using DordaVik.DAL;
-using DordaVik.Model;
 
 namespace DordaVik.Variables
 {
@@ -13,6 +11,8 @@ namespace DordaVik.Variables
         public static Patients pat;
         public static currentEnvironment curEvt;
         public static User user;
+        public static Settlements Set;
+        public static string businessType, operationType;
 
 
         #region 记录日志

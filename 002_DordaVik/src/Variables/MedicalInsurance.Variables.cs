@@ -75,6 +75,8 @@ namespace DordaVik.Variables
         public String dev_no;
         public String dev_safe_info;
         public String cainfo;
+        public int hisHospitalDr;
+        public string fixedPointType, appId, secretKey, publicKey, privateKey, BusinessID, CreditID;
     }
     /// <summary>
     /// 病人就诊的基本信息
@@ -160,7 +162,7 @@ namespace DordaVik.Variables
         /// <summary>
         /// 读卡返回卡号
         /// </summary>
-        public string cardSN;
+        public string cardSN { get { return card.SN; } set { card.SN = value; } }
         /// <summary>
         /// 结算ID
         /// </summary>
@@ -201,6 +203,9 @@ namespace DordaVik.Variables
         /// 暂停参保日期
         /// </summary>
         public string paus_insu_date;
+        public Card card;
+        public int admType;
+        public string IDNO, ecToken, ExpContent, RYorCY, DiseasecCode, DiseasecName, hisDischargeTime, disCode, disName, insuplc_name, ecCardNo, SettID_HISJSB, SettID_YBJSB, mdtrtarea_admvs, payOrdId, AdmInDepCode, admAttendDoctorNO, payAuthNo, payToken, token, uldLatlnt;
     }
     /// <summary>
     /// 费用明细结构体
@@ -337,55 +342,10 @@ namespace DordaVik.Variables
         /// 结算发生时间
         /// </summary>
         private DateTime occurTime;
-    }
-    /// <summary>
-    /// 门诊操作员
-    /// </summary>
-    public struct User
-    {
-        /// <summary>
-        /// id
-        /// </summary>
-        public String ID;
-        /// <summary>
-        /// 名称
-        /// </summary>
-        public String name;
-        /// <summary>
-        /// 类型
-        /// </summary>
-        public String type;
-        /// <summary>
-        /// 医院id
-        /// </summary>
-        public String officeID;
-        /// <summary>
-        /// 医院名称
-        /// </summary>
-        public String officeName;
-        /// <summary>
-        /// 科室id
-        /// </summary>
-        public String deptID;
-        /// <summary>
-        /// 科室名称
-        /// </summary>
-        public String deptName;
-    }
-    public struct IrisConfigue
-    {
-        /// <summary>
-        /// 虹膜客户端IP
-        /// </summary>
-        public string ip;
-        /// <summary>
-        /// 虹膜后台URL
-        /// </summary>
-        public string url;
-        /// <summary>
-        /// 虹膜后台授权码
-        /// </summary>
-        public string authorization;
+        public string settlementWay, hisAdmTime, hisDischargeTime, payOrdId, ordStas, onlineYBFalg;
+        public int hospitalizationsDays, hospitalizationsTimes, confirmFlag;
+        public DateTime settlTime;
+        public decimal sumamt, personCashPay, accountPaySumamt, fundPaySumamt, hospitalPartAmount, seriousIllnessPay, preSelfPayAmount, personPaySumamt, ownPayAmount, overLimitAmountmt, otherPay, medicalAssistPay, largeExpensesSupplementPay, inPolicyRangeAmount, healthInsuranceRatio, healthInsurancePay, enterpriseSupplementPay, civilserviceAllowancePay, balance, actualPayDeductible, accountMutualAidAmount, deposit;
     }
     public struct currentEnvironment
     {
@@ -396,5 +356,8 @@ namespace DordaVik.Variables
         public string msgid;
         public string URL;
         public JArray jaSession;
+        public MileRen.Variables.CurEvtExtend ext;
+        public bool enabledDebug, showJson, testMode;
+        public string funNo;
     }
 }

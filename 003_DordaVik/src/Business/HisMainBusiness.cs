@@ -15,7 +15,7 @@ namespace DordaVik.Business
     /// relays calls to the centre. Most methods return 0 on success and -1 on failure, with the
     /// message in an out parameter.
     /// </summary>
-    class HisMainBusiness
+    partial class HisMainBusiness
     {
         DordaVik.Helper.InvokeHelper invoker = new DordaVik.Helper.InvokeHelper();
         HisIrisServices hIS = new HisIrisServices();

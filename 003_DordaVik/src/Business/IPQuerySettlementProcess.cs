@@ -5,9 +5,6 @@ using System;
 using System.Windows.Forms;
 using Newtonsoft.Json;
 using DordaVik.Common;
-using PTControl.InfoComponent;
-using PTControl.InfoHelper;
-using PTControl.InfoStructure;
 
 namespace DordaVik.Business
 {

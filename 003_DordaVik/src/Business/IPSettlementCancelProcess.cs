@@ -5,7 +5,6 @@ using Newtonsoft.Json.Linq;
 using System;
 using System.Windows.Forms;
 using Newtonsoft.Json;
-using PTControl.InfoComponent;
 
 namespace DordaVik.Business
 {

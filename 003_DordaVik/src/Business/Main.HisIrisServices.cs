@@ -3,7 +3,7 @@ namespace DordaVik.Business
     /// <summary>
     /// Has no members.
     /// </summary>
-    internal class IrisServices
+    partial class HisIrisServices
     {
     }
 }

@@ -1,7 +1,5 @@
-using MIIris;
 using Newtonsoft.Json.Linq;
 using DordaVik.Common;
-using DordaVik.Getlib;
 using DordaVik.Helper;
 using DordaVik.Variables;
 using System;

@@ -1,10 +1,7 @@
 using Newtonsoft.Json.Linq;
 using DordaVik.Common;
-using DordaVik.DataAccess;
 using DordaVik.Entity;
-using DordaVik.Entity.ChildEntity;
 using DordaVik.Forms;
-using DordaVik.Logger;
 using DordaVik.Variables;
 using System;
 

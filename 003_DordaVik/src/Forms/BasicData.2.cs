@@ -4,7 +4,6 @@ using DordaVik.Helper;
 using DordaVik.Variables;
 using System;
 using System.Windows.Forms;
-using static DordaVik.Helper.UIHelper;
 
 namespace DordaVik.Forms
 {

@@ -2,7 +2,6 @@ using Newtonsoft.Json.Linq;
 using Newtonsoft.Json;
 using DordaVik.Common;
 using DordaVik.Helper;
-using DordaVik.Utils;
 using DordaVik.Variables;
 using System;
 using System.Collections.Generic;

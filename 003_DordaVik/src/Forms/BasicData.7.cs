@@ -1,13 +1,7 @@
-using FastReport;
-using FastReport.Utils;
-using FastReportFrom;
 using Newtonsoft.Json.Linq;
 using PTControl;
 using DordaVik.Business;
 using DordaVik.Helper;
-using DordaVik.Models;
-using DordaVik.Utility;
-using SunnyUI;
 using System;
 using System.Data;
 using System.Runtime.CompilerServices;

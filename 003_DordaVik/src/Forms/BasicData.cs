@@ -1,8 +1,6 @@
-using InvokeData;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
 using DordaVik.Business;
-using DordaVik.Business.InterfaceData;
 using DordaVik.Common;
 using DordaVik.FormSetter;
 using DordaVik.Helper;

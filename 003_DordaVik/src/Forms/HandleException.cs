@@ -1,11 +1,7 @@
 using Newtonsoft.Json.Linq;
 using DordaVik.Business;
 using DordaVik.Helper;
-using DordaVik.Model;
-using DordaVik.Properties;
-using DordaVik.Utils;
 using DordaVik.Variables;
-using FenvaVia.Utility.Log;
 using Sunny.UI;
 using System;
 using System.Data;

@@ -9,7 +9,6 @@ using GMCrypto.Lib;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
 using DordaVik.Common;
-using DordaVik.Log;
 using DordaVik.Variables;
 using System;
 

@@ -2,8 +2,6 @@
  * Chooses the IInvokeCenter that calls the center from a ModeEnum: DLL gives InvokeDllCenter, COM
  * gives InvokeOcxCenter, and REST or any other value falls through to InvokeRestCenter.
  */
-using DordaVik.DB;
-using DordaVik.Log;
 using DordaVik.Variables;
 
 namespace DordaVik.Helper

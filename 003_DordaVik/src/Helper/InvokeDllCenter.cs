@@ -9,7 +9,6 @@
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
 using DordaVik.Common;
-using DordaVik.Log;
 using DordaVik.Variables;
 using System;
 using System.IO;

@@ -10,7 +10,7 @@ using DordaVik.Variables;
 
 namespace DordaVik.Helper
 {
-    public class JsonHelper
+    public static partial class JsonHelper
     {
         /// <summary>
         /// 转换成json字符串
@@ -130,7 +130,7 @@ namespace DordaVik.Helper
         /// <param name="jo"></param>
         /// <param name="destPath"></param>
         /// <returns></returns>
-        public static string getDestValue(JObject jo, string destPath)
+        public static string getDestValue(this JObject jo, string destPath)
         {
             // The path is prefixed with "$." and evaluated as JSONPath, so nested paths such as
             // "output.infcode" work. A missing token is logged and yields "" rather than null, and
@@ -405,7 +405,7 @@ namespace DordaVik.Helper
         /// </summary>
         /// <param name="joRtn">floweridcode+central接口返回的值(医保中心的返回值是大写字母开头)</param>
         /// <returns></returns>
-        public static int parseCenterRtnValue(JObject joRtn, out string errorMsg)
+        public static int parseCenterRtnValue(this JObject joRtn, out string errorMsg)
         {
             try
             {
@@ -488,7 +488,7 @@ namespace DordaVik.Helper
         /// <param name="errorMessage">错误信息</param>
         /// <param name="joResult">返回值</param>
         /// <returns></returns>
-        public static JObject setIrisReturnValue(int errorCode, string errorMessage, JObject joResult)
+        public static JObject setIrisReturnValue(int errorCode, string errorMessage, JObject joResult = null)
         {
             try
             {

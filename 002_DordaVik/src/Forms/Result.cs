@@ -1,7 +1,0 @@
-namespace DordaVik.Forms
-{
-    public class Result
-    {
-        public Data data { get; set; }
-    }
-}
