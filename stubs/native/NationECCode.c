@@ -1,0 +1,52 @@
+/* Stand-in for NationECCode.dll, the national medical-insurance e-voucher (QR code) reader.
+ * It answers an ec.query from the card file (card.h): an e-voucher is presented when the file
+ * gives ec_token. The platform URL it is handed is never called. OutData is the platform's
+ * JSON reply (at most 1024 bytes, the caller's buffer); the return value is "0000" once a
+ * reply is made. */
+#include "card.h"
+
+static const char *ok = "0000";
+
+/* the string value of "name" in the JSON text, or "" */
+static void json_str(const char *json, const char *name, char *v, size_t n)
+{
+    char pat[64];
+    const char *p;
+    v[0] = 0;
+    snprintf(pat, sizeof pat, "\"%s\"", name);
+    if (!json || !(p = strstr(json, pat))) return;
+    p += strlen(pat);
+    while (*p == ' ' || *p == ':' || *p == '\n' || *p == '\r' || *p == '\t') p++;
+    if (*p++ != '"') return;
+    size_t i = 0;
+    while (*p && *p != '"' && i + 1 < n) v[i++] = *p++;
+    v[i] = 0;
+}
+
+const char *NationEcTrans(const char *strUrl, const char *InData, char *OutData)
+{
+    char trans[64], token[128], name[128], idtype[8], idno[64], org[64], auth[64], gend[8], brdy[16], naty[8];
+    json_str(InData, "transType", trans, sizeof trans);
+    if (strcmp(trans, "ec.query")) {
+        snprintf(OutData, 1024, "{\"code\":-1,\"message\":\"不支持的交易类型:%s\",\"data\":null}", trans);
+        return ok;
+    }
+    if (!card_field("ec_token", token, sizeof token)) {
+        snprintf(OutData, 1024, "{\"code\":-1,\"message\":\"未扫描到医保电子凭证\",\"data\":null}");
+        return ok;
+    }
+    card_field("name", name, sizeof name);
+    if (!card_field("id_type", idtype, sizeof idtype)) strcpy(idtype, "01");
+    card_field("certno", idno, sizeof idno);
+    card_field("admdvs", org, sizeof org);
+    card_field("auth_no", auth, sizeof auth);
+    card_field("gender", gend, sizeof gend);
+    card_field("birthday", brdy, sizeof brdy);
+    card_field("nationality", naty, sizeof naty);
+    snprintf(OutData, 1024,
+             "{\"code\":0,\"message\":\"成功\",\"data\":{\"ecToken\":\"%s\",\"userName\":\"%s\","
+             "\"idType\":\"%s\",\"idNo\":\"%s\",\"insuOrg\":\"%s\",\"authNo\":\"%s\","
+             "\"gender\":\"%s\",\"birthday\":\"%s\",\"nationality\":\"%s\"}}",
+             token, name, idtype, idno, org, auth, gend, brdy, naty);
+    return ok;
+}
