@@ -2,7 +2,6 @@ using System;
 using System.IO;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
-using DirectoryDownload.Entity;
 using System.Collections.Concurrent;
 using DirectoryDownload.Helper;
 using Sunny.UI;

@@ -1,4 +1,3 @@
-using DirectoryDownload.Units;
 using Newtonsoft.Json.Linq;
 
 namespace DirectoryDownload

@@ -1,5 +1,4 @@
 using DirectoryDownload.Helper;
-using DirectoryDownload.Model;
 using Microsoft.Win32.SafeHandles;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;

@@ -1,9 +1,6 @@
 using DirectoryDownload.Helper;
-using DirectoryDownload.MinInterface;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
-using SunnyUI;
-using SunnyUI.Common;
 using System;
 using System.ComponentModel;
 using System.Data;

@@ -1,6 +1,5 @@
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
-using SunnyUI;
 using System.Data;
 using System.Windows.Forms;
 

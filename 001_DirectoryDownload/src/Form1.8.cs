@@ -11,12 +11,8 @@ using System.Windows.Forms;
 
 using Sunny.UI;
 using DirectoryDownload.Business;
-using DirectoryDownload.Utils;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
-using IRIS.ProtocolManager.MainView.Service;
-using IRIS.ProtocolManager.MainView.Helpers;
-using DirectoryDownload.Ref;
 
 
 namespace DirectoryDownload

@@ -1,6 +1,5 @@
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
-using SunnyUI;
 using System;
 using System.IO;
 using System.Linq;

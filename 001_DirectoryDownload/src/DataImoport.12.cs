@@ -1,9 +1,0 @@
-using Newtonsoft.Json.Linq;
-using SunnyUI;
-
-namespace DirectoryDownload
-{
-    partial class DataImoport
-    {
-    }
-}
