@@ -20,6 +20,7 @@ static partial class Iris
         db = new SqliteConnection("Data Source=" + file + ";Pooling=False");
         db.Open();
         Exec(File.ReadAllText(Path.Combine(AppContext.BaseDirectory, "seed.sql")));
+        InitVisit();
         var listener = new HttpListener();
         listener.Prefixes.Add("http://127.0.0.1:" + port + "/");
         listener.Start();
