@@ -488,7 +488,7 @@ namespace DordaVik.Business
             joPar.Add("InterfaceID", interfaceID);
             JObject joOutput = invoker.invokeInsuService(JsonHelper.setIrisInpar("09010003", joPar).ToString(), "获取接口信息");
             JArray jaRow = joOutput.SelectToken("result.data") as JArray;
-            JToken joRow = jaRow?.FirstOrDefault(r => (string)r["ID"] == interfaceDr);
+            JToken joRow = jaRow?.FirstOrDefault(r => r["ID"]?.ToString() == interfaceDr);
             return joRow == null ? new JObject() : (JObject)joRow;
         }
 
