@@ -10,7 +10,7 @@ using System.Windows.Forms;
 
 namespace DordaVik
 {
-    class DataImoport
+    partial class DataImoport
     {
         /// <summary>
         /// 将医院从中心服务器下载到的数据导入到病历首页系统

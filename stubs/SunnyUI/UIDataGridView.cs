@@ -5,5 +5,10 @@ namespace Sunny.UI
 {
     public class UIDataGridView : DataGridView
     {
+        /// <summary>Index of the first selected row, or of the current row; -1 when there is none.</summary>
+        public int SelectedIndex
+        {
+            get { return SelectedRows.Count > 0 ? SelectedRows[0].Index : CurrentRow?.Index ?? -1; }
+        }
     }
 }

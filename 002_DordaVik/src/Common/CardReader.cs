@@ -268,5 +268,51 @@ namespace DordaVik.Common
                 Global.writeLog("电子凭证(" + URL + ")", InData, OutData);
             }
         }
+
+        /// <summary>
+        /// 读身份证并填入患者信息(证件号^姓名^…)
+        /// </summary>
+        public int ReadSFZ(out string outParam)
+        {
+            string signBuff = "";
+            int num = ReadSFZ(out outParam, out signBuff);
+            if (num == 0)
+            {
+                Global.pat.mdtrtcertType = "02";
+                Global.pat.mdtrtcertNO = tools.getDestPosStrBySpliter(outParam, 1, "^");
+                Global.pat.certType = "01";
+                Global.pat.certNO = Global.pat.mdtrtcertNO;
+                Global.pat.name = tools.getDestPosStrBySpliter(outParam, 2, "^");
+            }
+            return num;
+        }
+
+        /// <summary>
+        /// 读社保卡并填入患者信息(参保地|证件号|社保卡号|卡识别码|姓名|…)
+        /// </summary>
+        public int ReadCardBas(out string outParam)
+        {
+            string regInfo = "";
+            int num = ReadCardBas(out outParam, out regInfo);
+            if (num == 0)
+            {
+                Global.pat.insuplc_admdvs = tools.getDestPosStrBySpliter(outParam, 1, "|");
+                Global.pat.mdtrtcertType = "03";
+                Global.pat.mdtrtcertNO = tools.getDestPosStrBySpliter(outParam, 3, "|");
+                Global.pat.cardSN = tools.getDestPosStrBySpliter(outParam, 4, "|");
+                Global.pat.certType = "01";
+                Global.pat.certNO = tools.getDestPosStrBySpliter(outParam, 2, "|");
+                Global.pat.name = tools.getDestPosStrBySpliter(outParam, 5, "|");
+            }
+            return num;
+        }
+
+        /// <summary>
+        /// 电子凭证交易，"0000"为成功(返回0)
+        /// </summary>
+        public int ReadECToken(string URL, string InData, out string OutData)
+        {
+            return NationEcTrans(URL, InData, out OutData) == "0000" ? 0 : -1;
+        }
     }
 }

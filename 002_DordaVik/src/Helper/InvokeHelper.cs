@@ -14,7 +14,7 @@ using DordaVik.Variables;
 
 namespace DordaVik.Helper
 {
-    class InvokeHelper //调用服务类
+    partial class InvokeHelper //调用服务类
     {
         private string serviceURL;//服务URL(完整)
         private string authorization;

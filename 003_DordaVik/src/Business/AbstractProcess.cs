@@ -93,7 +93,7 @@ namespace DordaVik.Business
         /// <summary>
         /// Always returns code 0, even when msg describes a partial failure.
         /// </summary>
-        protected CallResult IrisReturn(string msg, JObject obj)
+        protected CallResult IrisReturn(string msg, JObject obj = null)
         {
             outParam = JsonHelper.setIrisReturnValue(0, msg, obj).ToString();
             return new CallResult(0, msg, outParam, obj);

@@ -149,13 +149,14 @@ namespace DordaVik.Common
             return ta?.Name;
         }
 
-        public static void Extend(this JObject jObject, string key, object value)
+        public static JObject Extend(this JObject jObject, string key, object value)
         {
             // Existing keys are never overwritten, and a null object is ignored silently.
             if (jObject != null && !jObject.ContainsKey(key))
             {
                 jObject.Add(key, new JValue(value));
             }
+            return jObject;
         }
 
     }

@@ -20,7 +20,6 @@ namespace DordaVik.Forms
         private HisIrisServices hIS = new HisIrisServices();
         private MIIrisServices mIS = new MIIrisServices();
         private InvokeHelper invoker = new InvokeHelper();
-        private InsuServices Iis = new InsuServices();
         private AutoResizeForm asc = new AutoResizeForm();
         public JObject joSelectedInsuInfo;
         private DataTable dtExport;

@@ -151,4 +151,24 @@ public interface Sheets : global::System.Collections.IEnumerable
             get;
         }
     }
+
+    /// <summary>
+    /// Excel application
+    /// </summary>
+    [global::System.Runtime.InteropServices.ComImport]
+[global::System.Runtime.InteropServices.Guid("000208D5-0000-0000-C000-000000000046")]
+[global::System.Runtime.InteropServices.TypeIdentifier]
+public interface Application
+    {
+    }
+
+    /// <summary>
+    /// Workbook
+    /// </summary>
+    [global::System.Runtime.InteropServices.ComImport]
+[global::System.Runtime.InteropServices.Guid("000208DA-0000-0000-C000-000000000046")]
+[global::System.Runtime.InteropServices.TypeIdentifier]
+public interface Workbook : _Workbook
+    {
+    }
 }
