@@ -74,6 +74,7 @@ namespace DirectoryDownload
             this.cmsUpdateAuxInfo = new UIContextMenuStrip();
             this.tsmiSingleUpdateAuxInfo = new ToolStripMenuItem();
             this.tsmiUpdateAllAuxInfo = new ToolStripMenuItem();
+            this.panel7.SuspendLayout();
             this.SuspendLayout();
             //
             // tabControl1: 0 目录对照, 1 目录下载, 2 接口维护
@@ -284,6 +285,7 @@ namespace DirectoryDownload
             this.Controls.Add(this.tabControl1);
             this.Text = "医保目录下载";
             this.Load += new System.EventHandler(this.Form1_Load);
+            this.panel7.ResumeLayout(false);
             this.ResumeLayout(false);
         }
     }
