@@ -162,11 +162,12 @@ static partial class Iris
         };
     }
 
-    // insert or update one record: keys name the columns that find an existing row; unknown fields are left out
+    // insert or update one record: keys name the columns that find an existing row; unknown fields and empty numbers are left out
     static void Save(string table, JsonObject rec, params string[] keys)
     {
-        var cols = Rows("SELECT name FROM pragma_table_info($t)", ("$t", table)).Select(c => (string)c["name"]).ToHashSet();
-        var fields = rec.Where(f => cols.Contains(f.Key) && f.Key != "ID").Select(f => (f.Key, Val(f.Value))).ToList();
+        var cols = Rows("SELECT name, type FROM pragma_table_info($t)", ("$t", table)).ToDictionary(c => (string)c["name"], c => (string)c["type"]);
+        var fields = rec.Where(f => cols.ContainsKey(f.Key) && f.Key != "ID").Select(f => (f.Key, Val(f.Value)))
+            .Where(f => !(cols[f.Key] == "INTEGER" && f.Item2 is "")).ToList();
         object id = keys.SequenceEqual(["ID"]) ? (Str(rec["ID"]) is var s && s != "" ? s : null)
             : Scalar("SELECT ID FROM " + table + " WHERE " + string.Join(" AND ", keys.Select(k => k + " = $" + k)),
                 keys.Select(k => ("$" + k, Val(rec[k]))).ToArray());
