@@ -4,6 +4,8 @@ using Newtonsoft.Json.Linq;
 using DordaVik.Helper;
 using DordaVik.Variables;
 
+[assembly: System.Runtime.CompilerServices.InternalsVisibleTo("Enterprise.Tests")]
+
 namespace DordaVik.Business
 {
     /// <summary>
