@@ -164,7 +164,7 @@ namespace DordaVik.Business
             joPar.Add("RegState", joRegOutpar["regstate"]);
             joPar.Add("ValidFlag", joRegOutpar["validflag"]);
             joPar.Add("Type", joRegOutpar["type"]);
-            joPar.Add("ExpContent", joRegOutpar["ExpContent"]);
+            joPar.Add("ExpContent", Global.pat.ExpContent);
             joPar.Add("updateUserID", Global.user.ID);
             joPar.Add("msgid", msgid);
             joPar.Add("OccurTime", DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss"));
