@@ -74,13 +74,44 @@ namespace DordaVik.Forms
             }
             printRow = dt.Rows[dgvSettlRecord.CurrentRow == null ? 0 : dgvSettlRecord.CurrentRow.Index];
             using (PrintDocument document = new PrintDocument())
-            using (PrintPreviewDialog preview = new PrintPreviewDialog())
             {
                 document.DocumentName = "医保结算单";
                 document.PrintPage += new PrintPageEventHandler(document_PrintPage);
-                preview.Document = document;
-                preview.Width = 900;
-                preview.Height = 700;
+                if (document.PrinterSettings.IsValid)
+                {
+                    using (PrintPreviewDialog preview = new PrintPreviewDialog())
+                    {
+                        preview.Document = document;
+                        preview.Width = 900;
+                        preview.Height = 700;
+                        preview.ShowDialog();
+                    }
+                }
+                else
+                {
+                    showPagePreview(document);
+                }
+            }
+        }
+
+        /// <summary>
+        /// 未安装打印机时预览对话框无法生成页面：按A4(百分之一英寸)画出结算单显示
+        /// </summary>
+        private void showPagePreview(PrintDocument document)
+        {
+            using (Bitmap page = new Bitmap(827, 1169))
+            using (Form preview = new Form())
+            {
+                using (Graphics g = Graphics.FromImage(page))
+                {
+                    g.Clear(Color.White);
+                    document_PrintPage(document, new PrintPageEventArgs(g, new Rectangle(60, 60, 707, 1049), new Rectangle(0, 0, 827, 1169), null));
+                }
+                preview.AutoScroll = true;
+                preview.ClientSize = new Size(860, 700);
+                preview.StartPosition = FormStartPosition.CenterParent;
+                preview.Text = "打印预览 - " + document.DocumentName;
+                preview.Controls.Add(new PictureBox { Image = page, SizeMode = PictureBoxSizeMode.AutoSize });
                 preview.ShowDialog();
             }
         }
