@@ -38,7 +38,8 @@ namespace DordaVik.Forms
             float hScale = (float)form.ClientSize.Height / initSize.Height;
             foreach (KeyValuePair<Control, Rectangle> pair in initBounds)
             {
-                if (pair.Key.Dock == DockStyle.None)
+                // 停靠的控件、分隔面板与选项卡页由容器排布，不缩放
+                if (pair.Key.Dock == DockStyle.None && !(pair.Key is SplitterPanel) && !(pair.Key is TabPage))
                 {
                     Rectangle r = pair.Value;
                     pair.Key.Bounds = new Rectangle((int)(r.X * wScale), (int)(r.Y * hScale), (int)(r.Width * wScale), (int)(r.Height * hScale));

@@ -265,7 +265,8 @@ namespace DordaVik.Forms
             uiSplitContainer1.Panel1.Controls.Add(panel5);
             uiSplitContainer1.Panel2.Controls.Add(dgvCenterDirectory);
             uiSplitContainer1.Panel2.Controls.Add(panel6);
-            uiSplitContainer1.SplitterDistance = 640;
+            uiSplitContainer1.Size = new Size(1272, 600);
+            uiSplitContainer1.SplitterDistance = 635;
             tabPage2.Controls.Add(uiSplitContainer1);
             tabPage2.Controls.Add(panel7);
             tabPage2.Controls.Add(panel3);
