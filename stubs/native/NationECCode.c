@@ -1,11 +1,9 @@
 /* Stand-in for NationECCode.dll, the national medical-insurance e-voucher (QR code) reader.
  * It answers an ec.query from the card file (card.h): an e-voucher is presented when the file
  * gives ec_token. The platform URL it is handed is never called. OutData is the platform's
- * JSON reply (at most 1024 bytes, the caller's buffer); the return value is "0000" once a
- * reply is made. */
+ * JSON reply (at most 1024 bytes, the caller's buffer) and the return value "0000"; with no
+ * e-voucher scanned it returns "-1" and a message. */
 #include "card.h"
-
-static const char *ok = "0000";
 
 /* the string value of "name" in the JSON text, or "" */
 static void json_str(const char *json, const char *name, char *v, size_t n)
@@ -29,11 +27,11 @@ const char *NationEcTrans(const char *strUrl, const char *InData, char *OutData)
     json_str(InData, "transType", trans, sizeof trans);
     if (strcmp(trans, "ec.query")) {
         snprintf(OutData, 1024, "{\"code\":-1,\"message\":\"不支持的交易类型:%s\",\"data\":null}", trans);
-        return ok;
+        return "0000";
     }
     if (!card_field("ec_token", token, sizeof token)) {
-        snprintf(OutData, 1024, "{\"code\":-1,\"message\":\"未扫描到医保电子凭证\",\"data\":null}");
-        return ok;
+        snprintf(OutData, 1024, "未扫描到医保电子凭证");
+        return "-1";
     }
     card_field("name", name, sizeof name);
     if (!card_field("id_type", idtype, sizeof idtype)) strcpy(idtype, "01");
@@ -48,5 +46,5 @@ const char *NationEcTrans(const char *strUrl, const char *InData, char *OutData)
              "\"idType\":\"%s\",\"idNo\":\"%s\",\"insuOrg\":\"%s\",\"authNo\":\"%s\","
              "\"gender\":\"%s\",\"birthday\":\"%s\",\"nationality\":\"%s\"}}",
              token, name, idtype, idno, org, auth, gend, brdy, naty);
-    return ok;
+    return "0000";
 }
