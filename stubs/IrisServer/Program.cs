@@ -186,6 +186,8 @@ static partial class Iris
     }
 
     static JsonObject P(JsonObject r) => r["params"]?[0]?.AsObject() ?? new JsonObject();
+    // values that a sqlStr names as $parameters
+    static (string, object)[] SqlParams(JsonObject p) => p["sqlParams"]?.AsObject().Select(kv => (kv.Key, Val(kv.Value))).ToArray() ?? [];
     static JsonObject Pg(JsonObject r) => r["pagination"]?[0]?.AsObject();
     static string Str(JsonNode n) => n == null ? "" : n is JsonValue v && v.TryGetValue(out string s) ? s : n.ToJsonString();
 

@@ -94,7 +94,7 @@ static partial class Iris
                     ("MdtrtID", Str(p["mdtrt_id"])), ("SettlementID", Str(p["setl_id"]))));
         }),
         ["09010052"] = r => CancelSettlement(P(r)),
-        ["09010099"] = r => new JsonObject { ["data"] = Rows(Str(P(r)["sqlStr"])) },
+        ["09010099"] = r => new JsonObject { ["data"] = Rows(Str(P(r)["sqlStr"]), SqlParams(P(r))) },
         ["09010100"] = r => new JsonObject { ["data"] = Rows(Str(P(r)["sqlStr"])) },
         ["09010101"] = r => ConvertSettlement(P(r)),
         ["09010102"] = r => new JsonObject { ["data"] = ConvertOrders(P(r)) },
