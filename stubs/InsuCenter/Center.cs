@@ -156,12 +156,12 @@ class Center
         return new JsonObject { ["baseinfo"] = b, ["insuinfo"] = p["insuinfo"].DeepClone(), ["idetinfo"] = p["idetinfo"]?.DeepClone() ?? new JsonArray() };
     }
 
-    // The card or e-voucher presented is the text file the card-reader stand-in reads (INSU_CARD_FILE or
-    // settings.cardFile): the seed person whose certificate or card number stands in it.
+    // The card or e-voucher presented is the card file the card-reader stand-ins read ($CARD_FILE, else card.txt in
+    // the working directory): the seed person whose certificate or card number stands in it.
     JsonObject Authenticate(JsonObject d)
     {
-        string path = Environment.GetEnvironmentVariable("INSU_CARD_FILE") ?? S(seed, "settings.cardFile");
-        if (path == "" || !File.Exists(path)) throw new TradeError("未检测到社保卡或电子凭证");
+        string path = Environment.GetEnvironmentVariable("CARD_FILE") is { Length: > 0 } f ? f : "card.txt";
+        if (!File.Exists(path)) throw new TradeError("未检测到社保卡或电子凭证");
         string text = File.ReadAllText(path);
         var p = seed["persons"].AsArray().FirstOrDefault(x => text.Contains(S(x, "certno")) || text.Contains(S(x, "cardno")))?.AsObject()
             ?? throw new TradeError("卡上人员未参保");
@@ -489,7 +489,7 @@ class Center
         orders.TryGetValue(S(m, "payOrdId"), out var o) ? o : throw new TradeError($"支付订单{S(m, "payOrdId")}不存在");
 
     JsonObject Find(string id) => id == "" ? null : tokens.GetValueOrDefault(id)
-        ?? seed["persons"].AsArray().FirstOrDefault(p => S(p, "certno") == id || S(p, "cardno") == id || S(p, "psn_no") == id)?.AsObject();
+        ?? seed["persons"].AsArray().FirstOrDefault(p => S(p, "certno") == id || S(p, "cardno") == id || S(p, "psn_no") == id || S(p, "ec_token") == id)?.AsObject();
 
     JsonObject Person(string psn) => Find(psn) ?? throw new TradeError($"人员编号{psn}不存在");
 

@@ -3,7 +3,12 @@
 using System.Net;
 using System.Security.Cryptography;
 using System.Text;
+using System.Text.Encodings.Web;
+using System.Text.Json;
 using System.Text.Json.Nodes;
+using Org.BouncyCastle.Crypto.Digests;
+using Org.BouncyCastle.Crypto.Parameters;
+using Org.BouncyCastle.Security;
 
 namespace InsuCenter;
 
@@ -24,13 +29,13 @@ static class Program
         while (true)
         {
             var ctx = listener.GetContext();
-            try { Serve(ctx, center, (string)set["accessKey"], (string)set["secretKey"]); }
-            catch (Exception ex) { Console.WriteLine(ex); }
+            try { Serve(ctx, center, set); }
+            catch (Exception ex) { Console.WriteLine(ex); try { Reply(ctx, 500, Fail("中心处理异常:" + ex.Message)); } catch (Exception) { } }
             finally { ctx.Response.Close(); }
         }
     }
 
-    static void Serve(HttpListenerContext ctx, Center center, string ak, string sk)
+    static void Serve(HttpListenerContext ctx, Center center, JsonNode set)
     {
         var req = ctx.Request;
         string seg = req.Url.AbsolutePath.TrimEnd('/');
@@ -41,7 +46,7 @@ static class Program
             return;
         }
         string infno = seg.Substring(8);
-        string why = CheckHeaders(req.Headers, seg, ak, sk);
+        string why = CheckHeaders(req.Headers, seg, (string)set["accessKey"], (string)set["secretKey"]);
         if (why != null)
         {
             Reply(ctx, 401, Fail(why));
@@ -56,7 +61,7 @@ static class Program
         if (Center.MobilePay.Contains(infno))
         {
             JsonObject mp;
-            try { mp = center.MobilePayTrade(infno, body["input"] as JsonObject ?? body); mp["success"] = true; mp["message"] = ""; }
+            try { mp = center.MobilePayTrade(infno, Plain(body, (string)set["mpAppId"], (string)set["mpAppSecret"])); mp["success"] = true; mp["message"] = ""; }
             catch (TradeError e) { mp = new JsonObject { ["success"] = false, ["message"] = e.Message }; }
             Reply(ctx, 200, mp);
             return;
@@ -86,7 +91,7 @@ static class Program
     }
 
     /// <summary>Null when the headers carry the access key and a valid HMAC-SHA1 signature; else the reason.</summary>
-    public static string CheckHeaders(System.Collections.Specialized.NameValueCollection h, string name, string ak, string sk)
+    static string CheckHeaders(System.Collections.Specialized.NameValueCollection h, string name, string ak, string sk)
     {
         if (h["_api_version"] != "1.0.0") return "_api_version无效";
         if (h["_api_access_key"] != ak) return "_api_access_key无效";
@@ -98,11 +103,27 @@ static class Program
         return h["_api_signature"] == sign ? null : "_api_signature签名校验失败";
     }
 
+    // A mobile-pay request is {appId, encType "SM4", encData (hex), …}: encData is SM4/ECB/PKCS7 under the first
+    // 16 bytes of SM3(appId + appSecret).
+    static JsonObject Plain(JsonObject body, string appId, string secret)
+    {
+        if (body["encData"] == null) return body;
+        if ((string)body["appId"] != appId) throw new TradeError($"appId({body["appId"]})无效");
+        var sm3 = new SM3Digest();
+        byte[] seed = Encoding.UTF8.GetBytes(appId + secret), hash = new byte[32];
+        sm3.BlockUpdate(seed, 0, seed.Length);
+        sm3.DoFinal(hash, 0);
+        var sm4 = CipherUtilities.GetCipher("SM4/ECB/PKCS7Padding");
+        sm4.Init(false, new KeyParameter(hash, 0, 16));
+        try { return JsonNode.Parse(Encoding.UTF8.GetString(sm4.DoFinal(Convert.FromHexString((string)body["encData"])))).AsObject(); }
+        catch (Exception) { throw new TradeError("encData解密失败"); }
+    }
+
     static JsonObject Fail(string msg) => new() { ["infcode"] = -1, ["err_msg"] = msg };
 
     static void Reply(HttpListenerContext ctx, int status, JsonObject json)
     {
-        byte[] bytes = Encoding.UTF8.GetBytes(json.ToJsonString());
+        byte[] bytes = Encoding.UTF8.GetBytes(json.ToJsonString(new JsonSerializerOptions { Encoder = JavaScriptEncoder.UnsafeRelaxedJsonEscaping }));
         ctx.Response.StatusCode = status;
         ctx.Response.ContentType = "application/json; charset=utf-8";
         ctx.Response.OutputStream.Write(bytes);
