@@ -55,7 +55,7 @@ namespace DordaVik.Forms
         private void btnQuery_Click(object sender, EventArgs e)
         {
             JObject joParams = new JObject { { "$begin", dpStart.Value.ToString("yyyy-MM-dd") }, { "$end", dpEnd.Value.AddDays(1).ToString("yyyy-MM-dd") } };
-            string condition = " AND SettlementTime >= $begin AND SettlementTime < $end";
+            string condition = " AND SettlementDateTime >= $begin AND SettlementDateTime < $end";
             if (tbName.Text.Trim() != "")
             {
                 condition += " AND PatientName = $name";
