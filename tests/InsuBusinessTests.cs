@@ -1,0 +1,117 @@
+using System;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Windows.Forms;
+using DordaVik;
+using DordaVik.Helper;
+using DordaVik.Variables;
+using Newtonsoft.Json.Linq;
+using Xunit;
+
+namespace Enterprise.Tests
+{
+    // Each job through InsuBusiness as examples/HisCaller joins it, on the samples of examples/HisCaller/samples, against
+    // the Iris stand-in (127.0.0.1:18080) and the centre stand-in (127.0.0.1:18081). Every test works on a fresh copy
+    // of a seed visit; the dialogs DordaVik opens are answered by a timer.
+    [Collection("DordaVik")]
+    public class InsuBusinessTests
+    {
+        private static readonly string Dir = Path.GetDirectoryName(typeof(InsuBusiness).Assembly.Location);
+        private static readonly string Samples = Path.Combine(Dir, "../../../../examples/HisCaller/samples");
+        private readonly int adm = 20000 + new Random().Next(900000);
+        private readonly InsuBusiness ib;
+
+        public InsuBusinessTests()
+        {
+            Environment.CurrentDirectory = Dir;
+            string card = Path.Combine(Path.GetTempPath(), "insubusiness-card.txt");
+            File.WriteAllText(card, "name=张三\ncertno=110101199001011234\ngender=1\nbirthday=1990-01-01\nnationality=01\nadmdvs=110100\n"
+                + "card_no=A12345678\ncard_sn=110100D156000005000123456789ABCD\nec_token=110100ecJ3kQ7mP2xW9vT4nB8\n");
+            Environment.SetEnvironmentVariable("CARD_FILE", card);
+            ib = new InsuBusiness();
+        }
+
+        // sample file with the test's visit in place of the seed visit
+        private JObject Sample(string name) => JObject.Parse(File.ReadAllText(Path.Combine(Samples, name + ".json"))
+            .Replace("1002", adm.ToString()).Replace("1001", adm.ToString()));
+
+        // a copy of seed visit `from` (patient, diagnoses, fees) under this test's admID
+        private void NewVisit(int from)
+        {
+            string sql = "";
+            foreach (var t in new[] { "his_adm", "his_diag", "his_fee" })
+                sql += $"CREATE TEMP TABLE t AS SELECT * FROM {t} WHERE admID = {from}; UPDATE t SET admID = {adm}"
+                    + (t == "his_adm" ? $", billID = 'B{adm}'" : ", ID = NULL") + (t == "his_fee" ? $", feedetl_sn = '{adm}' || substr(feedetl_sn, 5)" : "")
+                    + $"; INSERT INTO {t} SELECT * FROM t; DROP TABLE t; ";
+            Sql(sql);
+        }
+
+        private static JArray Sql(string sql) => (JArray)new InvokeHelper().invokeInsuService(new JObject
+        {
+            ["code"] = "09010062", ["params"] = new JArray(new JObject { ["sqlStr"] = sql })
+        }.ToString(), "test")["result"]["data"];
+
+        // calls the job while a timer answers each dialog: `pick` may set the dialog up, then its OK / Yes is pressed
+        private static JObject Call(Func<string, string> job, JObject input, Action<Form> pick = null)
+        {
+            var timer = new Timer { Interval = 200 };
+            int n = 0;
+            timer.Tick += (s, e) =>
+            {
+                Form f = Application.OpenForms.Cast<Form>().LastOrDefault(x => x.Visible);
+                if (f == null) return;
+                pick?.Invoke(f);
+                var ok = f.AcceptButton as Button ?? Controls(f).OfType<Button>().FirstOrDefault(b =>
+                    new[] { "确定", "OK", "Yes" }.Any(t => b.Text.Replace(" ", "").Contains(t)));
+                if (ok != null && ++n < 40) ok.PerformClick();
+                else f.DialogResult = n < 40 ? DialogResult.Yes : DialogResult.Cancel;
+            };
+            timer.Start();
+            try
+            {
+                string rtn = job(input.ToString());
+                return rtn == "" ? new JObject() : JObject.Parse(rtn);
+            }
+            finally
+            {
+                timer.Dispose();
+            }
+        }
+
+        private static System.Collections.Generic.IEnumerable<Control> Controls(Control c) =>
+            c.Controls.Cast<Control>().SelectMany(x => new[] { x }.Concat(Controls(x)));
+
+        private static Action<Form> Card(string type) => f =>
+        {
+            var rb = f.GetType().GetField(type == "01" ? "rbEC" : type == "02" ? "rbIDCard" : "rbSSCard", BindingFlags.NonPublic | BindingFlags.Instance);
+            if (rb != null) ((RadioButton)rb.GetValue(f)).Checked = true;
+        };
+
+        [Fact]
+        public void InitSignsInThenFindsTheSignRecord()
+        {
+            JObject input = Sample("Init");
+            input["session"][0]["userCode"] = "T" + adm;
+            Global.curEvt.mac = "M" + adm;
+            JObject first = JObject.Parse(ib.Init(input.ToString()));
+            Assert.Equal("签到成功", (string)first["errorMessage"]);
+            string signNo = (string)first["result"]["output"]["signinoutb"]["sign_no"];
+            Assert.Single(Sql($"SELECT * FROM BS_MedInsuSignRecord WHERE SignNO = '{signNo}'"));
+            Assert.Equal("初始化成功！", (string)JObject.Parse(ib.Init(input.ToString()))["errorMessage"]);
+        }
+
+        [Theory]
+        [InlineData("M1", "01")]
+        [InlineData("M1", "02")]
+        [InlineData("Z1", "03")]
+        public void GetPatientInfoReadsTheCardAndTheChosenInsurance(string type, string card)
+        {
+            JObject rtn = Call(ib.GetPatientInfo, Sample("GetPatientInfo-" + type), Card(card));
+            JObject pat = type == "Z1" ? (JObject)rtn["result"] : rtn;
+            Assert.Equal("110101199001011234", (string)pat["output"]["baseinfo"]["certno"]);
+            Assert.Equal("110100", (string)pat["selectedInsuInfo"]["insuplc_admdvs"]);
+            Assert.Equal(card, (string)pat["selectedInsuInfo"]["mdtrt_cert_type"]);
+        }
+    }
+}
