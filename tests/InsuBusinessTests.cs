@@ -30,6 +30,7 @@ namespace Enterprise.Tests
                 + "card_no=A12345678\ncard_sn=110100D156000005000123456789ABCD\nec_token=110100ecJ3kQ7mP2xW9vT4nB8\n");
             Environment.SetEnvironmentVariable("CARD_FILE", card);
             ib = new InsuBusiness();
+            ib.Init(Sample("Init").ToString());
         }
 
         // sample file with the test's visit in place of the seed visit
@@ -112,6 +113,22 @@ namespace Enterprise.Tests
             Assert.Equal("110101199001011234", (string)pat["output"]["baseinfo"]["certno"]);
             Assert.Equal("110100", (string)pat["selectedInsuInfo"]["insuplc_admdvs"]);
             Assert.Equal(card, (string)pat["selectedInsuInfo"]["mdtrt_cert_type"]);
+        }
+
+        // the test's inpatient visit registered through Register Z2; returns the mdtrt_id the centre gave
+        private string Register()
+        {
+            NewVisit(1002);
+            JObject rtn = Call(ib.Register, Sample("Register-Z2"));
+            Assert.True((int)rtn["errorCode"] == 0, rtn.ToString());
+            return (string)Sql($"SELECT mdtrt_id FROM his_adm WHERE admID = {adm} AND RegState = 1")[0]["mdtrt_id"];
+        }
+
+        [Fact]
+        public void RegisterZ2RegistersTheInpatientVisit()
+        {
+            string mdtrtId = Register();
+            Assert.Single(Sql($"SELECT * FROM BS_MedInsuRegisterInfo WHERE Adm_Dr = {adm} AND InsuRegID = '{mdtrtId}' AND ValidFlag = 1"));
         }
     }
 }

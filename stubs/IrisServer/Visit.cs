@@ -56,6 +56,8 @@ static partial class Iris
                 ("$r", Str(P(r)["InsuRegID"]))), "no valid registration to cancel")
         },
         ["09010062"] = r => new JsonObject { ["data"] = Rows(Str(P(r)["sqlStr"])) },
+        // the registration forms' lookup lists: the rows themselves, over the dictionary views of visit.sql
+        ["09010014"] = r => Rows(Str(P(r)["sqlStr"])),
         ["09010094"] = r => new JsonObject { ["data"] = ConvertFee(P(r)) },
         ["09010046"] = r => Each(r, p => Save("BS_MedInsuFee", Fee(r, p), "HospitalDr", "Adm_Dr", "feedetl_sn")),
         ["09010095"] = r => Each(r, p =>

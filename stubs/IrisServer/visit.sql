@@ -92,3 +92,9 @@ INSERT INTO insu_dict (HospitalDr, InterfaceDr, Type, Code, Name) VALUES
 -- the charge level that BasicData's refresh writes (09010036)
 ALTER TABLE insu_dir ADD COLUMN ChargeItemLevel TEXT DEFAULT '';
 ALTER TABLE insu_dir ADD COLUMN ChargeItemLevelName TEXT DEFAULT '';
+-- the dictionary and catalogue under the names the registration forms query (09010014)
+INSERT INTO insu_dict (HospitalDr, InterfaceDr, Type, Code, Name) VALUES (50, 1, 'psn_setlway', '01', '按项目结算'),
+  (50, 1, 'dscg_way', '1', '医嘱离院');
+CREATE VIEW HB_Dictionary AS SELECT DISTINCT InterfaceDr || Type AS ID, Type AS InsuCode, InterfaceDr AS Interface_Dr FROM insu_dict;
+CREATE VIEW HB_DictionaryDataDetail AS SELECT InterfaceDr || Type AS HBDictionary_Dr, Code, Name AS Descripts FROM insu_dict;
+CREATE VIEW HB_MedInsuDirectory AS SELECT *, InterfaceDr AS Interface_Dr FROM insu_dir;
