@@ -15,15 +15,15 @@ static partial class Iris
     static void Main(string[] args)
     {
         string port = args.Length > 0 ? args[0] : Environment.GetEnvironmentVariable("IRIS_PORT") ?? "18080";
+        var listener = new HttpListener();
+        listener.Prefixes.Add("http://127.0.0.1:" + port + "/");
+        listener.Start();
         string file = Path.Combine(Path.GetTempPath(), "iris-" + port + ".db");
         File.Delete(file);
         db = new SqliteConnection("Data Source=" + file + ";Pooling=False");
         db.Open();
         Exec(File.ReadAllText(Path.Combine(AppContext.BaseDirectory, "seed.sql")));
         InitVisit();
-        var listener = new HttpListener();
-        listener.Prefixes.Add("http://127.0.0.1:" + port + "/");
-        listener.Start();
         Console.WriteLine("Iris stand-in on http://127.0.0.1:" + port + "/");
         while (true)
         {
