@@ -4,6 +4,7 @@ using System.Linq;
 using System.Reflection;
 using System.Windows.Forms;
 using DordaVik;
+using DordaVik.Business;
 using DordaVik.Helper;
 using DordaVik.Variables;
 using Newtonsoft.Json.Linq;
@@ -129,6 +130,172 @@ namespace Enterprise.Tests
         {
             string mdtrtId = Register();
             Assert.Single(Sql($"SELECT * FROM BS_MedInsuRegisterInfo WHERE Adm_Dr = {adm} AND InsuRegID = '{mdtrtId}' AND ValidFlag = 1"));
+        }
+
+        // a sample for the test's registered visit
+        private JObject Sample(string name, string mdtrtId, string setlId = "") =>
+            JObject.Parse(Sample(name).ToString().Replace("MDTRT_ID", mdtrtId).Replace("SETL_ID", setlId));
+
+        private static void Ok(JObject rtn, string msg)
+        {
+            Assert.True((int)rtn["errorCode"] == 0, rtn.ToString());
+            Assert.Equal(msg, (string)rtn["errorMessage"]);
+        }
+
+        private string Fees(string mdtrtId)
+        {
+            Ok(Call(ib.FeeUpload, Sample("FeeUpload-Z3", mdtrtId)), "住院费用上传成功");
+            return mdtrtId;
+        }
+
+        // the inpatient visit registered, its fees uploaded and settled by Settlement Z5; returns its setl_id
+        private string Settle(string mdtrtId)
+        {
+            Ok(Call(ib.Settlement, Sample("Settlement-Z5", Fees(mdtrtId))), "结算成功");
+            return (string)Sql($"SELECT SettlementID FROM BS_MedInsuSettlement WHERE Adm_Dr = {adm} AND ValidFlag = 1 AND BillType = 1")[0]["SettlementID"];
+        }
+
+        [Fact]
+        public void RegisterZ2CCancelsTheRegistration()
+        {
+            Ok(Call(ib.Register, Sample("Register-Z2C", Register())), "取消医保登记成功");
+            Assert.Empty(Sql($"SELECT * FROM his_adm WHERE admID = {adm} AND RegState = 1"));
+            Assert.Empty(Sql($"SELECT * FROM BS_MedInsuRegisterInfo WHERE Adm_Dr = {adm} AND ValidFlag = 1"));
+        }
+
+        [Fact]
+        public void RegisterZ6CCancelsTheDischarge()
+        {
+            string mdtrtId = Register();
+            JObject exit = new InvokeHelper().invokeCenterService(TradeEnum.InpatientExit, JObject.Parse(
+                "{dscginfo:{mdtrt_id:'" + mdtrtId + "',psn_no:'11000000000000000001',endtime:'2026-12-18 10:00:00'},diseinfo:[]}"));
+            Assert.Equal("0", (string)exit["infcode"]);
+            Ok(Call(ib.Register, Sample("Register-Z6C", mdtrtId)), "取消出院登记成功");
+            Assert.NotEqual(0, (int)Call(ib.Register, Sample("Register-Z6C", mdtrtId))["errorCode"]);
+        }
+
+        [Fact]
+        public void FeeUploadZ3UploadsTheVisitsFees()
+        {
+            Fees(Register());
+            Assert.Equal(3, Sql($"SELECT * FROM BS_MedInsuFee WHERE Adm_Dr = {adm}").Count);
+        }
+
+        [Fact]
+        public void FeeUploadZ3CCancelsTheFees()
+        {
+            Ok(Call(ib.FeeUpload, Sample("FeeUpload-Z3C", Fees(Register()))), "住院费用明细取消成功");
+            Assert.Empty(Sql($"SELECT * FROM BS_MedInsuFee WHERE Adm_Dr = {adm}"));
+        }
+
+        [Fact]
+        public void SettlementZ4PreSettlesAndWritesItToTheHis()
+        {
+            JObject rtn = Call(ib.Settlement, Sample("Settlement-Z4", Fees(Register())));
+            Assert.True((int)rtn["errorCode"] == 0, rtn.ToString());
+            Assert.NotEqual("", (string)Sql($"SELECT preSettleInfo FROM his_adm WHERE admID = {adm}")[0]["preSettleInfo"]);
+        }
+
+        [Fact]
+        public void SettlementZ5SettlesTheInpatientVisit()
+        {
+            string setlId = Settle(Register());
+            Assert.Single(Sql($"SELECT * FROM his_settle WHERE admID = {adm} AND ValidFlag = 1"));
+            Assert.NotEmpty(Sql($"SELECT * FROM BS_MedInsuSettlementDetail WHERE SettlementID = '{setlId}'"));
+        }
+
+        [Fact]
+        public void SettlementZ5CCancelsTheSettlement()
+        {
+            string mdtrtId = Register();
+            Ok(Call(ib.Settlement, Sample("Settlement-Z5C", mdtrtId, Settle(mdtrtId))), "取消结算成功");
+            Assert.Empty(Sql($"SELECT * FROM BS_MedInsuSettlement WHERE Adm_Dr = {adm} AND ValidFlag = 1"));
+            Assert.Empty(Sql($"SELECT * FROM his_settle WHERE admID = {adm} AND ValidFlag = 1"));
+        }
+
+        // the outpatient visit charged by Settlement M5: card, registration, fees, pre-settlement, settlement
+        private JObject Charge()
+        {
+            NewVisit(1001);
+            JObject rtn = Call(ib.Settlement, Sample("Settlement-M5"), Card("03"));
+            Ok(rtn, "结算成功");
+            return rtn;
+        }
+
+        [Fact]
+        public void SettlementM5ChargesTheOutpatientVisit()
+        {
+            Charge();
+            Assert.Single(Sql($"SELECT * FROM BS_MedInsuSettlement WHERE Adm_Dr = {adm} AND ValidFlag = 1 AND BillType = 1"));
+            Assert.Single(Sql($"SELECT * FROM his_settle WHERE admID = {adm} AND ValidFlag = 1"));
+        }
+
+        [Fact]
+        public void SettlementM5CCancelsTheOutpatientCharge()
+        {
+            Charge();
+            JObject setl = (JObject)Sql($"SELECT * FROM BS_MedInsuSettlement WHERE Adm_Dr = {adm} AND BillType = 1")[0];
+            Ok(Call(ib.Settlement, Sample("Settlement-M5C", (string)setl["MdtrtID"], (string)setl["SettlementID"])), "取消成功!");
+            Assert.Empty(Sql($"SELECT * FROM BS_MedInsuSettlement WHERE Adm_Dr = {adm} AND ValidFlag = 1"));
+            Assert.Empty(Sql($"SELECT * FROM his_settle WHERE admID = {adm} AND ValidFlag = 1"));
+        }
+
+        [Fact]
+        public void AgentFunPrintPrintsTheVisitsBill()
+        {
+            Settle(Register());
+            Ok(Call(ib.AgentFun, Sample("AgentFun-Print")), "");
+        }
+
+        [Fact]
+        public void DownloadDirectoryDownloadUnzipsTheCatalogueFile()
+        {
+            JObject rtn = JObject.Parse(ib.Download(Sample("Download-DirectoryDownload").ToString()));
+            Assert.True((int)rtn["errorCode"] == 0, rtn.ToString());
+            Assert.True(Directory.Exists((string)rtn["filePath"]) || File.Exists((string)rtn["filePath"]), rtn.ToString());
+        }
+
+        [Fact]
+        public void DownloadDictionayDownloadGivesTheDictionary()
+        {
+            JObject rtn = JObject.Parse(ib.Download(Sample("Download-DictionayDownload").ToString()));
+            Assert.Equal("0", (string)rtn["infcode"]);
+            Assert.Contains("310", rtn["output"].ToString());
+        }
+
+        [Fact]
+        public void UnknownBusinessTypeIsRefused()
+        {
+            JObject input = Sample("Settlement-M5");
+            input["businessType"] = "Z9";
+            Assert.Contains("传入的业务编码不对", ib.Settlement(input.ToString()));
+        }
+
+        [Fact]
+        public void MalformedInParamGivesTheParserMessage()
+        {
+            JObject rtn = JObject.Parse(ib.Register("{\"session\":"));
+            Assert.Equal(-1, (int)rtn["errorCode"]);
+            Assert.Contains("Unexpected end", (string)rtn["errorMessage"]);
+        }
+
+        [Fact]
+        public void CentreErrorIsReturnedAndNothingIsCancelled()
+        {
+            Register();
+            JObject rtn = Call(ib.Register, Sample("Register-Z2C", "NO-SUCH-VISIT"));
+            Assert.Equal(-1, (int)rtn["errorCode"]);
+            Assert.Contains("NO-SUCH-VISIT", rtn.ToString());
+            Assert.Single(Sql($"SELECT * FROM his_adm WHERE admID = {adm} AND RegState = 1"));
+        }
+
+        [Fact]
+        public void CancelOfAMissingSettlementFails()
+        {
+            string mdtrtId = Register();
+            JObject rtn = Call(ib.Settlement, Sample("Settlement-Z5C", mdtrtId, "NO-SUCH-SETTLEMENT"));
+            Assert.Equal(-1, (int)rtn["errorCode"]);
+            Assert.Single(Sql($"SELECT * FROM his_adm WHERE admID = {adm} AND RegState = 1"));
         }
     }
 }

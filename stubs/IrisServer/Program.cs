@@ -36,6 +36,8 @@ static partial class Iris
                 string code = (string)req["code"];
                 if (!Codes.TryGetValue(code ?? "", out var handler)) throw new Exception("unknown code " + code);
                 reply["result"] = handler(req);
+                // the person-info conversion answers at the top level, where DordaVik reads it
+                if (code == "09010054") foreach (var (k, v) in reply["result"].AsObject()) reply[k] = v?.DeepClone();
             }
             catch (Exception ex)
             {

@@ -58,6 +58,16 @@ static partial class Iris
         ["09010062"] = r => new JsonObject { ["data"] = Rows(Str(P(r)["sqlStr"])) },
         // the registration forms' lookup lists: the rows themselves, over the dictionary views of visit.sql
         ["09010014"] = r => Rows(Str(P(r)["sqlStr"])),
+        // 09010054: the centre's person info (1101 output) with the dictionary names of its insurance records
+        ["09010054"] = r =>
+        {
+            var o = P(r)["output"]?.DeepClone().AsObject() ?? throw new Exception("no output");
+            foreach (var i in o["insuinfo"]?.AsArray() ?? [])
+                foreach (var k in new[] { "insutype", "psn_type" })
+                    i[k + "_name"] = DictName(Renamed(P(r), [("hospitalDr", "HospitalDr"), ("interfaceDr", "InterfaceDr")]), k, Str(i[k])) ?? "";
+            o["idetinfo"] ??= new JsonArray();
+            return o;
+        },
         ["09010094"] = r => new JsonObject { ["data"] = ConvertFee(P(r)) },
         ["09010046"] = r => Each(r, p => Save("BS_MedInsuFee", Fee(r, p), "HospitalDr", "Adm_Dr", "feedetl_sn")),
         ["09010095"] = r => Each(r, p =>
