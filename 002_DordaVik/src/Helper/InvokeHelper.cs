@@ -111,7 +111,7 @@ namespace DordaVik.Helper
                 request.Method = "POST";
                 request.ContentType = "application/json";
                 string timestamp = TimeStamp.get13().ToString();
-                string apiname = Global.curEvt.URL.Substring(Global.curEvt.URL.Length - 12);
+                string apiname = Global.curEvt.URL.Substring(Global.curEvt.URL.LastIndexOf("/") + 1);
                 string paramData = "_api_access_key=" + Global.inf.AK + "&_api_name=" + apiname + "&_api_timestamp=" + timestamp + "&_api_version=1.0.0";
                 string signature = Encrypt.ToBase64hmac(paramData, Global.inf.SK);
                 request.Headers.Add("_api_version", "1.0.0");
@@ -233,7 +233,7 @@ namespace DordaVik.Helper
                 request.Method = "POST";
                 request.ContentType = "application/json";
                 string timestamp = TimeStamp.get13().ToString();
-                string apiname = Global.curEvt.URL.Substring(Global.curEvt.URL.Length - 12);
+                string apiname = Global.curEvt.URL.Substring(Global.curEvt.URL.LastIndexOf("/") + 1);
                 string paramData = "_api_access_key=" + Global.inf.AK + "&_api_name=" + apiname + "&_api_timestamp=" + timestamp + "&_api_version=1.0.0";
                 string signature = Encrypt.ToBase64hmac(paramData, Global.inf.SK);
                 request.Headers.Add("_api_version", "1.0.0");

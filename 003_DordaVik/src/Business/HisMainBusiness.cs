@@ -1445,17 +1445,15 @@ namespace DordaVik.Business
                     jaFeeDetail[i]["chrg_bchno"] = Global.pat.adm_Dr.ToString();
                     jaFeeDetail[i]["med_type"] =  Global.pat.medType;
 
-                    // Rows with validFlag "N" are skipped, and their index does not trigger a
-                    // flush. A missing validFlag throws and returns -1.
-                    if (jaFeeDetail[i]["validFlag"].ToString() == "N")
-                        continue;
-
-                    jaFeeDetail1.Add(jaFeeDetail[i]);
+                    // Rows with validFlag "N" are not sent. A missing validFlag throws and
+                    // returns -1.
+                    if (jaFeeDetail[i]["validFlag"].ToString() != "N")
+                        jaFeeDetail1.Add(jaFeeDetail[i]);
 
                     // Flushes on every singleCount-th index or on the last index. With 120 rows
                     // and singleCount 50, batches close at i = 49, 99 and 119. A singleCount of 0
                     // throws on the modulo and the catch returns -1.
-                    if ((i + 1) % singleCount == 0 || i + 1 == jaFeeDetail.Count)
+                    if (((i + 1) % singleCount == 0 || i + 1 == jaFeeDetail.Count) && jaFeeDetail1.Count > 0)
                     {
                         JObject inFeeDetail = new JObject();
                         inFeeDetail.Add("feedetail", jaFeeDetail1);

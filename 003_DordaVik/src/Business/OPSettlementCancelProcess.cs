@@ -19,7 +19,7 @@ namespace DordaVik.Business
             {
                 //"获取到的就诊信息为无效状态，不能办理结算撤销业务"                                
                 int pos = exception.IndexOf("获取到的就诊信息为无效状态，不能办理结算撤销业务");
-                if (pos != 0)    //强制退费
+                if (pos < 0)    //强制退费
                 {
                     if (DialogResult.Yes != MessageBox.Show("医保中心提示：" + exception + "，是否强制撤销HIS结算信息？", "提示", MessageBoxButtons.YesNo))
                     {

@@ -62,17 +62,15 @@ namespace DordaVik.Business
                     break;
                 }
 
-                // An empty output keeps the previous input for the next step rather than passing
-                // nothing.
-                if (!string.IsNullOrEmpty(output))
+                // An empty or plain-text output keeps the previous input for the next step.
+                if (!string.IsNullOrEmpty(output) && output.TrimStart().StartsWith("{"))
                 {
                     input = JObject.Parse(output);
                 }
             }
 
-            // Throws if the final output is empty or not a JSON object, for example with no
-            // processes or a plain-text error message.
-            var returnValueObj = JObject.Parse(output);
+            // A plain-text final output, such as an error message, becomes the message.
+            var returnValueObj = output.TrimStart().StartsWith("{") ? JObject.Parse(output) : JsonHelper.setIrisReturnValue(code, output, null);
 
             // Outputs without errorCode are wrapped into the standard return shape with the last
             // code, and the rewrap is logged.

@@ -24,13 +24,11 @@ namespace DordaVik.Business
                     {
                         DordaVik.Variables.Global.pat.mdtrtcertType = "01";
                         DordaVik.Variables.Global.businessType = form.businessType;
-                        // E-voucher path: a token query failure stops here, but a failed patient
-                        // lookup after it still returns success.
-                        if (tradeEcToken(out outParam) != 0)
+                        // E-voucher path: a token query or patient lookup failure stops here.
+                        if (tradeEcToken(out outParam) != 0 || trade1101(out outParam) != 0)
                         {
                             return Error(outParam);
                         }
-                        trade1101(out outParam);
                         return Success();
 
                     }
@@ -49,14 +47,13 @@ namespace DordaVik.Business
                             return Error("读身份证");
                         }
 
-                        // If the ID card read fails, no patient lookup runs and the method still
-                        // returns success.
+                        // If the ID card read fails, no patient lookup runs and the read fails.
                         int nRet1 = cardReader.ReadSFZ(out outParam);
                         if (nRet1 == 0)
                         {
-                            trade1101(out outParam);
+                            nRet1 = trade1101(out outParam);
                         }
-                        return Success();
+                        return nRet1 == 0 ? Success() : Error(outParam);
 
                     }
                     else if (form.cardType == "03")
@@ -77,9 +74,8 @@ namespace DordaVik.Business
                             result = cardReader.ReadCardBas(out outParam);
                         }
 
-                        if (result == 0)
+                        if (result == 0 && trade1101(out outParam) == 0)
                         {
-                            trade1101(out outParam);
                             return Success();
                         }
                         else
