@@ -46,9 +46,9 @@ namespace DirectoryDownload
             InvokeHelper invokeHelper = new InvokeHelper();
 
             string loadType = "";
-            if (rbAll.Checked)
+            if (rbAll.Checked || rbNoMaped.Checked)
             {
-                loadType = "All";
+                loadType = rbAll.Checked ? "All" : "NoMaped";
                 dynamic param = new JObject();
                 param.code = "";
                 param.descripts = "";

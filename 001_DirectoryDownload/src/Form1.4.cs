@@ -76,7 +76,7 @@ namespace DirectoryDownload
             mappingParams.ID = HisDt.Rows[index]["MapID"];//--产生的时候的ID,若自身ID为空则传入0
             mappingParams.HospitalDr = GlobalVariables.hospitalDr;//--医院指针
             mappingParams.updateUserID = GlobalVariables.operatorNO;//--更新人工号
-            mappingParams.InterfaceDr = GlobalVariables.interfaceDr;//--界面ID
+            mappingParams.InterfaceDr = int.Parse(cbxInterface.SelectedValue.ToString());//--界面ID
             mappingParams.HISCode = dgvHISDirectory.Rows[index].Cells["itemCode"].Value;//--HIS医保目录项目代码
             mappingParams.UpdateDate = DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss"); //--更新时间
             MappingJArray.Add(mappingParams);

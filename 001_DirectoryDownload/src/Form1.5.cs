@@ -24,7 +24,7 @@ namespace DirectoryDownload
 
                 globalJson.HospitalNO = "55";
                 globalJson.HospitalName = "成都普瑞眼科医院";
-                globalJson.InterfaceID = "C";
+                globalJson.InterfaceNO = "C";
                 globalJson.HospitalDr = 50;
                 globalJson.InterfaceDr = 8;
                 globalJson.CenterURL = "";
@@ -141,7 +141,7 @@ namespace DirectoryDownload
 
         private void btnQuery_Click(object sender, EventArgs e)
         {
-            int interfaceIndex = int.Parse(this.cbxInterface.SelectedValue.ToString());
+            int interfaceIndex = int.Parse(this.cbxInterface_down.SelectedValue.ToString());
 
             queryHISInsuDirectory(rbgDirecType.SelectedIndex, 1, 50, this.dgvDirectoy,interfaceIndex);
         }
@@ -162,7 +162,7 @@ namespace DirectoryDownload
 
         private void pgDownload_PageChanged(object sender, object pagingSource, int pageIndex, int count)
         {
-            int interfaceIndex = int.Parse(this.cbxInterface.SelectedValue.ToString());
+            int interfaceIndex = int.Parse(this.cbxInterface_down.SelectedValue.ToString());
             queryHISInsuDirectory(rbgDirecType.SelectedIndex, pageIndex, count, this.dgvDirectoy, interfaceIndex);
 
         }

@@ -23,14 +23,10 @@ namespace DirectoryDownload
 {
     public partial class Form1 : Form
     {
-        /// <summary>
-        /// Passing null as the sender reuses the download pager's handler, so both pagers load
-        /// pages the same way.
-        /// </summary>
         private void pgCenterDirect_PageChanged(object sender, object pagingSource, int pageIndex, int count)
         {
             // 医保端字典翻页
-            pgDownload_PageChanged(null, pagingSource, pageIndex, count);
+            queryHISInsuDirectory(rbgDirecType_C.SelectedIndex, pageIndex, count, this.dgvCenterDirectory, int.Parse(this.cbxInterface.SelectedValue.ToString()));
         }
 
 
@@ -149,9 +145,9 @@ namespace DirectoryDownload
             DataTable dt = (DataTable)dgvInterface.DataSource;
 
             int index = dgvInterface.CurrentRow.Index;
-            string id = dgvInterface.CurrentRow.Cells["ID"].Value.ToString();
-            string interfaceID = dgvInterface.CurrentRow.Cells["InterfaceID"].Value.ToString();
-            // The grid's InterfaceID value is matched against the table's InterfaceNO column.
+            string id = ((DataRowView)dgvInterface.CurrentRow.DataBoundItem)["ID"].ToString();
+            string interfaceID = dgvInterface.CurrentRow.Cells["InterfaceNO"].Value.ToString();
+            // The row's ID and the grid's InterfaceNO value are matched against the table.
             // Single quotes are doubled, so A'B is searched as 'A''B'.
             DataRow[] dr = dt.Select("ID = " + id + " AND InterfaceNO='" + interfaceID.Replace("'", "''") + "'");
 

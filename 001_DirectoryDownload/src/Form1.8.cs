@@ -69,7 +69,7 @@ namespace DirectoryDownload
             // below throw if HospitalDr or ID is absent or null.
             GlobalVariables.hospitalNO = (string)json["HospitalNO"];
             GlobalVariables.hospitalDr = (int)json["HospitalDr"];
-            GlobalVariables.interfaceNO = (string)json["InterfaceNO"];
+            GlobalVariables.InterfaceID = GlobalVariables.interfaceNO = (string)json["InterfaceNO"];
             GlobalVariables.interfaceDr = (int)json["ID"];
             GlobalVariables.centerURL = (string)json["CenterURL"];
             GlobalVariables.businessDllName = (string)json["DLLName"];

@@ -11,7 +11,7 @@ namespace DirectoryDownload.FormSetter
         {
             DataTable dt = new DataTable();
             dt.Columns.Add(new DataColumn("HospitalDr", typeof(string)));
-            dt.Columns.Add(new DataColumn("InterfaceID", typeof(string)));
+            dt.Columns.Add(new DataColumn("InterfaceNO", typeof(string)));
             dt.Columns.Add(new DataColumn("InterfaceName", typeof(string)));
             dt.Columns.Add(new DataColumn("HospitalNO", typeof(string)));
             dt.Columns.Add(new DataColumn("HospitalLevel", typeof(string)));
