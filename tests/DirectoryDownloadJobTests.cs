@@ -260,8 +260,8 @@ namespace Enterprise.Tests
             Assert.Equal("510199", (string)stored[0]["AreaCode"]);
             Assert.Equal("测试接口", (string)stored[2]["InterfaceName"]);
 
-            Call("btnIntefaceQuery_Click", null, EventArgs.Empty);
             dt = (DataTable)grid.DataSource;
+            Assert.Equal((long)stored[2]["ID"], dt.Rows[2]["ID"]);
             dt.Rows[0]["AreaCode"] = "510100";
             grid.CurrentCell = grid.Rows[2].Cells["InterfaceName"];
             Call("btnInterfaceDelete_Click", null, EventArgs.Empty);

@@ -87,6 +87,7 @@ namespace DirectoryDownload
             {
                 MessageBox.Show("保存失败：" + ex);
             }
+            else queryInterfaceBasicInfo(rbgInterface.SelectedIndex);
             this.dgvInterface.ReadOnly = true;
         }
     }
