@@ -20,7 +20,7 @@ namespace DirectoryDownload
             string innerErrMessage = "";
             try
             {
-                Assembly DllAssembly = Assembly.LoadFile(DllFileName);
+                Assembly DllAssembly = Assembly.LoadFile(System.IO.Path.GetFullPath(DllFileName));
                 Type DllType = DllAssembly.GetType(NameSpace + "." + ClassName);
                 if (DllType == null)
                 {
