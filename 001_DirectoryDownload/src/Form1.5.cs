@@ -124,7 +124,6 @@ namespace DirectoryDownload
                     if (hisobj.AutoDownload(this.rbgDirecType.SelectedIndex, this.uiProcessBar1, out error) != 0)
                     {
                         MessageBox.Show(error);
-                        return;
                     }
                 }
 

@@ -76,7 +76,8 @@ namespace DirectoryDownload.Business
             { 
                 CenterBusiness business = new CenterBusiness();
                 JObject _joData = business.DownDictionay(joData);
-                if (JsonHelper.parseCenterJson(_joData, out errorMessage) == 0)
+                if (_joData["infcode"] == null) JsonHelper.parseBusinessJson(_joData, out errorMessage);
+                else if (JsonHelper.parseCenterJson(_joData, out errorMessage) == 0)
                 {
                     DataImoport dataImoport = new DataImoport();
                     JArray ja = JArray.Parse(JsonHelper.getJsonValue(_joData, "output.list"));
