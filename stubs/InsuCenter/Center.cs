@@ -111,6 +111,7 @@ class Center
                 var o = Order(Need(m, "input", "payOrdId", "payToken"));
                 if (S(m, "payToken") != o.token) throw new TradeError("payToken与订单不符");
                 var s = Compute(o.v, o.acct);
+                s.Remove("setl_id"); // the pre-settlement carries no settlement id
                 return MpReply(S(m, "payOrdId"), "1", s, "preSetl");
             }
             case "6301":

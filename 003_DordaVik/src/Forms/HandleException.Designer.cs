@@ -1,6 +1,7 @@
 using System.Drawing;
 using System.Windows.Forms;
 using DordaVik.Business;
+using DordaVik.FormSetter;
 using DordaVik.Helper;
 using Sunny.UI;
 
@@ -16,6 +17,7 @@ namespace DordaVik.Forms
         public HandleException()
         {
             InitializeComponent();
+            new GridViewSetter().SetHeaderTextOfSettlList(dgvSettlRecord);
         }
 
         protected override void Dispose(bool disposing)
@@ -137,6 +139,7 @@ namespace DordaVik.Forms
             Controls.Add(tabControl1);
             StartPosition = FormStartPosition.CenterParent;
             Text = "医保异常处理";
+            Load += new System.EventHandler(HandleException_Load);
             ((System.ComponentModel.ISupportInitialize)dgvSettlRecord).EndInit();
             ((System.ComponentModel.ISupportInitialize)dgvLog).EndInit();
             ((System.ComponentModel.ISupportInitialize)dgvOutPatReg).EndInit();

@@ -2,10 +2,8 @@ using Newtonsoft.Json.Linq;
 using DordaVik.Business;
 using DordaVik.Helper;
 using DordaVik.Variables;
-using Sunny.UI;
 using System;
 using System.Data;
-using System.Security.Cryptography;
 using System.Windows.Forms;
 
 namespace DordaVik.Forms
@@ -13,6 +11,29 @@ namespace DordaVik.Forms
     public partial class HandleException : Form
     {
         #region 交易撤销
+        private void HandleException_Load(object sender, EventArgs e)
+        {
+            querySettlement();
+        }
+
+        /// <summary>
+        /// 可撤销的结算记录：住院(AdmType 2)及移动支付(AdmType 3)的有效结算
+        /// </summary>
+        private void querySettlement()
+        {
+            JObject joSql = new JObject();
+            joSql.Add("sqlStr", "SELECT *, Adm_Dr AS AdmID, SettlementDateTime AS SettlementTime FROM BS_MedInsuSettlement WHERE Hospital_Dr = $hospitalDr AND AdmType IN (2, 3) AND ValidFlag = 1 AND BillType = 1 ORDER BY ID DESC");
+            joSql.Add("sqlParams", new JObject { { "$hospitalDr", Global.inf.hospitalDr } });
+            JObject joRtn = mIS.QuerySettlementInfo(joSql);
+            string errMsg;
+            if (JsonHelper.parseIrisRtnValue(joRtn, out errMsg) != 0)
+            {
+                MessageBox.Show("查询结算记录失败：" + errMsg);
+                return;
+            }
+            dgvSettlRecord.DataSource = joRtn["result"]["data"].ToObject(typeof(DataTable));
+        }
+
         private void btCancleSettl_Click(object sender, EventArgs e)
         {
             string rtnMsg;
@@ -31,7 +52,7 @@ namespace DordaVik.Forms
                 dynamic json = new JObject();
                 dynamic json1 = new JObject(), json2 = new JObject();
                 json1.admID = Global.pat.adm_Dr;
-                json2.payOrdId = Global.pat.settlID;
+                json2.payOrdId = table.Rows[rowIndex]["PayOrdID"].ToString();
                 json2.mdtrt_id = Global.pat.mdtrtID;
                 json["params"] = new JArray();
                 json["params"].Add(json1);
@@ -64,7 +85,7 @@ namespace DordaVik.Forms
                     MessageBox.Show("取消中心结算信息失败！" + rtnMsg);
                 }
             }
-            
+            querySettlement();
         }
         #endregion
         #region 根据日志冲正

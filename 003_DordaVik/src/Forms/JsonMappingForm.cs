@@ -409,7 +409,7 @@ namespace DordaVik.Forms
         {
             string txt = srcRoot + map.Source + separator + (destRoot) + map.Target;
 
-            if ("saveToExpand".Equals(map.Expression))
+            if ("SaveToExpand".Equals(map.Expression))
             {
                 txt += "(*)";
             }

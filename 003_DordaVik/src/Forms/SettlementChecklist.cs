@@ -39,7 +39,7 @@ namespace DordaVik.Forms
         {
             joParams.Add("$hospitalDr", Global.inf.hospitalDr);
             JObject joSql = new JObject();
-            joSql.Add("sqlStr", "SELECT * FROM BS_MedInsuSettlement WHERE Hospital_Dr = $hospitalDr" + condition + " ORDER BY ID DESC");
+            joSql.Add("sqlStr", "SELECT *, SettlementDateTime AS SettlementTime, Adm_Dr AS AdmID FROM BS_MedInsuSettlement WHERE Hospital_Dr = $hospitalDr" + condition + " ORDER BY ID DESC");
             joSql.Add("sqlParams", joParams);
             JObject joRtn = mIS.QuerySettlementInfo(joSql);
             string errMsg;

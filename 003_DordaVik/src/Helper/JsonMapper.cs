@@ -572,6 +572,7 @@ namespace DordaVik.Helper
             jsonConfig = JsonHelper.toJsonString(setting);
             if (!string.IsNullOrEmpty(jsonConfig) && !string.IsNullOrEmpty(configFile))
             {
+                Directory.CreateDirectory(Path.GetDirectoryName(configFile));
                 File.WriteAllText(configFile, jsonConfig);
             }
         }
