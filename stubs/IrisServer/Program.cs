@@ -24,6 +24,7 @@ static partial class Iris
         db.Open();
         Exec(File.ReadAllText(Path.Combine(AppContext.BaseDirectory, "seed.sql")));
         InitVisit();
+        InitBasicData();
         Console.WriteLine("Iris stand-in on http://127.0.0.1:" + port + "/");
         while (true)
         {
@@ -67,7 +68,7 @@ static partial class Iris
         ["09010006"] = r => Each(r, p => Exec("DELETE FROM interface WHERE ID = $id", ("$id", Str(p["ID"])))),
         ["09010034"] = r => CentreDirectory(r),
         ["09010042"] = r => CentreDirectory(r),
-        ["09010043"] = r => Page("SELECT ID, Type, Code, Name, PinyinSearchCode FROM insu_dict WHERE HospitalDr = $h AND InterfaceDr = $i"
+        ["09010043"] = r => Page("SELECT ID, Type, Code, Name, PinyinSearchCode, Type AS insuCode, Name AS descripts FROM insu_dict WHERE HospitalDr = $h AND InterfaceDr = $i"
             + " AND Code LIKE $c AND Name LIKE $n", "Type, Code", r, Filters(r)),
         ["09010035"] = r => Each(r, p => Save("insu_dir", p, "HospitalDr", "InterfaceDr", "HisType", "Code")),
         ["09010011"] = r => Each(r, p => Save("insu_dict", p, "HospitalDr", "InterfaceDr", "Type", "Code")),
@@ -105,7 +106,7 @@ static partial class Iris
     const string HisCols = "SELECT ID, itemCode, itemDesc, spec, itemUnitDesc, pprovalNo, manfDesc, itemPrice FROM his_item";
 
     // 09010042 / 09010034: centre catalogue of one type, filtered by Code and Name
-    static JsonNode CentreDirectory(JsonObject r) => Page("SELECT ID, Code, Name, ApprovalNO, DosageFormCode, DosageFormName, Specification,"
+    static JsonNode CentreDirectory(JsonObject r) => Page("SELECT ID, ID AS medInsuDirectoryID, Code, Name, ApprovalNO, DosageFormCode, DosageFormName, Specification,"
         + " UnitOfPackag, UnitOfValuation, ValidFlag, UseFlag, SpecialFlag, LimitFlag, LimitRange, VersionNO FROM insu_dir"
         + " WHERE HospitalDr = $h AND InterfaceDr = $i AND HisType = $t AND Code LIKE $c AND Name LIKE $n", "Code", r,
         [.. Filters(r), ("$t", Val(Pg(r)["hisType"]))]);
@@ -122,9 +123,9 @@ static partial class Iris
         {
             var rows = new JsonArray();
             foreach (var m in p["compareArr"]?.AsArray() ?? [])
-                foreach (var row in Rows(HisCols + " WHERE hospID = $h AND itemCode = $c", ("$h", Val(p["hospID"])), ("$c", Str(m["HisCode"]))))
+                foreach (var row in Rows("SELECT *, itemCode AS HisCode FROM (" + HisCols + " WHERE hospID = $h AND itemCode = $c)", ("$h", Val(p["hospID"])), ("$c", Str(m["HisCode"]))))
                     rows.Add(row.DeepClone());
-            return new JsonObject { ["TotalCount"] = p["TotalCount"]?.DeepClone(), ["Data"] = WithMapping(rows, Val(p["HospitalDr"]), Val(p["InterfaceDr"])) };
+            return new JsonObject { ["TotalCount"] = p["TotalCount"]?.DeepClone(), ["Data"] = WithMapping(rows, Val(p["HospitalDr"] ?? p["hospID"]), Val(p["InterfaceDr"] ?? p["interfaceDr"])) };
         }
         string sql = HisCols + " WHERE hospID = $h AND type = $t AND (itemCode LIKE $a OR itemDesc LIKE $a OR alias LIKE $a)";
         if (flag == "NoMaped")

@@ -57,7 +57,6 @@ namespace DordaVik.Forms
         private void Form1_Load(object sender, EventArgs e)
         {
             this.WindowState = FormWindowState.Maximized;
-            this.rbgDirecType.ValueChanged += new UIRadioButtonGroup.OnValueChanged(rbgDirecType_ValueChanged);
             LabExplain.Visible = false;
         }
         
@@ -300,6 +299,7 @@ namespace DordaVik.Forms
 
         private void pgDownload_PageChanged(object sender, object pagingSource, int pageIndex, int count)
         {
+            if (rbgDirecType.SelectedIndex > 13) TexDQYS.Text = pageIndex.ToString();
             queryHISInsuDirectory(this.rbgDirecType.SelectedIndex, pageIndex, count, this.dgvDirectoy, Global.inf.interfaceDr);
         }
 
@@ -317,12 +317,12 @@ namespace DordaVik.Forms
         }
 
         /// <summary>
-        /// Paging here always uses the current interface, not the regional one chosen in
-        /// btnQueryCenterDirectory_Click.
+        /// Paging uses the same interface as btnQueryCenterDirectory_Click: the regional one when set.
         /// </summary>
         private void pgCenterDirect_PageChanged(object sender, object pagingSource, int pageIndex, int count)
         {
-            queryHISInsuDirectory(this.rbgDirecType_C.SelectedIndex, pageIndex, count, this.dgvCenterDirectory, Global.inf.interfaceDr);
+            string interfaceDr_TY = JsonHelper.getDestValue(mIS.getInterface_TY(Global.inf.interfaceDr.ToString(), ""), "InsuCurrencyCataLogue");
+            queryHISInsuDirectory(this.rbgDirecType_C.SelectedIndex, pageIndex, count, this.dgvCenterDirectory, interfaceDr_TY != "" ? int.Parse(interfaceDr_TY) : Global.inf.interfaceDr);
         }
 
         
@@ -372,7 +372,7 @@ namespace DordaVik.Forms
 
         /// <summary>
         /// A double-click toggles the mapping based on the row's flag text. Other flag values do
-        /// nothing. Only the "all" view is reloaded afterwards, and it goes back to page 1 with 50
+        /// nothing. Only the "all" view is reloaded afterwards, on the page it showed, with 50
         /// rows.
         /// </summary>
         private void dgvHISDirectory_DoubleClick(object sender, EventArgs e)
@@ -390,7 +390,7 @@ namespace DordaVik.Forms
             if (rbAll.Checked)
             {
                 string errorMessage;
-                if (queryHISDirectory(1, 50, out errorMessage) != 0)
+                if (queryHISDirectory(currentPage, 50, out errorMessage) != 0)
                 {
                     MessageBox.Show(errorMessage);
                 }

@@ -429,15 +429,16 @@ namespace DordaVik.Forms
             else if (rbNoMaped.Checked) viewTypeTxt = "未对照";
             var date = DateTime.Now.ToString("yyyy-MM-dd");
             // The file name is built from the date, list type and filter, e.g.
-            // "D:\2024-05-20(药品)医保目录已对照信息.xls". The D drive must exist and be writable.
-            var fileName = "D:\\" + date + "("+fileNamePart+")医保目录"+viewTypeTxt+"信息.xls";
+            // "2024-05-20(药品)医保目录已对照信息.xls" in the user's documents folder.
+            var fileName = System.IO.Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.MyDocuments), date + "("+fileNamePart+")医保目录"+viewTypeTxt+"信息.xls");
             var pathName = ExportToExcel.DataTabletoExcel(dtExport, fileName);
             // An empty path from the exporter means failure. On success, the file is opened with
             // its default program.
             if (pathName != "")
             {
                 MessageBox.Show($"导出成功,文件保存路径：【" + pathName + "】");
-                System.Diagnostics.Process.Start(pathName);
+                if (Environment.OSVersion.Platform == PlatformID.Unix) System.Diagnostics.Process.Start("xdg-open", "\"" + pathName + "\"");
+                else System.Diagnostics.Process.Start(pathName);
             }
             else
             {

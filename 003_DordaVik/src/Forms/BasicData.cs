@@ -399,8 +399,8 @@ namespace DordaVik.Forms
            
                     break;
                 default:
-                    queryInsuDirectory(pageIndex, count, directoryType + 1, interfaceDr, serviceCode);
                     setHeaderTxt(directoryType, dgv);
+                    queryInsuDirectory(pageIndex, count, directoryType + 1, interfaceDr, serviceCode);
                     break;
             }
             // The width adaptation always targets dgvCenterDirectory, whichever grid was filled.
