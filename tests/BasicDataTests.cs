@@ -167,6 +167,7 @@ namespace Enterprise.Tests
             ChooseType(0);
             Run("btnDownload_Click");
             Assert.Equal("20240201001", Sql("SELECT MAX(VersionNO) AS v FROM insu_dir WHERE InterfaceDr = 1 AND HisType = 1")[0]["v"]);
+            Assert.Equal(73, F<UIPagination>("pgDownload").TotalCount);
 
             ChooseType(8);
             F<UITextBox>("tbDicType").Text = "gend";

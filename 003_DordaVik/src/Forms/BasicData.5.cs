@@ -118,7 +118,6 @@ namespace DordaVik.Forms
                         if (ret != 0)
                         {
                             MessageBox.Show("医保目录下载失败：" + errorMessage);
-                            return;
                         }
 
                     }
@@ -126,8 +125,8 @@ namespace DordaVik.Forms
                     break;
             }
 
-            // This runs only after a successful or skipped download, because every failure path
-            // returns early. It reloads page 1 of the selected type.
+            // This runs after a successful or skipped download, and after an automatic download,
+            // which ends where the centre has no newer version. It reloads page 1 of the selected type.
             btnQuery_Click(sender, e);
         }
 
