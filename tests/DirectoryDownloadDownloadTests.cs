@@ -2,6 +2,7 @@ using System;
 using System.Diagnostics;
 using System.IO;
 using System.Linq;
+using System.Net;
 using System.Net.Sockets;
 using System.Reflection;
 using System.Threading;
@@ -12,18 +13,24 @@ using Xunit;
 
 namespace Enterprise.Tests
 {
-    // An Iris stand-in of the tests' own on 127.0.0.1:18180, so that the imported rows leave the shared one's seed alone.
+    // An Iris stand-in of the tests' own on a free port of 127.0.0.1, so that the imported rows leave the shared one's seed alone.
     public class PrivateIris : IDisposable
     {
-        public const string Url = "http://127.0.0.1:18180";
+        public readonly string Url;
         private readonly Process process;
 
         public PrivateIris()
         {
+            var free = new TcpListener(IPAddress.Loopback, 0);
+            free.Start();
+            int port = ((IPEndPoint)free.LocalEndpoint).Port;
+            free.Stop();
+            Url = "http://127.0.0.1:" + port;
             string dll = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "../../../../stubs/IrisServer/bin/Release/net10.0/IrisServer.dll");
-            process = Process.Start(new ProcessStartInfo("dotnet", "\"" + dll + "\" 18180") { UseShellExecute = false, RedirectStandardOutput = true });
+            process = Process.Start(new ProcessStartInfo("dotnet", "\"" + dll + "\" " + port) { UseShellExecute = false, RedirectStandardOutput = true });
+            process.BeginOutputReadLine();
             for (int i = 0; i < 100; i++, Thread.Sleep(200))
-                try { using (new TcpClient("127.0.0.1", 18180)) return; } catch (SocketException) { }
+                try { using (new TcpClient("127.0.0.1", port)) return; } catch (SocketException) { }
         }
 
         public void Dispose()
@@ -42,9 +49,9 @@ namespace Enterprise.Tests
         {
             Environment.CurrentDirectory = GlobalVariables.currentDirectory = Path.GetDirectoryName(typeof(Form1).Assembly.Location);
             form = new Form1();
+            GlobalVariables.irisServiceIP = GlobalVariables.hisIrisServiceIP = GlobalVariables.insuIrisServiceIP = iris.Url;
             form.Show();
             Application.DoEvents();
-            GlobalVariables.irisServiceIP = GlobalVariables.hisIrisServiceIP = GlobalVariables.insuIrisServiceIP = PrivateIris.Url;
             F<TabControl>("tabControl1").SelectedIndex = 1;
         }
 
