@@ -248,6 +248,8 @@ namespace Enterprise.Tests
             Assert.False(grid.ReadOnly);
 
             Call("btnInterfaceAdd_Click", null, EventArgs.Empty);
+            grid.CurrentCell = grid.Rows[grid.Rows.Count - 1].Cells["HospitalDr"]; // the hospital is picked in its combo cell
+            grid.BeginEdit(true);
             var dt = (DataTable)grid.DataSource;
             DataRow added = dt.Rows[dt.Rows.Count - 1];
             added["HospitalDr"] = 50L;

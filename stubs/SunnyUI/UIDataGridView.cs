@@ -10,5 +10,11 @@ namespace Sunny.UI
         {
             get { return SelectedRows.Count > 0 ? SelectedRows[0].Index : CurrentRow?.Index ?? -1; }
         }
+
+        /// <summary>Mono's grid, clearing its columns, leaves a cell whose row or column it has already dropped.</summary>
+        protected override void OnCellLeave(DataGridViewCellEventArgs e)
+        {
+            if (e.RowIndex < Rows.Count && e.ColumnIndex < Columns.Count) base.OnCellLeave(e);
+        }
     }
 }
