@@ -18,23 +18,7 @@ namespace DordaVik.Business
 
         private int invokeInsu(string code, JObject joPar, string serviceDesc, out string outParam)
         {
-            try
-            {
-                string errMsg = "";
-                JObject joOutput = invoker.invokeInsuService(JsonHelper.setIrisInpar(code, joPar).ToString(), serviceDesc);
-                if (JsonHelper.parseIrisRtnValue(joOutput, out errMsg) != 0)
-                {
-                    outParam = serviceDesc + "失败：" + errMsg;
-                    return -1;
-                }
-                outParam = joOutput.ToString();
-                return 0;
-            }
-            catch (Exception ex)
-            {
-                outParam = serviceDesc + "异常：" + ex.Message;
-                return -1;
-            }
+            return HisIrisServices.invokeIris(invoker.invokeInsuService, code, joPar, serviceDesc, out outParam);
         }
 
         /// <summary>

@@ -28,10 +28,18 @@ namespace DordaVik.Business
 
         private int invokeHIS(string code, JObject joPar, string serviceDesc, out string outParam)
         {
+            return invokeIris(invoker.invokeHISService, code, joPar, serviceDesc, out outParam);
+        }
+
+        /// <summary>
+        /// Posts the code through send ([HIS] or [INSU]); 0 with the reply JSON in outParam, or -1 with the error text.
+        /// </summary>
+        internal static int invokeIris(Func<string, string, JObject> send, string code, JObject joPar, string serviceDesc, out string outParam)
+        {
             try
             {
                 string errMsg = "";
-                JObject joOutput = invoker.invokeHISService(JsonHelper.setIrisInpar(code, joPar).ToString(), serviceDesc);
+                JObject joOutput = send(JsonHelper.setIrisInpar(code, joPar).ToString(), serviceDesc);
                 if (JsonHelper.parseIrisRtnValue(joOutput, out errMsg) != 0)
                 {
                     outParam = serviceDesc + "失败：" + errMsg;
