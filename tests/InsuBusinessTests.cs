@@ -193,6 +193,7 @@ namespace Enterprise.Tests
         {
             JObject rtn = Call(ib.Settlement, Sample("Settlement-Z4", Fees(Register())));
             Assert.True((int)rtn["errorCode"] == 0, rtn.ToString());
+            Assert.Equal("J18.900", (string)rtn["DischargeRegister"]["diseinfo"].Single()["diag_code"]);
             Assert.NotEqual("", (string)Sql($"SELECT preSettleInfo FROM his_adm WHERE admID = {adm}")[0]["preSettleInfo"]);
         }
 
@@ -213,20 +214,27 @@ namespace Enterprise.Tests
             Assert.Empty(Sql($"SELECT * FROM his_settle WHERE admID = {adm} AND ValidFlag = 1"));
         }
 
-        // the outpatient visit charged by Settlement M5: card, registration, fees, pre-settlement, settlement
-        private JObject Charge()
+        // the outpatient visit (a copy of seed visit `from`) charged by Settlement M5: card, registration, fees,
+        // pre-settlement, settlement
+        private JObject Charge(int from = 1001, string card = "03")
         {
-            NewVisit(1001);
-            JObject rtn = Call(ib.Settlement, Sample("Settlement-M5"), Card("03"));
+            NewVisit(from);
+            JObject rtn = Call(ib.Settlement, Sample("Settlement-M5"), Card(card));
             Ok(rtn, "结算成功");
             return rtn;
         }
 
-        [Fact]
-        public void SettlementM5ChargesTheOutpatientVisit()
+        [Theory]
+        [InlineData(1001, "03", "张三")]
+        [InlineData(1003, "01", "李四")]
+        public void SettlementM5ChargesTheOutpatientVisit(int from, string card, string person)
         {
-            Charge();
-            Assert.Single(Sql($"SELECT * FROM BS_MedInsuSettlement WHERE Adm_Dr = {adm} AND ValidFlag = 1 AND BillType = 1"));
+            if (from == 1003) // 李四 shows his e-voucher
+                File.WriteAllText(Environment.GetEnvironmentVariable("CARD_FILE"), "name=李四\ncertno=110101198505052345\nid_type=01\nec_token=110100ecL4\n");
+            Charge(from, card);
+            JObject setl = (JObject)Assert.Single(Sql($"SELECT * FROM BS_MedInsuSettlement WHERE Adm_Dr = {adm} AND ValidFlag = 1 AND BillType = 1"));
+            Assert.Equal(person, (string)setl["PatientName"]);
+            Assert.Equal(card, (string)setl["MdtrtCertType"]);
             Assert.Single(Sql($"SELECT * FROM his_settle WHERE admID = {adm} AND ValidFlag = 1"));
         }
 

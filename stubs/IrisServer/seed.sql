@@ -54,7 +54,8 @@ INSERT INTO insu_dir (HospitalDr, InterfaceDr, HisType, HisTypeName, Code, Name,
 SELECT 50, 1, 2 + (i - 1) / 5, '', printf('T%d%06d', 2 + (i - 1) / 5, i), printf('中心目录%d-%04d', 2 + (i - 1) / 5, i), '次',
   '20240101' FROM n;
 INSERT INTO insu_dict (HospitalDr, InterfaceDr, Type, Code, Name, PinyinSearchCode) VALUES
-  (50, 1, 'psn_type', '11', '在职', 'ZZ'), (50, 1, 'psn_type', '21', '退休', 'TX'), (50, 1, 'insutype', '310', '职工基本医疗保险', 'ZGJBYLBX');
+  (50, 1, 'psn_type', '11', '在职', 'ZZ'), (50, 1, 'psn_type', '21', '退休', 'TX'), (50, 1, 'insutype', '310', '职工基本医疗保险', 'ZGJBYLBX'),
+  (50, 1, 'insutype', '390', '城乡居民基本医疗保险', 'CXJMJBYLBX');
 INSERT INTO insu_dir (HospitalDr, InterfaceDr, HisType, HisTypeName, Code, Name, UnitOfValuation, VersionNO) VALUES
   (50, 2, 1, '药品', 'SA00000001', '省目录药品0001', '片', '20240101'), (50, 2, 1, '药品', 'SA00000002', '省目录药品0002', '片', '20240101'),
   (50, 2, 1, '药品', 'SA00000003', '省目录药品0003', '片', '20240101');

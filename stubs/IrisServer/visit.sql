@@ -71,6 +71,7 @@ INSERT INTO his_diag (admID, diag_type, diag_srt_no, diag_code, diag_name, diag_
   (1002, '1', 1, 'J18.900', '肺炎', 'B01', 'D002', '赵医生', '2026-12-10 09:10:00', 'ADD', '1'),
   (1002, '2', 2, 'I10.x00', '高血压', 'B01', 'D002', '赵医生', '2026-12-10 09:10:00', 'ADD', '0'),
   (1002, '1', 1, 'J18.900', '肺炎', 'B01', 'D002', '赵医生', '2026-12-10 09:05:00', 'OPD', '1'),
+  (1002, '1', 1, 'J18.900', '肺炎', 'B01', 'D002', '赵医生', '2026-12-18 10:00:00', 'DIS', '1'),
   (1003, '1', 1, 'S60.000', '手指挫伤', 'A02', 'D003', '孙医生', '2026-12-18 09:20:00', 'OPD', '1');
 INSERT INTO his_fee (admID, feedetl_sn, rxno, itemCode, itemDesc, spec, cnt, pric, fee_ocur_time, bilg_dept_codg, bilg_dept_name,
   bilg_dr_codg, bilg_dr_name) VALUES

@@ -204,8 +204,19 @@ namespace DordaVik.Business
         public int tradeEcToken(out string outParam)
         {
             outParam = "";
-            // Returns the reader's code unchanged; callers treat nonzero as failure.
+            // A reader failure or a reply whose code is not "0" fails the read; else the e-voucher's person is taken.
             int nCode = DordaVik.Common.ECTokenReader.ECQuery("1",out outParam);
+            if (nCode != 0) return nCode;
+            JObject joRtn = JObject.Parse(outParam);
+            if (JsonHelper.getDestValue(joRtn, "code") != "0")
+            {
+                outParam = JsonHelper.getDestValue(joRtn, "message");
+                return -1;
+            }
+            DordaVik.Variables.Global.pat.mdtrtcertNO = JsonHelper.getDestValue(joRtn, "data.ecToken");
+            DordaVik.Variables.Global.pat.name = JsonHelper.getDestValue(joRtn, "data.userName");
+            DordaVik.Variables.Global.pat.certType = JsonHelper.getDestValue(joRtn, "data.idType");
+            DordaVik.Variables.Global.pat.certNO = JsonHelper.getDestValue(joRtn, "data.idNo");
             return nCode;
         }
     }
