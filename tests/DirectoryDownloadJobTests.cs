@@ -250,9 +250,11 @@ namespace Enterprise.Tests
             Call("btnInterfaceAdd_Click", null, EventArgs.Empty);
             grid.CurrentCell = grid.Rows[grid.Rows.Count - 1].Cells["HospitalDr"]; // the hospital is picked in its combo cell
             grid.BeginEdit(true);
+            var combo = (ComboBox)grid.EditingControl;
+            combo.SelectedIndex = combo.FindStringExact("示例医院");
+            grid.CurrentCell = grid.Rows[grid.Rows.Count - 1].Cells["InterfaceNO"];
             var dt = (DataTable)grid.DataSource;
             DataRow added = dt.Rows[dt.Rows.Count - 1];
-            added["HospitalDr"] = 50L;
             added["InterfaceNO"] = "T";
             added["InterfaceName"] = "测试接口";
             dt.Rows[0]["AreaCode"] = "510199";
@@ -261,6 +263,8 @@ namespace Enterprise.Tests
             Assert.Equal(3, stored.Count);
             Assert.Equal("510199", (string)stored[0]["AreaCode"]);
             Assert.Equal("测试接口", (string)stored[2]["InterfaceName"]);
+            Assert.Equal(50, (int)stored[2]["HospitalDr"]);
+            Assert.Equal("示例医院", grid.Rows[2].Cells["HospitalDr"].FormattedValue);
 
             dt = (DataTable)grid.DataSource;
             Assert.Equal((long)stored[2]["ID"], dt.Rows[2]["ID"]);

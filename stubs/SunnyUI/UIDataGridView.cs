@@ -1,4 +1,6 @@
 // Stand-in for Sunny.UI.UIDataGridView (SunnyUI library): the WinForms DataGridView.
+using System;
+using System.ComponentModel;
 using System.Windows.Forms;
 
 namespace Sunny.UI
@@ -15,6 +17,47 @@ namespace Sunny.UI
         protected override void OnCellLeave(DataGridViewCellEventArgs e)
         {
             if (e.RowIndex < Rows.Count && e.ColumnIndex < Columns.Count) base.OnCellLeave(e);
+        }
+
+        /// <summary>Mono's combo cells over a DataSource neither show the DisplayMember nor store the ValueMember of
+        /// the item picked: such columns get a cell that does both.</summary>
+        protected override void OnColumnAdded(DataGridViewColumnEventArgs e)
+        {
+            var column = e.Column as DataGridViewComboBoxColumn;
+            if (column != null && column.DataSource != null && !(column.CellTemplate is LookupCell))
+                column.CellTemplate = new LookupCell { DataSource = column.DataSource, DisplayMember = column.DisplayMember, ValueMember = column.ValueMember };
+            base.OnColumnAdded(e);
+        }
+
+        private class LookupCell : DataGridViewComboBoxCell
+        {
+            // the `to` member of the item whose `from` member equals value, or null
+            private object Lookup(string from, object value, string to)
+            {
+                foreach (object item in Items)
+                {
+                    PropertyDescriptorCollection members = TypeDescriptor.GetProperties(item);
+                    if (Equals(members[from]?.GetValue(item)?.ToString(), value?.ToString())) return members[to]?.GetValue(item);
+                }
+                return null;
+            }
+
+            public override void InitializeEditingControl(int rowIndex, object initialFormattedValue, DataGridViewCellStyle dataGridViewCellStyle)
+            {
+                base.InitializeEditingControl(rowIndex, initialFormattedValue, dataGridViewCellStyle);
+                var combo = (ComboBox)DataGridView.EditingControl;
+                combo.SelectedIndex = combo.FindStringExact(initialFormattedValue?.ToString());
+            }
+
+            public override object ParseFormattedValue(object formattedValue, DataGridViewCellStyle cellStyle, TypeConverter formattedValueTypeConverter, TypeConverter valueTypeConverter)
+            {
+                return Lookup(DisplayMember, formattedValue, ValueMember) ?? DBNull.Value;
+            }
+
+            protected override object GetFormattedValue(object value, int rowIndex, ref DataGridViewCellStyle cellStyle, TypeConverter valueTypeConverter, TypeConverter formattedValueTypeConverter, DataGridViewDataErrorContexts context)
+            {
+                return Lookup(ValueMember, value, DisplayMember) ?? "";
+            }
         }
     }
 }
