@@ -20,13 +20,12 @@ namespace Enterprise.Tests
     [Collection("DordaVik")]
     public class BasicDataTests : IDisposable
     {
-        private static readonly string Iris = "http://127.0.0.1:" + (Environment.GetEnvironmentVariable("IRIS_PORT") ?? "18080");
         private readonly BasicData form;
         private readonly List<string> said = new List<string>();
 
         public BasicDataTests()
         {
-            Global.hisConfig.ip = Global.insuConfig.ip = Iris;
+            Global.hisConfig.ip = Global.insuConfig.ip = "http://127.0.0.1:18080";
             Global.hisConfig.url = "his";
             Global.insuConfig.url = "insu";
             Global.curEvt.path = Path.GetTempPath();
@@ -89,9 +88,11 @@ namespace Enterprise.Tests
 
         private void Page(string pager, int page, int size) => Run(pager + "_PageChanged", null, null, null, page, size);
 
-        private static JArray Sql(string sql) => (JArray)new InvokeHelper().invokeInsuService(new JObject
+        // runs sql on the Iris stand-in's store, $his and $code standing for the values given
+        private static JArray Sql(string sql, string his = null, string code = null) => (JArray)new InvokeHelper().invokeInsuService(new JObject
         {
-            ["code"] = "09010062", ["params"] = new JArray(new JObject { ["sqlStr"] = sql })
+            ["code"] = "09010099",
+            ["params"] = new JArray(new JObject { ["sqlStr"] = sql, ["sqlParams"] = new JObject { ["$his"] = his, ["$code"] = code } })
         }.ToString(), "test")["result"]["data"];
 
         private void ChooseType(int index)
@@ -103,16 +104,16 @@ namespace Enterprise.Tests
         // HIS item `his` mapped to centre item `code` (kept in the platform's catalogue too), shown in the mapped view
         private void Mapped(string his, string code)
         {
-            Sql($"DELETE FROM dir_map WHERE HISCode = '{his}'; INSERT INTO dir_map (HospitalDr, InterfaceDr, HISCode, HISName, HisType, InsuCode, InsuName)"
-                + $" VALUES (50, 1, '{his}', '', 1, '{code}', ''); INSERT INTO insu_dir (HospitalDr, InterfaceDr, HisType, Code, Name)"
-                + $" SELECT 50, 1, 1, '{code}', '' WHERE NOT EXISTS (SELECT 1 FROM insu_dir WHERE InterfaceDr = 1 AND HisType = 1 AND Code = '{code}')");
+            Sql("DELETE FROM dir_map WHERE HISCode = $his; INSERT INTO dir_map (HospitalDr, InterfaceDr, HISCode, HISName, HisType, InsuCode, InsuName)"
+                + " VALUES (50, 1, $his, '', 1, $code, ''); INSERT INTO insu_dir (HospitalDr, InterfaceDr, HisType, Code, Name)"
+                + " SELECT 50, 1, 1, $code, '' WHERE NOT EXISTS (SELECT 1 FROM insu_dir WHERE InterfaceDr = 1 AND HisType = 1 AND Code = $code)", his, code);
             F<TabControl>("tabControl1").SelectedIndex = 1;
             F<UIRadioButton>("rbMaped").Checked = true;
             F<UITextBox>("tbHISDirectoryFilter").Text = his;
             Run("btnQueryHISDirectory_Click");
         }
 
-        private string MapState(string his) => Sql($"SELECT State FROM dir_map WHERE HISCode = '{his}'")[0]["State"].ToString();
+        private string MapState(string his) => Sql("SELECT State FROM dir_map WHERE HISCode = $his", his)[0]["State"].ToString();
 
         [Fact]
         public void ChoosingACatalogueTypeShowsItsPanelsAndHeaders()

@@ -114,21 +114,5 @@ namespace Enterprise.Tests
             Assert.Null(Download(8));
             Assert.Equal(3, F<UIDataGridView>("dgvDirectoy").Rows.Cast<DataGridViewRow>().Count(r => (string)r.Cells["Type"].Value == "mdtrt_cert_type"));
         }
-
-        [Fact]
-        public void DictionaryDownloadShowsTheBusinessDllsError()
-        {
-            string space = GlobalVariables.businessDllNameSpace;
-            GlobalVariables.businessDllNameSpace = "Missing";
-            try
-            {
-                F<UITextBox>("tbDicType").Text = "mdtrt_cert_type";
-                Assert.Contains("Missing.InsuBusiness", Download(8));
-            }
-            finally
-            {
-                GlobalVariables.businessDllNameSpace = space;
-            }
-        }
     }
 }

@@ -11,6 +11,8 @@ using Newtonsoft.Json.Linq;
 using Sunny.UI;
 using Xunit;
 
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
 namespace Enterprise.Tests
 {
     // DirectoryDownload's query, mapping and settings jobs through Form1, against the Iris stand-in on 127.0.0.1:18080.

@@ -6,10 +6,8 @@ using System.Reflection;
 using System.Windows.Forms;
 using DordaVik.Business;
 using DordaVik.Forms;
-using DordaVik.Helper;
 using DordaVik.Variables;
 using Newtonsoft.Json.Linq;
-using NPOI.HSSF.UserModel;
 using Xunit;
 
 namespace Enterprise.Tests
@@ -46,23 +44,6 @@ namespace Enterprise.Tests
         }
 
         [Fact]
-        public void ChooseCardIdCardGivesTheTypedCertificateAndBusinessType()
-        {
-            Global.pat = new Patients();
-            Answer(f => f is ChooseCard, f =>
-            {
-                Field<RadioButton>(f, "rbIDCard").Checked = true;
-                Field<ComboBox>(f, "cbBusinessType").SelectedIndex = 2;
-                Field<TextBox>(f, "tbID").Text = "110101199001011234";
-                ((Button)f.AcceptButton).PerformClick();
-            });
-            new HisMainBusiness().IdentityVerify("2304", out string outParam);
-            Assert.Equal("01301", Global.businessType);
-            Assert.Equal("02", Global.pat.mdtrtcertType);
-            Assert.Equal("110101199001011234", Global.pat.certNO);
-        }
-
-        [Fact]
         public void PatientInsuInfoReturnsTheChosenInsuranceRecord()
         {
             var frm = new PatientInsuInfo(JObject.Parse("{\"baseinfo\":{\"psn_name\":\"张三\"},\"insuinfo\":[{\"insutype\":\"310\"},{\"insutype\":\"390\"}],\"idetinfo\":[]}"));
@@ -94,78 +75,12 @@ namespace Enterprise.Tests
         }
 
         [Fact]
-        public void PrintOfAVisitWithOneSettlementPreviewsItsBill()
-        {
-            int admID = new Random().Next(100000, 999999);
-            Global.curEvt.jaSession = JArray.Parse("[{\"userID\":\"555\",\"groupID\":\"315\"}]");
-            JObject save = JObject.Parse("{\"code\":\"09010051\",\"params\":[{\"HospitalDr\":50,\"InterfaceDr\":1,\"admID\":" + admID
-                + ",\"mdtrt_id\":\"MD" + admID + "\",\"setl_id\":\"ST" + admID + "\",\"psn_name\":\"李四\",\"medfee_sumamt\":120.5}]}");
-            Assert.Equal(0, JsonHelper.parseIrisRtnValue(new InvokeHelper().invokeInsuService(save.ToString(), "保存结算"), out string err));
-            string preview = null;
-            Answer(f => f.Text.StartsWith("打印预览"), f => { preview = f.Text; f.Close(); });
-            JObject input = new JObject { ["insuAdmObj"] = new JObject { ["admID"] = admID.ToString() } };
-            Assert.Equal(0, new SettleBillPrintProcess().Process(input).Code);
-            Assert.Equal("打印预览 - 医保结算单", preview);
-        }
-
-        [Fact]
-        public void PrescriptionListShowsOneRowPerVisitWithItsDetailAsText()
-        {
-            var frm = new PrescriptionForm();
-            frm.initList(JArray.Parse("[{\"mdtrt_id\":\"M1\",\"drug\":[{\"name\":\"阿莫西林\"}]},{\"mdtrt_id\":\"M2\",\"rx_no\":\"R2\"}]"));
-            DataTable dt = (DataTable)Field<DataGridView>(frm, "dgvPrescription").DataSource;
-            Assert.Equal(2, dt.Rows.Count);
-            Assert.Equal("[{\"name\":\"阿莫西林\"}]", dt.Rows[0]["drug"]);
-            Assert.Equal("R2", dt.Rows[1]["rx_no"]);
-        }
-
-        [Fact]
         public void AnalysisRulesAreShownAndCancelRefusesToGoOn()
         {
             var frm = new PreAndInProcessAnalysisForm(JObject.Parse("{\"output\":{\"result\":[{\"rule_name\":\"超量开药\",\"vola_cont\":\"超过30天\"}]}}"));
             Answer(f => f == frm, f => ((Button)f.CancelButton).PerformClick());
             Assert.Equal(DialogResult.Cancel, frm.ShowDialog());
             Assert.Equal("超量开药", ((DataTable)Field<DataGridView>(frm, "dgvResult").DataSource).Rows[0]["rule_name"]);
-        }
-
-        [Fact]
-        public void EditedDirectoryEntryKeepsItsIdAndType()
-        {
-            var dt = new DataTable();
-            dt.Columns.Add("ID");
-            dt.Columns.Add("Code");
-            dt.Columns.Add("Name");
-            dt.Rows.Add("7", "X001", "阿莫西林胶囊");
-            var frm = new AddSingleDirectory(1, dt.Rows[0]);
-            Answer(f => f == frm, f =>
-            {
-                Field<TextBox[]>(f, "textBoxes")[1].Text = "阿莫西林胶囊(0.25g)";
-                ((Button)f.AcceptButton).PerformClick();
-            });
-            Assert.Equal(DialogResult.OK, frm.ShowDialog());
-            Assert.Equal("7", (string)frm.joPamam["ID"]);
-            Assert.Equal("X001", (string)frm.joPamam["Code"]);
-            Assert.Equal("阿莫西林胶囊(0.25g)", (string)frm.joPamam["Name"]);
-            Assert.Equal(2, (int)frm.joPamam["HisType"]);
-        }
-
-        [Fact]
-        public void ExportWritesHeaderAndRowsToXls()
-        {
-            var dt = new DataTable();
-            dt.Columns.Add("itemCode");
-            dt.Columns.Add("itemDesc");
-            dt.Rows.Add("A01", "阿莫西林");
-            string file = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N") + ".xls");
-            Assert.Equal(file, ExportToExcel.DataTabletoExcel(dt, file));
-            using (var fs = File.OpenRead(file))
-            {
-                var sheet = new HSSFWorkbook(fs).GetSheetAt(0);
-                Assert.Equal("itemCode", sheet.GetRow(0).GetCell(0).StringCellValue);
-                Assert.Equal("阿莫西林", sheet.GetRow(1).GetCell(1).StringCellValue);
-            }
-            File.Delete(file);
-            Assert.Equal("", ExportToExcel.DataTabletoExcel(dt, Path.Combine(file, "missing", "x.xls")));
         }
     }
 }

@@ -43,15 +43,17 @@ namespace Enterprise.Tests
         {
             string sql = "";
             foreach (var t in new[] { "his_adm", "his_diag", "his_fee" })
-                sql += $"CREATE TEMP TABLE t AS SELECT * FROM {t} WHERE admID = {from}; UPDATE t SET admID = {adm}"
-                    + (t == "his_adm" ? $", billID = 'B{adm}'" : ", ID = NULL") + (t == "his_fee" ? $", feedetl_sn = '{adm}' || substr(feedetl_sn, 5)" : "")
+                sql += $"CREATE TEMP TABLE t AS SELECT * FROM {t} WHERE admID = $v; UPDATE t SET admID = $adm"
+                    + (t == "his_adm" ? ", billID = 'B' || $adm" : ", ID = NULL") + (t == "his_fee" ? ", feedetl_sn = $adm || substr(feedetl_sn, 5)" : "")
                     + $"; INSERT INTO {t} SELECT * FROM t; DROP TABLE t; ";
-            Sql(sql);
+            Sql(sql, from);
         }
 
-        private static JArray Sql(string sql) => (JArray)new InvokeHelper().invokeInsuService(new JObject
+        // runs sql on the Iris stand-in's store, $adm standing for this test's admID and $v for value
+        private JArray Sql(string sql, object value = null) => (JArray)new InvokeHelper().invokeInsuService(new JObject
         {
-            ["code"] = "09010062", ["params"] = new JArray(new JObject { ["sqlStr"] = sql })
+            ["code"] = "09010099",
+            ["params"] = new JArray(new JObject { ["sqlStr"] = sql, ["sqlParams"] = new JObject { ["$adm"] = adm, ["$v"] = new JValue(value) } })
         }.ToString(), "test")["result"]["data"];
 
         // calls the job while a timer answers each dialog: `pick` may set the dialog up, then its OK / Yes is pressed
@@ -99,7 +101,7 @@ namespace Enterprise.Tests
             JObject first = JObject.Parse(ib.Init(input.ToString()));
             Assert.Equal("签到成功", (string)first["errorMessage"]);
             string signNo = (string)first["result"]["output"]["signinoutb"]["sign_no"];
-            Assert.Single(Sql($"SELECT * FROM BS_MedInsuSignRecord WHERE SignNO = '{signNo}'"));
+            Assert.Single(Sql("SELECT * FROM BS_MedInsuSignRecord WHERE SignNO = $v", signNo));
             Assert.Equal("初始化成功！", (string)JObject.Parse(ib.Init(input.ToString()))["errorMessage"]);
         }
 
@@ -122,14 +124,14 @@ namespace Enterprise.Tests
             NewVisit(1002);
             JObject rtn = Call(ib.Register, Sample("Register-Z2"));
             Assert.True((int)rtn["errorCode"] == 0, rtn.ToString());
-            return (string)Sql($"SELECT mdtrt_id FROM his_adm WHERE admID = {adm} AND RegState = 1")[0]["mdtrt_id"];
+            return (string)Sql("SELECT mdtrt_id FROM his_adm WHERE admID = $adm AND RegState = 1")[0]["mdtrt_id"];
         }
 
         [Fact]
         public void RegisterZ2RegistersTheInpatientVisit()
         {
             string mdtrtId = Register();
-            Assert.Single(Sql($"SELECT * FROM BS_MedInsuRegisterInfo WHERE Adm_Dr = {adm} AND InsuRegID = '{mdtrtId}' AND ValidFlag = 1"));
+            Assert.Single(Sql("SELECT * FROM BS_MedInsuRegisterInfo WHERE Adm_Dr = $adm AND InsuRegID = $v AND ValidFlag = 1", mdtrtId));
         }
 
         // a sample for the test's registered visit
@@ -152,15 +154,15 @@ namespace Enterprise.Tests
         private string Settle(string mdtrtId)
         {
             Ok(Call(ib.Settlement, Sample("Settlement-Z5", Fees(mdtrtId))), "结算成功");
-            return (string)Sql($"SELECT SettlementID FROM BS_MedInsuSettlement WHERE Adm_Dr = {adm} AND ValidFlag = 1 AND BillType = 1")[0]["SettlementID"];
+            return (string)Sql("SELECT SettlementID FROM BS_MedInsuSettlement WHERE Adm_Dr = $adm AND ValidFlag = 1 AND BillType = 1")[0]["SettlementID"];
         }
 
         [Fact]
         public void RegisterZ2CCancelsTheRegistration()
         {
             Ok(Call(ib.Register, Sample("Register-Z2C", Register())), "取消医保登记成功");
-            Assert.Empty(Sql($"SELECT * FROM his_adm WHERE admID = {adm} AND RegState = 1"));
-            Assert.Empty(Sql($"SELECT * FROM BS_MedInsuRegisterInfo WHERE Adm_Dr = {adm} AND ValidFlag = 1"));
+            Assert.Empty(Sql("SELECT * FROM his_adm WHERE admID = $adm AND RegState = 1"));
+            Assert.Empty(Sql("SELECT * FROM BS_MedInsuRegisterInfo WHERE Adm_Dr = $adm AND ValidFlag = 1"));
         }
 
         [Fact]
@@ -178,14 +180,14 @@ namespace Enterprise.Tests
         public void FeeUploadZ3UploadsTheVisitsFees()
         {
             Fees(Register());
-            Assert.Equal(3, Sql($"SELECT * FROM BS_MedInsuFee WHERE Adm_Dr = {adm}").Count);
+            Assert.Equal(3, Sql("SELECT * FROM BS_MedInsuFee WHERE Adm_Dr = $adm").Count);
         }
 
         [Fact]
         public void FeeUploadZ3CCancelsTheFees()
         {
             Ok(Call(ib.FeeUpload, Sample("FeeUpload-Z3C", Fees(Register()))), "住院费用明细取消成功");
-            Assert.Empty(Sql($"SELECT * FROM BS_MedInsuFee WHERE Adm_Dr = {adm}"));
+            Assert.Empty(Sql("SELECT * FROM BS_MedInsuFee WHERE Adm_Dr = $adm"));
         }
 
         [Fact]
@@ -194,15 +196,15 @@ namespace Enterprise.Tests
             JObject rtn = Call(ib.Settlement, Sample("Settlement-Z4", Fees(Register())));
             Assert.True((int)rtn["errorCode"] == 0, rtn.ToString());
             Assert.Equal("J18.900", (string)rtn["DischargeRegister"]["diseinfo"].Single()["diag_code"]);
-            Assert.NotEqual("", (string)Sql($"SELECT preSettleInfo FROM his_adm WHERE admID = {adm}")[0]["preSettleInfo"]);
+            Assert.NotEqual("", (string)Sql("SELECT preSettleInfo FROM his_adm WHERE admID = $adm")[0]["preSettleInfo"]);
         }
 
         [Fact]
         public void SettlementZ5SettlesTheInpatientVisit()
         {
             string setlId = Settle(Register());
-            Assert.Single(Sql($"SELECT * FROM his_settle WHERE admID = {adm} AND ValidFlag = 1"));
-            Assert.NotEmpty(Sql($"SELECT * FROM BS_MedInsuSettlementDetail WHERE SettlementID = '{setlId}'"));
+            Assert.Single(Sql("SELECT * FROM his_settle WHERE admID = $adm AND ValidFlag = 1"));
+            Assert.NotEmpty(Sql("SELECT * FROM BS_MedInsuSettlementDetail WHERE SettlementID = $v", setlId));
         }
 
         [Fact]
@@ -210,8 +212,8 @@ namespace Enterprise.Tests
         {
             string mdtrtId = Register();
             Ok(Call(ib.Settlement, Sample("Settlement-Z5C", mdtrtId, Settle(mdtrtId))), "取消结算成功");
-            Assert.Empty(Sql($"SELECT * FROM BS_MedInsuSettlement WHERE Adm_Dr = {adm} AND ValidFlag = 1"));
-            Assert.Empty(Sql($"SELECT * FROM his_settle WHERE admID = {adm} AND ValidFlag = 1"));
+            Assert.Empty(Sql("SELECT * FROM BS_MedInsuSettlement WHERE Adm_Dr = $adm AND ValidFlag = 1"));
+            Assert.Empty(Sql("SELECT * FROM his_settle WHERE admID = $adm AND ValidFlag = 1"));
         }
 
         // the outpatient visit (a copy of seed visit `from`) charged by Settlement M5: card, registration, fees,
@@ -232,27 +234,29 @@ namespace Enterprise.Tests
             if (from == 1003) // 李四 shows his e-voucher
                 File.WriteAllText(Environment.GetEnvironmentVariable("CARD_FILE"), "name=李四\ncertno=110101198505052345\nid_type=01\nec_token=110100ecL4\n");
             Charge(from, card);
-            JObject setl = (JObject)Assert.Single(Sql($"SELECT * FROM BS_MedInsuSettlement WHERE Adm_Dr = {adm} AND ValidFlag = 1 AND BillType = 1"));
+            JObject setl = (JObject)Assert.Single(Sql("SELECT * FROM BS_MedInsuSettlement WHERE Adm_Dr = $adm AND ValidFlag = 1 AND BillType = 1"));
             Assert.Equal(person, (string)setl["PatientName"]);
             Assert.Equal(card, (string)setl["MdtrtCertType"]);
-            Assert.Single(Sql($"SELECT * FROM his_settle WHERE admID = {adm} AND ValidFlag = 1"));
+            Assert.Single(Sql("SELECT * FROM his_settle WHERE admID = $adm AND ValidFlag = 1"));
         }
 
         [Fact]
         public void SettlementM5CCancelsTheOutpatientCharge()
         {
             Charge();
-            JObject setl = (JObject)Sql($"SELECT * FROM BS_MedInsuSettlement WHERE Adm_Dr = {adm} AND BillType = 1")[0];
+            JObject setl = (JObject)Sql("SELECT * FROM BS_MedInsuSettlement WHERE Adm_Dr = $adm AND BillType = 1")[0];
             Ok(Call(ib.Settlement, Sample("Settlement-M5C", (string)setl["MdtrtID"], (string)setl["SettlementID"])), "取消成功!");
-            Assert.Empty(Sql($"SELECT * FROM BS_MedInsuSettlement WHERE Adm_Dr = {adm} AND ValidFlag = 1"));
-            Assert.Empty(Sql($"SELECT * FROM his_settle WHERE admID = {adm} AND ValidFlag = 1"));
+            Assert.Empty(Sql("SELECT * FROM BS_MedInsuSettlement WHERE Adm_Dr = $adm AND ValidFlag = 1"));
+            Assert.Empty(Sql("SELECT * FROM his_settle WHERE admID = $adm AND ValidFlag = 1"));
         }
 
         [Fact]
         public void AgentFunPrintPrintsTheVisitsBill()
         {
             Settle(Register());
-            Ok(Call(ib.AgentFun, Sample("AgentFun-Print")), "");
+            var shown = new System.Collections.Generic.List<string>();
+            Ok(Call(ib.AgentFun, Sample("AgentFun-Print"), f => shown.Add(f.Text)), "");
+            Assert.Contains("打印预览 - 医保结算单", shown);
         }
 
         [Fact]
@@ -294,7 +298,7 @@ namespace Enterprise.Tests
             JObject rtn = Call(ib.Register, Sample("Register-Z2C", "NO-SUCH-VISIT"));
             Assert.Equal(-1, (int)rtn["errorCode"]);
             Assert.Contains("NO-SUCH-VISIT", rtn.ToString());
-            Assert.Single(Sql($"SELECT * FROM his_adm WHERE admID = {adm} AND RegState = 1"));
+            Assert.Single(Sql("SELECT * FROM his_adm WHERE admID = $adm AND RegState = 1"));
         }
 
         [Fact]
@@ -303,7 +307,7 @@ namespace Enterprise.Tests
             string mdtrtId = Register();
             JObject rtn = Call(ib.Settlement, Sample("Settlement-Z5C", mdtrtId, "NO-SUCH-SETTLEMENT"));
             Assert.Equal(-1, (int)rtn["errorCode"]);
-            Assert.Single(Sql($"SELECT * FROM his_adm WHERE admID = {adm} AND RegState = 1"));
+            Assert.Single(Sql("SELECT * FROM his_adm WHERE admID = $adm AND RegState = 1"));
         }
     }
 }

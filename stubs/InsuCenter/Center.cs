@@ -1,5 +1,5 @@
-// Stand-in for the national insurance centre: its trades, and what it issues (visits, fees, settlements, files,
-// tokens), kept for the life of the process. Settlement is one plain rule, not a policy engine: class 01 items are
+// Stand-in for the national insurance centre: its trades, and what it issues (visits, fees, settlements, files),
+// kept for the life of the process. Settlement is one plain rule, not a policy engine: class 01 items are
 // fully in scope, class 02 items carry 10% own share, other or unknown items are paid by the patient; the fund pays
 // settings.fundRatio of the in-scope amount, the personal account (if asked) the rest up to its balance, cash the remainder.
 using System.IO.Compression;
@@ -39,7 +39,6 @@ class Center
     readonly Dictionary<string, (Visit v, JsonObject setl, bool cancelled)> setls = new();
     readonly Dictionary<string, (string name, List<string> rows)> files = new();
     readonly Dictionary<string, (string infno, Action undo)> done = new();
-    readonly Dictionary<string, JsonObject> tokens = new();
     readonly Dictionary<string, JsonObject> maps = new();
     readonly Dictionary<string, (Visit v, string token, bool acct)> orders = new();
     Action undo;
@@ -60,8 +59,6 @@ class Center
         {
             "9001" => SignIn(Need(input["signIn"], "signIn", "opter_no")),
             "1101" => PatientInfo(D(input)),
-            "1191" => Authenticate(Need(D(input), "data", "mdtrt_cert_type")),
-            "1192" => Verify(D(input)),
             "1201" => Orgs(Need(input["medinsinfo"], "medinsinfo")),
             "1901" => Dict(Need(D(input), "data", "type")),
             "2001" => Benefit(Need(D(input), "data", "psn_no")),
@@ -155,34 +152,6 @@ class Center
         foreach (var k in new[] { "psn_no", "psn_cert_type", "certno", "psn_name", "gend", "naty", "brdy" }) b[k] = S(p, k);
         b["age"] = Age(S(p, "brdy"));
         return new JsonObject { ["baseinfo"] = b, ["insuinfo"] = p["insuinfo"].DeepClone(), ["idetinfo"] = p["idetinfo"]?.DeepClone() ?? new JsonArray() };
-    }
-
-    // The card or e-voucher presented is the card file the card-reader stand-ins read ($CARD_FILE, else card.txt in
-    // the working directory): the seed person whose certificate or card number stands in it.
-    JsonObject Authenticate(JsonObject d)
-    {
-        string path = Environment.GetEnvironmentVariable("CARD_FILE") is { Length: > 0 } f ? f : "card.txt";
-        if (!File.Exists(path)) throw new TradeError("未检测到社保卡或电子凭证");
-        string text = File.ReadAllText(path);
-        var p = seed["persons"].AsArray().FirstOrDefault(x => text.Contains(S(x, "certno")) || text.Contains(S(x, "cardno")))?.AsObject()
-            ?? throw new TradeError("卡上人员未参保");
-        string token = Guid.NewGuid().ToString("N");
-        tokens[token] = p;
-        string admdvs = S(p, "insuinfo[0].insuplc_admdvs");
-        return new JsonObject
-        {
-            ["cardinfo"] = new JsonObject { ["insuplc_admdvs"] = admdvs, ["psn_name"] = S(p, "psn_name"), ["card_sn"] = S(p, "card_sn"), ["cardtoken"] = token,
-                ["certno"] = S(p, "certno"), ["psn_cert_type"] = S(p, "psn_cert_type"), ["ssn_code"] = S(p, "certno"), ["cardno"] = S(p, "cardno") },
-            ["ecinfo"] = new JsonObject { ["idno"] = S(p, "certno"), ["insuorg"] = admdvs, ["username"] = S(p, "psn_name"), ["psn_cert_type"] = S(p, "psn_cert_type"), ["ectoken"] = token },
-        };
-    }
-
-    JsonObject Verify(JsonObject d)
-    {
-        var p = Find(S(d, "mdtrt_cert_no")) ?? Find(S(d, "certno")) ?? throw new TradeError("身份核验失败：人员不存在");
-        if (S(d, "cardtoken") != "" && (!tokens.TryGetValue(S(d, "cardtoken"), out var t) || t != p))
-            throw new TradeError("身份核验失败：卡令牌无效");
-        return new JsonObject { ["psn_no"] = S(p, "psn_no") };
     }
 
     JsonObject Orgs(JsonObject m) => new()
@@ -489,8 +458,8 @@ class Center
     (Visit v, string token, bool acct) Order(JsonObject m) =>
         orders.TryGetValue(S(m, "payOrdId"), out var o) ? o : throw new TradeError($"支付订单{S(m, "payOrdId")}不存在");
 
-    JsonObject Find(string id) => id == "" ? null : tokens.GetValueOrDefault(id)
-        ?? seed["persons"].AsArray().FirstOrDefault(p => S(p, "certno") == id || S(p, "cardno") == id || S(p, "psn_no") == id || S(p, "ec_token") == id)?.AsObject();
+    JsonObject Find(string id) => id == "" ? null
+        : seed["persons"].AsArray().FirstOrDefault(p => S(p, "certno") == id || S(p, "cardno") == id || S(p, "psn_no") == id || S(p, "ec_token") == id)?.AsObject();
 
     JsonObject Person(string psn) => Find(psn) ?? throw new TradeError($"人员编号{psn}不存在");
 

@@ -1,6 +1,6 @@
 // Stand-in for the Iris HIS and insurance-platform services ([HIS] and [INSU] of INSUConfigure.ini).
 // POST {code, params, session, pagination} to any path -> {errorCode, errorMessage, result}; records kept in SQLite,
-// loaded at start from seed.sql beside the program. Port: first argument or IRIS_PORT (default 18080).
+// loaded at start from seed.sql beside the program. Port: first argument (default 18080).
 using System.Net;
 using System.Text;
 using System.Text.Encodings.Web;
@@ -14,7 +14,7 @@ static partial class Iris
 
     static void Main(string[] args)
     {
-        string port = args.Length > 0 ? args[0] : Environment.GetEnvironmentVariable("IRIS_PORT") ?? "18080";
+        string port = args.Length > 0 ? args[0] : "18080";
         var listener = new HttpListener();
         listener.Prefixes.Add("http://127.0.0.1:" + port + "/");
         listener.Start();

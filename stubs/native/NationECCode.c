@@ -5,30 +5,9 @@
  * e-voucher scanned it returns "-1" and a message. */
 #include "card.h"
 
-/* the string value of "name" in the JSON text, or "" */
-static void json_str(const char *json, const char *name, char *v, size_t n)
-{
-    char pat[64];
-    const char *p;
-    v[0] = 0;
-    snprintf(pat, sizeof pat, "\"%s\"", name);
-    if (!json || !(p = strstr(json, pat))) return;
-    p += strlen(pat);
-    while (*p == ' ' || *p == ':' || *p == '\n' || *p == '\r' || *p == '\t') p++;
-    if (*p++ != '"') return;
-    size_t i = 0;
-    while (*p && *p != '"' && i + 1 < n) v[i++] = *p++;
-    v[i] = 0;
-}
-
 const char *NationEcTrans(const char *strUrl, const char *InData, char *OutData)
 {
-    char trans[64], token[128], name[128], idtype[8], idno[64], org[64], auth[64], gend[8], brdy[16], naty[8];
-    json_str(InData, "transType", trans, sizeof trans);
-    if (strcmp(trans, "ec.query")) {
-        snprintf(OutData, 1024, "{\"code\":-1,\"message\":\"不支持的交易类型:%s\",\"data\":null}", trans);
-        return "0000";
-    }
+    char token[128], name[128], idtype[8], idno[64], org[64], auth[64], gend[8], brdy[16], naty[8];
     if (!card_field("ec_token", token, sizeof token)) {
         snprintf(OutData, 1024, "未扫描到医保电子凭证");
         return "-1";

@@ -76,8 +76,7 @@ namespace DirectoryDownload.Business
             { 
                 CenterBusiness business = new CenterBusiness();
                 JObject _joData = business.DownDictionay(joData);
-                if (_joData["infcode"] == null) JsonHelper.parseBusinessJson(_joData, out errorMessage);
-                else if (JsonHelper.parseCenterJson(_joData, out errorMessage) == 0)
+                if (JsonHelper.parseCenterJson(_joData, out errorMessage) == 0)
                 {
                     DataImoport dataImoport = new DataImoport();
                     JArray ja = JArray.Parse(JsonHelper.getJsonValue(_joData, "output.list"));

@@ -417,23 +417,5 @@ namespace DordaVik.Business
 
             return 0;
         }
-
-        /// <summary>
-        /// 按交易编号撤销(登记/费用上传/结算)
-        /// </summary>
-        public int cancleRegister(string code, out string outparam)
-        {
-            return cancleRegister(TradeEnum.DEFAULT.GetByCode(code), out outparam);
-        }
-
-        public int cancleFeeUpload(string code, out string errMsg)
-        {
-            return cancleFeeUpload(TradeEnum.DEFAULT.GetByCode(code), out errMsg);
-        }
-
-        public int cancleSettlement(string code, out string outparam)
-        {
-            return cancleSettlement(TradeEnum.DEFAULT.GetByCode(code), out outparam);
-        }
     }
 }
