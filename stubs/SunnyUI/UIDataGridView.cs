@@ -24,7 +24,7 @@ namespace Sunny.UI
         protected override void OnColumnAdded(DataGridViewColumnEventArgs e)
         {
             var column = e.Column as DataGridViewComboBoxColumn;
-            if (column != null && column.DataSource != null && !(column.CellTemplate is LookupCell))
+            if (column != null && column.DataSource != null)
                 column.CellTemplate = new LookupCell { DataSource = column.DataSource, DisplayMember = column.DisplayMember, ValueMember = column.ValueMember };
             base.OnColumnAdded(e);
         }
