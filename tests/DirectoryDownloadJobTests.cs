@@ -243,6 +243,7 @@ namespace Enterprise.Tests
         public void InterfaceSettingsQueryUnlockAddEditDeleteSave()
         {
             var grid = Grid("dgvInterface");
+            F<TabControl>("tabControl1").SelectedIndex = 2; // the settings tab, so the grid has its size on screen
             Call("btnIntefaceQuery_Click", null, EventArgs.Empty);
             Assert.Equal(2, grid.Rows.Count);
             Assert.True(grid.ReadOnly);
@@ -259,7 +260,10 @@ namespace Enterprise.Tests
             DataRow added = dt.Rows[dt.Rows.Count - 1];
             added["InterfaceNO"] = "T";
             added["InterfaceName"] = "测试接口";
-            dt.Rows[0]["AreaCode"] = "510199";
+            grid.CurrentCell = grid.Rows[0].Cells["AreaCode"]; // off to the right: the grid scrolls to it, as the user scrolls and clicks
+            grid.BeginEdit(true);
+            grid.EditingControl.Text = "510199";
+            grid.CurrentCell = grid.Rows[0].Cells["UseFlag"];
             Call("btnInterfceSave_Click", null, EventArgs.Empty);
             var stored = (JArray)Insu("09010003", new { HospitalDr = 50, InterfaceID = "" })["result"]["data"];
             Assert.Equal(3, stored.Count);

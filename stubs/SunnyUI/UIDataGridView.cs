@@ -19,6 +19,26 @@ namespace Sunny.UI
             if (e.RowIndex < Rows.Count && e.ColumnIndex < Columns.Count) base.OnCellLeave(e);
         }
 
+        /// <summary>Mono's grid keeps its horizontal scroll when its columns are cleared, and the columns added next are
+        /// bound and drawn from a first column they don't have: the clear scrolls back to the first column.</summary>
+        protected override DataGridViewColumnCollection CreateColumnsInstance()
+        {
+            return new ColumnCollection(this);
+        }
+
+        private class ColumnCollection : DataGridViewColumnCollection
+        {
+            private readonly DataGridView grid;
+
+            public ColumnCollection(DataGridView grid) : base(grid) { this.grid = grid; }
+
+            public override void Clear()
+            {
+                if (grid.CurrentCell != null && grid.HorizontalScrollingOffset > 0) grid.CurrentCell = grid[0, grid.CurrentCell.RowIndex];
+                base.Clear();
+            }
+        }
+
         /// <summary>Mono's combo cells over a DataSource neither show the DisplayMember nor store the ValueMember of
         /// the item picked: such columns get a cell that does both.</summary>
         protected override void OnColumnAdded(DataGridViewColumnEventArgs e)
