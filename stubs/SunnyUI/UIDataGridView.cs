@@ -28,12 +28,11 @@ namespace Sunny.UI
 
         private class ColumnCollection : DataGridViewColumnCollection
         {
-            private readonly DataGridView grid;
-
-            public ColumnCollection(DataGridView grid) : base(grid) { this.grid = grid; }
+            public ColumnCollection(DataGridView grid) : base(grid) { }
 
             public override void Clear()
             {
+                DataGridView grid = DataGridView;
                 if (grid.CurrentCell != null && grid.HorizontalScrollingOffset > 0) grid.CurrentCell = grid[0, grid.CurrentCell.RowIndex];
                 base.Clear();
             }
