@@ -19,6 +19,14 @@ namespace Sunny.UI
             if (e.RowIndex < Rows.Count && e.ColumnIndex < Columns.Count) base.OnCellLeave(e);
         }
 
+        /// <summary>Mono's grid, once an open editor has lost focus to another control, is no longer focused by a click
+        /// on a cell, and the keys typed next reach no control: the click focuses it, as on Windows.</summary>
+        protected override void OnMouseDown(MouseEventArgs e)
+        {
+            if (!ContainsFocus) Focus();
+            base.OnMouseDown(e);
+        }
+
         /// <summary>Mono's grid keeps its horizontal scroll when its columns are cleared, and the columns added next are
         /// bound and drawn from a first column they don't have: the clear scrolls back to the first column.</summary>
         protected override DataGridViewColumnCollection CreateColumnsInstance()
