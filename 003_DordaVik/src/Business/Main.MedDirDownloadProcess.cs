@@ -31,8 +31,10 @@ namespace DordaVik.Business
             try
             {
                 #region 保持循环
-                // Keeps downloading while each round returns 0, so the loop ends only when a
-                // download or import fails or an exception is thrown.
+                // Keeps downloading while each round returns 0 and moves the version on; the loop
+                // ends with 0 once a round leaves the version where it was, or when a version
+                // query, download or import fails or an exception is thrown.
+                string lastVer = null;
                 while (iret == 0)
                 {
                     //1.获取产品库最新字典数据
@@ -47,6 +49,9 @@ namespace DordaVik.Business
 
                     //2、解析返回值
                     iret = JsonHelper.parseIrisRtnValue(joVerNo, out errorMessage);
+                    if (iret != 0 || ver == lastVer)
+                        break;
+                    lastVer = ver;
 
                     //3、下载一个支持的最大字典
                     iret = SingleDownload(ver, directoryType, uiProcessBar, out errorMessage);
