@@ -61,7 +61,10 @@ namespace DordaVik.Business
                 return Exception(-1, "返回结算信息给HIS", outParam);
             }
             JObject convertSettlement = JObject.Parse(outParam);
-            hBus.returnToFrontEndAfterSettlement(center_st, convertSettlement, out outParam);
+            if (hBus.returnToFrontEndAfterSettlement(center_st, convertSettlement, out outParam) != 0)
+            {
+                return Exception(-1, "结算成功，但返回结算结果失败", outParam);
+            }
 
             return IrisReturn("结算成功", JObject.Parse(outParam));
         }

@@ -39,7 +39,10 @@ namespace DordaVik.Business
                 return Error(-1, "返回结算信息给HIS");
             }
             JObject param = JObject.Parse(outParam);
-            hBus.returnToFrontEndAfterSettlement(output, param, out outParam);
+            if (hBus.returnToFrontEndAfterSettlement(output, param, out outParam) != 0)
+            {
+                return Error(-1, "结算成功，但返回结算结果失败");
+            }
             return IrisReturn("结算成功", JObject.Parse(outParam));
         }
     }
