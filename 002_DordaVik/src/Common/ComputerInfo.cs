@@ -39,7 +39,7 @@ namespace DordaVik.Common
 
             IPHostEntry IpEntry = System.Net.Dns.GetHostEntry(System.Net.Dns.GetHostName());
             string fIp;
-            fIp = IpEntry.AddressList[IpEntry.AddressList.Length > 1 ? 1 : 0].ToString();
+            fIp = (System.Array.Find(IpEntry.AddressList, a => a.AddressFamily == System.Net.Sockets.AddressFamily.InterNetwork) ?? IpEntry.AddressList[0]).ToString();
 
             return fIp;
         }
