@@ -95,6 +95,7 @@ namespace DordaVik.Common
             catch (System.Exception ex)
             {
                 msg = ex.Message;
+                num = -100;
                 return num;
             }
             finally
