@@ -23,7 +23,7 @@ namespace DordaVik.Common
                 if (Directory.Exists(path))
                     return true;
                 string sPath = path.Substring(0, path.LastIndexOf(@"\"));
-                if (Directory.Exists(sPath))
+                if (Directory.Exists(sPath) || CreateFolder(sPath))
                 {
                     DirectoryInfo fff = Directory.CreateDirectory(path);
                     return true;
