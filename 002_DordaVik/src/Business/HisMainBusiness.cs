@@ -427,7 +427,7 @@ namespace DordaVik.Business
                 DataTable dtMedcinetype1 = (DataTable)frm.dblkcbxMedicalType.DataSource;
                 for (int k = 0; k < dtMedcinetype1.Rows.Count; k++)
                 {
-                    if (dtMedcinetype1.Rows[k]["Code"].ToString() == "21")
+                    if (string.IsNullOrEmpty(frm.med_type) && dtMedcinetype1.Rows[k]["Code"].ToString() == "21")
                     {
                         frm.dblkcbxMedicalType.Text = dtMedcinetype1.Rows[k]["Name"].ToString();
                         frm.med_type = dtMedcinetype1.Rows[k]["Code"].ToString();
