@@ -41,11 +41,12 @@ namespace DordaVik.Business
 
                 if (hBus.insertPatCurInsuInfo(patinfo, out outParam) != 0)
                 {
-                    // The operator may choose to carry on past a failed insert; "No" aborts after
-                    // the center registration has already succeeded.
+                    // The operator may choose to carry on past a failed insert; "No" aborts and
+                    // withdraws the center registration that has already succeeded.
                     if (DialogResult.Yes == System.Windows.Forms.MessageBox.Show(outParam, " 是否继续？ ", MessageBoxButtons.YesNo)) { }
                     else
                     {
+                        new InpatientRegCancelProcess().Process(input);
                         return Exception("插入患者本次就诊用的参保信息，请联系管理员！", outParam);
                     }
                 }
@@ -54,14 +55,17 @@ namespace DordaVik.Business
                 JObject ybCodeInpatientRegisterArgs = JObject.Parse(JsonHelper.setCenterInpar("2401", locPatInfo));
 
                 //云平台保存登记请求信息
+                // A failed save here or at HIS withdraws the registration so that no side keeps it.
                 if (mIS.saveInpatRegisterInfo(ybCodeInpatientRegisterArgs, center_reg, out outParam) != 0)
                 {
+                    new InpatientRegCancelProcess().Process(input);
                     return Exception("云平台保存登记信息", outParam);
                 }
 
                 //HIS平台保存登记信息备份
                 if (hIS.returnRegisterInfo(ybCodeInpatientRegisterArgs, center_reg, out outParam) != 0)
                 {
+                    new InpatientRegCancelProcess().Process(input);
                     return Exception("HIS平台保存登记信息", outParam);
                 }
 

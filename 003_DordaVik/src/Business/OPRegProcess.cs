@@ -32,9 +32,12 @@ namespace DordaVik.Business
             }
             if (hBus.insertPatCurInsuInfo(joPatient.ToString(), out outParam) != 0)
             {
-                // Answering Yes keeps the centre registration even though the HIS insert failed.
+                // Answering Yes keeps the centre registration even though the HIS insert failed;
+                // No withdraws it, and a failed withdrawal is added to the message.
                 if (DialogResult.Yes != MessageBox.Show(outParam, " 是否继续？ ", MessageBoxButtons.YesNo))
                 {
+                    if (cBus.cancleRegister(TradeEnum.OutpatientRegistionCancel, out errInfo) != 0)
+                        outParam += errInfo;
                     return JsonHelper.setExceptionJson(-1, "插入患者本次就诊用的参保信息，请联系管理员！是否继续？", outParam);
 
                 }
