@@ -19,8 +19,8 @@ namespace DordaVik.Business
             throw new NotSupportedException();
         }
         /// <summary>
-        /// Returns 0 on success and -1 on any exception; errorMessage always holds the text of the
-        /// last step that ran.
+        /// Returns 0 on success, the version query's error code when that query fails, and -1 on a
+        /// failed round or any exception; errorMessage always holds the text of the last step that ran.
         /// </summary>
         public int AutoDownload(int directoryType, UIProcessBar uiProcessBar, out string errorMessage)
         {
