@@ -69,10 +69,11 @@ namespace DordaVik.Business
             joOutput.Add("validflag", 1);
             joOutput.Add("regstate", 1);
             joOutput.Add("type", 3);
-            // At this point the centre registration already exists. A failure here leaves the
-            // centre and the platform out of step.
+            // At this point the centre registration already exists. A failure here withdraws it,
+            // so that the centre and the platform stay in step.
             if (mIS.saveOutpatRegisterInfo(joInput, joOutput, joUpPlain, out outParam) != 0)//是否成功
             {
+                cBus.cancleRegister(TradeEnum.OutpatientRegistionCancel, out string cancelMsg);
                 return Error(-1, "中心登记成功但医保平台保存失败，请联系管理员！");
             }
             outParam = joPatient.ToString();
