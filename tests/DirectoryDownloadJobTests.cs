@@ -282,5 +282,27 @@ namespace Enterprise.Tests
             Assert.Equal(2, stored.Count);
             Assert.Equal("510100", (string)stored[0]["AreaCode"]);
         }
+
+        [Fact]
+        public void MappingOnSortedGridsSendsTheSelectedRows()
+        {
+            try
+            {
+                QueryHis(2, "rbAll");
+                QueryCentre(2);
+                var his = Grid("dgvHISDirectory");
+                var centre = Grid("dgvCenterDirectory");
+                his.Sort(his.Columns["itemCode"], System.ComponentModel.ListSortDirection.Descending);
+                centre.Sort(centre.Columns["Code"], System.ComponentModel.ListSortDirection.Descending);
+                Select(his, "itemCode", "HC0002");
+                Select(centre, "Code", "T3000008");
+                Call("tsmiMapping_Click", null, EventArgs.Empty);
+                var map = Insu("09010058", new { alias = "HC0002", HospitalDr = 50, InterfaceDr = 1, hisType = "consumables" }, 100)["result"]["Data"]
+                    .First(m => (string)m["HisCode"] == "HC0002");
+                Assert.Equal(((DataRowView)his.CurrentRow.DataBoundItem)["ID"].ToString(), map["ChargeItemDr"].ToString());
+                Assert.Equal(((DataRowView)centre.CurrentRow.DataBoundItem)["ID"].ToString(), map["DiretoryDr"].ToString());
+            }
+            finally { Unmap("HC0002"); }
+        }
     }
 }

@@ -24,22 +24,22 @@ namespace DirectoryDownload
             else
             {
                 int indexC = dgvCenterDirectory.CurrentRow.Index;
-                var HisDt = (DataTable)dgvHISDirectory.DataSource;
-                var CenterDt = (DataTable)dgvCenterDirectory.DataSource;
+                var HisRow = ((DataRowView)dgvHISDirectory.Rows[index].DataBoundItem).Row;
+                var CenterRow = ((DataRowView)dgvCenterDirectory.Rows[indexC].DataBoundItem).Row;
                 dgvHISDirectory.Rows[index].Cells["insuCode"].Value = dgvCenterDirectory.Rows[indexC].Cells["Code"].Value.ToString();
                 dgvHISDirectory.Rows[index].Cells["insuName"].Value = dgvCenterDirectory.Rows[indexC].Cells["Name"].Value.ToString();
                 var HisType = rbgDirecType_C.SelectedIndex + 1;
                 var HisTypeName = rbgDirecType_C.Items[HisType - 1].ToString();
                 JArray MappingJArray = new JArray();
                 dynamic mappingParams = new JObject();
-                mappingParams.ID = HisDt.Rows[index]["MapID"];//--产生的时候的ID,若自身ID为空则传入0
+                mappingParams.ID = HisRow["MapID"];//--产生的时候的ID,若自身ID为空则传入0
                 mappingParams.HospitalDr = GlobalVariables.hospitalDr;//--医院指针
                 mappingParams.updateUserID = GlobalVariables.operatorNO;//--更新人工号
                 mappingParams.InterfaceDr = int.Parse(cbxInterface.SelectedValue.ToString());//--界面ID
                 mappingParams.HISCode = dgvHISDirectory.Rows[index].Cells["itemCode"].Value;//--HIS医保目录项目代码
                 mappingParams.HISName = dgvHISDirectory.Rows[index].Cells["itemDesc"].Value;//--HIS医保目录项目描述
-                mappingParams.ChargeItemDr = HisDt.Rows[index]["ID"];//--HIS收费项ID
-                mappingParams.DiretoryDr = CenterDt.Rows[indexC]["ID"];//中心目录ID
+                mappingParams.ChargeItemDr = HisRow["ID"];//--HIS收费项ID
+                mappingParams.DiretoryDr = CenterRow["ID"];//中心目录ID
                 mappingParams.State = 1;//--状态 0、N (失效) 1、Y (有效)
                 mappingParams.HisType = HisType;//目录类型 1药品 2诊疗 3耗材 4疾病
                 mappingParams.HisTypeName = HisTypeName;//目录类型 名称
@@ -70,10 +70,10 @@ namespace DirectoryDownload
         private void CancleMapping()
         {
             int index = dgvHISDirectory.CurrentRow.Index;
-            var HisDt = (DataTable)dgvHISDirectory.DataSource;
+            var HisRow = ((DataRowView)dgvHISDirectory.Rows[index].DataBoundItem).Row;
             JArray MappingJArray = new JArray();
             dynamic mappingParams = new JObject();
-            mappingParams.ID = HisDt.Rows[index]["MapID"];//--产生的时候的ID,若自身ID为空则传入0
+            mappingParams.ID = HisRow["MapID"];//--产生的时候的ID,若自身ID为空则传入0
             mappingParams.HospitalDr = GlobalVariables.hospitalDr;//--医院指针
             mappingParams.updateUserID = GlobalVariables.operatorNO;//--更新人工号
             mappingParams.InterfaceDr = int.Parse(cbxInterface.SelectedValue.ToString());//--界面ID
