@@ -304,5 +304,39 @@ namespace Enterprise.Tests
             }
             finally { Unmap("HC0002"); }
         }
+
+        [Fact]
+        public void InterfaceSaveIsNotSentAgainWhenTheListCannotReload()
+        {
+            var grid = Grid("dgvInterface");
+            F<TabControl>("tabControl1").SelectedIndex = 2;
+            Call("btnIntefaceQuery_Click", null, EventArgs.Empty);
+            Call("uiButton1_Click", null, EventArgs.Empty);
+            Call("btnInterfaceAdd_Click", null, EventArgs.Empty);
+            var dt = (DataTable)grid.DataSource;
+            DataRow added = dt.Rows[dt.Rows.Count - 1];
+            added["HospitalDr"] = 50;
+            added["InterfaceNO"] = "R";
+            added["InterfaceName"] = "重存接口";
+            string his = GlobalVariables.hisIrisServiceIP;
+            var timer = new Timer { Interval = 100 }; // closes the message boxes the saves show
+            timer.Tick += (s, e) => Application.OpenForms.Cast<Form>().Where(f => f != form && f.Visible).ToList().ForEach(f => f.Close());
+            timer.Start();
+            try
+            {
+                GlobalVariables.hisIrisServiceIP = "http://127.0.0.1:9"; // the hospital list, read first on reload, cannot be had
+                Call("btnInterfceSave_Click", null, EventArgs.Empty);
+                GlobalVariables.hisIrisServiceIP = his;
+                Call("btnInterfceSave_Click", null, EventArgs.Empty);
+                Assert.Single(Insu("09010003", new { HospitalDr = 50, InterfaceID = "" })["result"]["data"], i => (string)i["InterfaceNO"] == "R");
+            }
+            finally
+            {
+                timer.Dispose();
+                GlobalVariables.hisIrisServiceIP = his;
+                foreach (var i in Insu("09010003", new { HospitalDr = 50, InterfaceID = "" })["result"]["data"].Where(i => (string)i["InterfaceNO"] == "R"))
+                    Insu("09010006", new { ID = (string)i["ID"] });
+            }
+        }
     }
 }

@@ -76,18 +76,23 @@ namespace DirectoryDownload
             param2.code = "09010006";
             Helper.InvokeHelper helper = new Helper.InvokeHelper();
             var data = new JObject();
+            // 前一次调用失败则不再继续，提示的是第一个失败
             if (arraryAdd.Count != 0)
                 data = helper.invokeInsuService(param.ToString(), "插入");
-            if (arraryUpdate.Count != 0)
+            if (arraryUpdate.Count != 0 && ((int?)data["errorCode"] ?? 0) == 0)
                 data = helper.invokeInsuService(param1.ToString(), "更新");
-            if (arraryDelete.Count != 0)
+            if (arraryDelete.Count != 0 && ((int?)data["errorCode"] ?? 0) == 0)
                 data = helper.invokeInsuService(param2.ToString(), "删除");
             string ex = "";
             if (Helper.JsonHelper.parseBusinessJson(data, out ex) != 0)
             {
                 MessageBox.Show("保存失败：" + ex);
             }
-            else queryInterfaceBasicInfo(rbgInterface.SelectedIndex);
+            else
+            {
+                dt.AcceptChanges();
+                queryInterfaceBasicInfo(rbgInterface.SelectedIndex);
+            }
             this.dgvInterface.ReadOnly = true;
         }
     }
