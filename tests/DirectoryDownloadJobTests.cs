@@ -338,5 +338,19 @@ namespace Enterprise.Tests
                     Insu("09010006", new { ID = (string)i["ID"] });
             }
         }
+
+        [Fact]
+        public void InterfaceBlankRowAddedThenDeleted()
+        {
+            var grid = Grid("dgvInterface");
+            F<TabControl>("tabControl1").SelectedIndex = 2;
+            Call("btnIntefaceQuery_Click", null, EventArgs.Empty);
+            Call("uiButton1_Click", null, EventArgs.Empty);
+            Call("btnInterfaceAdd_Click", null, EventArgs.Empty);
+            grid.CurrentCell = grid.Rows[grid.Rows.Count - 1].Cells["InterfaceName"];
+            Call("btnInterfaceDelete_Click", null, EventArgs.Empty);
+            Assert.Equal(2, ((DataTable)grid.DataSource).Rows.Count);
+            Assert.Equal(2, grid.Rows.Count);
+        }
     }
 }

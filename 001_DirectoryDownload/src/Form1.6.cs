@@ -145,11 +145,8 @@ namespace DirectoryDownload
             DataTable dt = (DataTable)dgvInterface.DataSource;
 
             int index = dgvInterface.CurrentRow.Index;
-            string id = ((DataRowView)dgvInterface.CurrentRow.DataBoundItem)["ID"].ToString();
-            string interfaceID = dgvInterface.CurrentRow.Cells["InterfaceNO"].Value.ToString();
-            // The row's ID and the grid's InterfaceNO value are matched against the table.
-            // Single quotes are doubled, so A'B is searched as 'A''B'.
-            DataRow[] dr = dt.Select("ID = " + id + " AND InterfaceNO='" + interfaceID.Replace("'", "''") + "'");
+            // The row bound to the current grid row, so a new row without an ID can be deleted too.
+            DataRow[] dr = { ((DataRowView)dgvInterface.CurrentRow.DataBoundItem).Row };
 
             
             // DataRow.Delete marks the row as deleted, or removes it at once if it was only added
