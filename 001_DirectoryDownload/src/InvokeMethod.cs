@@ -34,6 +34,7 @@ namespace DirectoryDownload
             {
                 writer = null;
                 GlobalVariables.writeLog("连接服务器失败!");
+                throw;
             }
 
             writer.Write(payload, 0, payload.Length);
@@ -47,6 +48,7 @@ namespace DirectoryDownload
             catch (WebException ex)
             {
                 response = ex.Response as System.Net.HttpWebResponse;
+                if (response == null) throw;
             }
             // 要求接受的流数据
             Stream s = response.GetResponseStream();
@@ -72,6 +74,7 @@ namespace DirectoryDownload
         //下载文件
         public bool Download(string url, string strParams)
         {
+            FileStream objFileStream = null;
             try
             {
                 //写执行日志
@@ -95,7 +98,7 @@ namespace DirectoryDownload
                 {
                     File.Delete(tempPath);
                 }
-                FileStream objFileStream = new FileStream(tempPath, FileMode.Append, FileAccess.Write, FileShare.ReadWrite);
+                objFileStream = new FileStream(tempPath, FileMode.Append, FileAccess.Write, FileShare.ReadWrite);
                 //构造设置HttpWebRequest
                 HttpWebRequest myHttpRequest = (HttpWebRequest)WebRequest.Create(url);
                 myHttpRequest.Method = "POST";
@@ -139,6 +142,10 @@ namespace DirectoryDownload
             catch (Exception e)
             {
                 return false;
+            }
+            finally
+            {
+                objFileStream?.Close();
             }
         }
     }
