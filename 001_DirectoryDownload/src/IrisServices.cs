@@ -25,14 +25,12 @@ namespace DirectoryDownload
             httpWebRequest.Headers.Add("Authorization", GlobalVariables.irisServiceAuthorization);
             httpWebRequest.MaximumAutomaticRedirections = 1;
             httpWebRequest.AllowAutoRedirect = true;
-            Stream requestStream = httpWebRequest.GetRequestStream();
-            requestStream.Write(bytes, 0, bytes.Length);
-            requestStream.Close();
-            HttpWebResponse httpWebResponse = (HttpWebResponse)httpWebRequest.GetResponse();
-            StreamReader streamReader = new StreamReader(httpWebResponse.GetResponseStream(), Encoding.UTF8);
-            string strRes = streamReader.ReadToEnd();
-            streamReader.Close();
-            httpWebResponse.Close();
+            using (Stream requestStream = httpWebRequest.GetRequestStream())
+                requestStream.Write(bytes, 0, bytes.Length);
+            string strRes;
+            using (HttpWebResponse httpWebResponse = (HttpWebResponse)httpWebRequest.GetResponse())
+            using (StreamReader streamReader = new StreamReader(httpWebResponse.GetResponseStream(), Encoding.UTF8))
+                strRes = streamReader.ReadToEnd();
             GlobalVariables.writeLog("出参:" + strRes);
             return strRes;
         }
