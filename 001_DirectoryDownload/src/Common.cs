@@ -1,5 +1,7 @@
+using System;
 using System.Management;
 using System.Net;
+using System.Net.Sockets;
 
 namespace DirectoryDownload
 {
@@ -45,7 +47,7 @@ namespace DirectoryDownload
         public string GetIP()
         {
             IPHostEntry IpEntry = Dns.GetHostEntry(Dns.GetHostName());
-            string IpAddr = IpEntry.AddressList[1].ToString();
+            string IpAddr = Array.Find(IpEntry.AddressList, a => a.AddressFamily == AddressFamily.InterNetwork).ToString();
             return IpAddr;
         }
     }
