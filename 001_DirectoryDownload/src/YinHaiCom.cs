@@ -99,7 +99,6 @@ namespace DirectoryDownload
         {
             if (YinHaiComType != null)
             {
-                YinHaiComInstance = Activator.CreateInstance(YinHaiComType);
                 if (YinHaiComInstance != null)
                 {
                     GlobalVariables.writeLog("实例创建成功,准备调用Call服务");
