@@ -111,6 +111,7 @@ namespace DirectoryDownload.Business
                     JObject _joResult = service.getDirectoryMaxVersionNO(directoryType);
                     string ver = _joResult["result"]["MaxVersionNO"].ToString();
                     result = JsonHelper.parseBusinessJson(_joResult, out errorMessage);
+                    if (result != 0) return result;
                     result = SingleDownload(ver, directoryType, uiProcessBar, out errorMessage);   
                 }             
                 return result;
