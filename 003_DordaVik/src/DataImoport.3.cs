@@ -34,7 +34,7 @@ namespace DordaVik
             data.DosageFormCode = arr[9];
             data.DosageFormName = arr[10];
             data.CategoryCode = arr[8];
-            data.CategoryName = arr[12];
+            data.CategoryName = "";
             data.Specification = "";
             data.SpecificationCode = "";
             data.UnitOfPackag = "";
