@@ -282,5 +282,75 @@ namespace Enterprise.Tests
             Assert.Equal(2, stored.Count);
             Assert.Equal("510100", (string)stored[0]["AreaCode"]);
         }
+
+        [Fact]
+        public void MappingOnSortedGridsSendsTheSelectedRows()
+        {
+            try
+            {
+                QueryHis(2, "rbAll");
+                QueryCentre(2);
+                var his = Grid("dgvHISDirectory");
+                var centre = Grid("dgvCenterDirectory");
+                his.Sort(his.Columns["itemCode"], System.ComponentModel.ListSortDirection.Descending);
+                centre.Sort(centre.Columns["Code"], System.ComponentModel.ListSortDirection.Descending);
+                Select(his, "itemCode", "HC0002");
+                Select(centre, "Code", "T3000008");
+                Call("tsmiMapping_Click", null, EventArgs.Empty);
+                var map = Insu("09010058", new { alias = "HC0002", HospitalDr = 50, InterfaceDr = 1, hisType = "consumables" }, 100)["result"]["Data"]
+                    .First(m => (string)m["HisCode"] == "HC0002");
+                Assert.Equal(((DataRowView)his.CurrentRow.DataBoundItem)["ID"].ToString(), map["ChargeItemDr"].ToString());
+                Assert.Equal(((DataRowView)centre.CurrentRow.DataBoundItem)["ID"].ToString(), map["DiretoryDr"].ToString());
+            }
+            finally { Unmap("HC0002"); }
+        }
+
+        [Fact]
+        public void InterfaceSaveIsNotSentAgainWhenTheListCannotReload()
+        {
+            var grid = Grid("dgvInterface");
+            F<TabControl>("tabControl1").SelectedIndex = 2;
+            Call("btnIntefaceQuery_Click", null, EventArgs.Empty);
+            Call("uiButton1_Click", null, EventArgs.Empty);
+            Call("btnInterfaceAdd_Click", null, EventArgs.Empty);
+            var dt = (DataTable)grid.DataSource;
+            DataRow added = dt.Rows[dt.Rows.Count - 1];
+            added["HospitalDr"] = 50;
+            added["InterfaceNO"] = "R";
+            added["InterfaceName"] = "重存接口";
+            string his = GlobalVariables.hisIrisServiceIP;
+            var timer = new Timer { Interval = 100 }; // closes the message boxes the saves show
+            timer.Tick += (s, e) => Application.OpenForms.Cast<Form>().Where(f => f != form && f.Visible).ToList().ForEach(f => f.Close());
+            timer.Start();
+            try
+            {
+                GlobalVariables.hisIrisServiceIP = "http://127.0.0.1:9"; // the hospital list, read first on reload, cannot be had
+                Call("btnInterfceSave_Click", null, EventArgs.Empty);
+                GlobalVariables.hisIrisServiceIP = his;
+                Call("btnInterfceSave_Click", null, EventArgs.Empty);
+                Assert.Single(Insu("09010003", new { HospitalDr = 50, InterfaceID = "" })["result"]["data"], i => (string)i["InterfaceNO"] == "R");
+            }
+            finally
+            {
+                timer.Dispose();
+                GlobalVariables.hisIrisServiceIP = his;
+                foreach (var i in Insu("09010003", new { HospitalDr = 50, InterfaceID = "" })["result"]["data"].Where(i => (string)i["InterfaceNO"] == "R"))
+                    Insu("09010006", new { ID = (string)i["ID"] });
+            }
+        }
+
+        [Fact]
+        public void InterfaceBlankRowAddedThenDeleted()
+        {
+            var grid = Grid("dgvInterface");
+            F<TabControl>("tabControl1").SelectedIndex = 2;
+            Call("btnIntefaceQuery_Click", null, EventArgs.Empty);
+            Call("uiButton1_Click", null, EventArgs.Empty);
+            Call("btnInterfaceAdd_Click", null, EventArgs.Empty);
+            grid.CurrentCell = grid.Rows[grid.Rows.Count - 1].Cells["InterfaceName"];
+            Call("btnInterfaceDelete_Click", null, EventArgs.Empty);
+            Assert.Equal(2, ((DataTable)grid.DataSource).Rows.Count);
+            Assert.Equal(2, grid.Rows.Count);
+        }
     }
 }
