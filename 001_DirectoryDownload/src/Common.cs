@@ -47,7 +47,7 @@ namespace DirectoryDownload
         public string GetIP()
         {
             IPHostEntry IpEntry = Dns.GetHostEntry(Dns.GetHostName());
-            string IpAddr = Array.Find(IpEntry.AddressList, a => a.AddressFamily == AddressFamily.InterNetwork).ToString();
+            string IpAddr = (Array.Find(IpEntry.AddressList, a => a.AddressFamily == AddressFamily.InterNetwork) ?? IpEntry.AddressList[0]).ToString();
             return IpAddr;
         }
     }
