@@ -425,13 +425,22 @@ namespace DordaVik.Helper
             {
                 if (value is JValue jvalue)
                 {
-                    JObject templateObject = (targetObject[followPath[0]] ?? new JObject()) as JObject;
-                    string path = targetPath;
-                    // Index 1 because templateObject already stands for the first segment. For
-                    // a.b[].c this yields a.b = [{ c: value }], and a later rule such as a.b[].d
-                    // fills the same last item.
-                    CreateJObjectFromString(templateObject, path, jvalue, 1, expression);
-                    targetObject[followPath[0]] = templateObject;
+                    if (followPath[0].EndsWith(ArrayPattern))
+                    {
+                        // A first segment such as codes[] is itself the array, so the walk starts
+                        // at the result object: codes[].c yields codes = [{ c: value }].
+                        CreateJObjectFromString(targetObject, targetPath, jvalue, 0, expression);
+                    }
+                    else
+                    {
+                        JObject templateObject = (targetObject[followPath[0]] ?? new JObject()) as JObject;
+                        string path = targetPath;
+                        // Index 1 because templateObject already stands for the first segment. For
+                        // a.b[].c this yields a.b = [{ c: value }], and a later rule such as a.b[].d
+                        // fills the same last item.
+                        CreateJObjectFromString(templateObject, path, jvalue, 1, expression);
+                        targetObject[followPath[0]] = templateObject;
+                    }
                 }
             }
             else if (followPath.Length > 1)
@@ -445,9 +454,9 @@ namespace DordaVik.Helper
                     index = 0;
                 }
                 JObject templateObject = (targetObject[firstField] ?? new JObject()) as JObject;
-                // The cast accepts only scalars, so an object or array value throws here. For
-                // a.b.c, the object under a gains b.c, and later rules merge into the same a.
-                CreateJObjectFromString(templateObject, targetPath, (JValue)value, index, expression);
+                // The value may be a scalar, an object or an array. For a.b.c, the object under a
+                // gains b.c, and later rules merge into the same a.
+                CreateJObjectFromString(templateObject, targetPath, value, index, expression);
                 targetObject[firstField] = templateObject;
             }
             else
@@ -456,9 +465,6 @@ namespace DordaVik.Helper
                 ParseAndMapField(value, jValue, sourcePath, parentPath, "");
                 targetObject.Add(followPath[0], jValue);
             }
-            // Drops a result property whose name equals the source path, such as one an earlier
-            // rule wrote under that name.
-            targetObject.Remove(sourcePath);
         }
         /// <summary>
         /// 根据模板动态创建JObject
