@@ -6,7 +6,8 @@
  * each add entries to fieldMappings and a matching "source>target" row to lstMap.
  * lstMap_DoubleClick and QuerySelectedField later split that row text on the separator to find the
  * entry again, so the row text and the entry must stay in step. The radio buttons set baseToLocal,
- * which picks whether the mapper's input or output mapping is loaded, tested and saved.
+ * which picks whether the mapper's input or output mapping is loaded; the loaded list is tested
+ * and saved under the direction it was loaded in.
  */
 namespace DordaVik.Forms
 {
@@ -42,6 +43,12 @@ namespace DordaVik.Forms
         /// </summary>
         bool orginInputFlag = true;
         /// <summary>
+        /// The direction of the list in fieldMappings: set when it is loaded and turned by
+        /// btnChange_Click. Test and save hand the list to the mapper under it, so switching the
+        /// radio after a load does not store one direction's list as the other's.
+        /// </summary>
+        bool mappingInput = true;
+        /// <summary>
         /// Joins source and target in lstMap rows. Rows are split back apart on this character, so
         /// a path that contains "&gt;" would split into more than two parts.
         /// </summary>
@@ -54,7 +61,7 @@ namespace DordaVik.Forms
 
         /// <summary>
         /// Stays null only after the parameterless constructor, until loadConfig creates it from
-        /// txtName.Text.
+        /// txtName.Text. There the name stays editable, so each load builds it anew.
         /// </summary>
         JsonMapper mapper ;
 
@@ -273,6 +280,8 @@ namespace DordaVik.Forms
         /// </summary>
         private void lstMap_DoubleClick(object sender, EventArgs e)
         {
+            if (this.lstMap.SelectedItem == null)
+                return;
             // Row text is split on '>'. In input mode fields[0] is the base path, and in output
             // mode it is the local path, which the branches below follow.
             string txtMap = lstMap.SelectedItem.ToString();
@@ -301,6 +310,14 @@ namespace DordaVik.Forms
                 //删除映射对象
                 fieldMappings.Remove(field);
             }
+            else
+            {
+                // An array child sits in its parent's Child list with relative paths, so its row
+                // is rebuilt as loadChildMapping shows it; a parent goes with its last child.
+                fieldMappings.RemoveAll(p => p.Child != null && p.Child.RemoveAll(c => txtMap == (string.IsNullOrEmpty(c.Source)
+                    ? p.Target + "." + c.Target + separator + "【" + c.Value + "】"
+                    : p.Source + "." + c.Source + separator + p.Target + "." + c.Target)) > 0 && p.Child.Count == 0);
+            }
             this.lstMap.Items.Remove(lstMap.SelectedItem);
         }
 
@@ -320,7 +337,7 @@ namespace DordaVik.Forms
             string txtValue = fields[1].Replace("【", "").Replace("】", "");
             // Matches a path pair by Source and Target, or a fixed value by Target and Value. Only
             // top-level entries are searched, so an array child, stored with relative paths, does
-            // not match its full-path row.
+            // not match its full-path row; lstMap_DoubleClick looks for that child itself.
             var field = fieldMappings.FirstOrDefault(m => (m.Source == fields[0] && m.Target == fields[1]) || (m.Target == fields[0] && m.Value == txtValue));
             return field;
         }
@@ -358,7 +375,10 @@ namespace DordaVik.Forms
             // The direction is taken from the radio button at load time, not from the constructor
             // flag.
             baseToLocal = radioInput.Checked;
-            if (mapper == null)
+            mappingInput = baseToLocal;
+            // txtName is enabled only after the parameterless constructor, where the name the
+            // mapper was built with may have been changed since.
+            if (mapper == null || txtName.Enabled)
             {
                 mapper = new JsonMapper(txtName.Text);
             }
@@ -448,7 +468,7 @@ namespace DordaVik.Forms
             {
                 // If fieldMappings is null, the output box gets this empty object.
                 JObject joResult = new JObject();
-                if (baseToLocal)
+                if (mappingInput)
                 {
                     if (fieldMappings != null)
                     {
@@ -490,9 +510,9 @@ namespace DordaVik.Forms
                 return;
             }
 
-            // The list is stored as input or output mapping according to the current radio state,
-            // which can differ from the direction it was loaded under.
-            if (baseToLocal)
+            // The list is stored as input or output mapping according to the direction it was
+            // loaded under (or turned to by btnChange_Click), whatever the radio shows since.
+            if (mappingInput)
             {
                 mapper.SetInputMapping(this.fieldMappings);
             }
@@ -516,6 +536,7 @@ namespace DordaVik.Forms
             // Passes the current list to the mapper's ChangeDirection and then redraws the rows
             // without removing anything from the path lists.
             mapper.ChangeDirection(fieldMappings);
+            mappingInput = !mappingInput;
             if (orginInputFlag)
             {
                 loadConfigMapping(false);
@@ -564,6 +585,11 @@ namespace DordaVik.Forms
 
         private void fixValue_Click(object sender, EventArgs e)
         {
+            if (this.lstLocal.SelectedIndex < 0)
+            {
+                MessageBox.Show("请先选中地方版属性!");
+                return;
+            }
             // InputBox returns an empty string when cancelled, so a cancel still adds a fixed
             // value of "".
             string text = Interaction.InputBox("请输入", "", "");
@@ -585,6 +611,7 @@ namespace DordaVik.Forms
                 }
                 fieldMapping.Target = root;
                 List<FieldMapping> arrayFieldMapping = fieldMapping.Child ?? new List<FieldMapping>();
+                fieldMapping.Child = arrayFieldMapping;
                 string subKey = target.Replace((root + "."), "");
                 // A child that already has the same relative Target is overwritten rather than
                 // duplicated.
@@ -637,6 +664,11 @@ namespace DordaVik.Forms
         /// </summary>
         private void AddGlobalVar(string key)
         {
+            if (this.lstLocal.SelectedIndex < 0)
+            {
+                MessageBox.Show("请先选中地方版属性!");
+                return;
+            }
             FieldMapping fieldMapping = new FieldMapping();
             fieldMapping.Target = this.lstLocal.SelectedItem.ToString();
             fieldMapping.Source = "Global_" + key;
@@ -689,8 +721,8 @@ namespace DordaVik.Forms
 
         private void btnBaseMock_Click(object sender, EventArgs e)
         {
-            this.txtLocal.Clear();
-            this.txtLocal.AppendText(Utils.MockData(this.radioInput.Checked, this.txtName.Text));
+            this.txtBase.Clear();
+            this.txtBase.AppendText(Utils.MockData(this.radioInput.Checked, this.txtName.Text));
         }
 
         private void medtype_Click(object sender, EventArgs e)
@@ -736,6 +768,11 @@ namespace DordaVik.Forms
 
         private void saveToExpand_Click(object sender, EventArgs e)
         {
+            if (this.lstLocal.SelectedIndex < 0)
+            {
+                MessageBox.Show("请先选中地方版属性!");
+                return;
+            }
             // The entry has only a Source, taken from the local list, and no Target. Its row reads
             // "path>(*)".
             FieldMapping fieldMapping = new FieldMapping();
@@ -801,8 +838,8 @@ namespace DordaVik.Forms
 
         private void bizType_Click(object sender, EventArgs e)
         {
-            // Each of these menu handlers works on the current lstLocal selection, which must
-            // exist when the item is clicked.
+            // Each of these menu handlers works on the current lstLocal selection and asks for
+            // one when none is made.
             AddGlobalVar("biztype");
         }
     }
