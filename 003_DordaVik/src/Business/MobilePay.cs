@@ -339,14 +339,13 @@ namespace DordaVik.Business
                     return -1;
                 }
                 JObject joRtn = JObject.Parse(outParam);
-                // The id of the new settlement returned by the refund is not passed on.
-                // cancleSettlement receives the original settlement id in its newSettlID argument.
+                // The refund's new settlement id is recorded with the cancelled settlement.
                 string newSettlID = JsonHelper.getDestValue(joRtn, "extData.setlInfo.setl_id");
 
                 // The platform settlement is cancelled only after the refund succeeds, and the
                 // hospital system only after that. A failure part-way leaves the earlier steps in
                 // place.
-                if (cancleSettlement(MPat.settlID, out outParam) != 0)
+                if (cancleSettlement(newSettlID, out outParam) != 0)
                 {
                     outPar = outParam;
                     return -1;
