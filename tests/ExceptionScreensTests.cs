@@ -151,6 +151,10 @@ namespace Enterprise.Tests
             }));
             Assert.Empty(Sql("SELECT ID FROM BS_MedInsuSettlement WHERE Adm_Dr = $v AND ValidFlag = 1", adm));
             Assert.Empty(Sql("SELECT ID FROM his_settle WHERE admID = $v AND ValidFlag = 1", adm));
+            // the refund's own settlement id is kept as the cancelled settlement's new id
+            JObject done = (JObject)Sql("SELECT SettlementID, CancelSettlementID FROM BS_MedInsuSettlement WHERE Adm_Dr = $v AND BillType = 1", adm)[0];
+            Assert.NotEqual("", (string)done["CancelSettlementID"] ?? "");
+            Assert.NotEqual((string)done["SettlementID"], (string)done["CancelSettlementID"]);
         }
 
         [Fact]
@@ -241,6 +245,25 @@ namespace Enterprise.Tests
                 Assert.Equal(name, (string)JObject.Parse(Field<RichTextBox>(f, "txtLocal").Text)["infno"]);
             });
             File.Delete(Path.Combine(Dir, "config", name + ".json"));
+        }
+
+        [Fact]
+        public void HandleExceptionReportsAFailedMobilePayCancelAndANoRowClick()
+        {
+            // a settled visit kept as a mobile-pay settlement whose order the centre does not know, so its refund fails
+            Inpatient();
+            Save("09010051", new JObject(setlinfo.Properties()) { ["admID"] = adm, ["admType"] = 3, ["BillType"] = 1, ["ConfirmFlag"] = 1, ["InsuranceAreaCode"] = "110100", ["pay_ord_id"] = "X" + adm });
+            List<string> shown = Work(new HandleException(), f =>
+            {
+                Pick(f, "dgvSettlRecord", "PayOrdID", "X" + adm);
+                Click(f, "btCancleSettl_Click");
+                Field<DataGridView>(f, "dgvSettlRecord").CurrentCell = null;
+                Click(f, "btCancleSettl_Click");
+            });
+            Assert.True(shown.Count == 2 && shown[0].StartsWith("移动支付结算撤销失败！"), string.Join("|", shown));
+            Assert.Equal("请选择要撤销的结算记录！", shown[1]);
+            Assert.Single(Sql("SELECT ID FROM BS_MedInsuSettlement WHERE Adm_Dr = $v AND ValidFlag = 1", adm));
+            Sql("UPDATE BS_MedInsuSettlement SET ValidFlag = 0 WHERE Adm_Dr = $v", adm);
         }
     }
 }

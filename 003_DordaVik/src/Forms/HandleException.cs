@@ -38,6 +38,11 @@ namespace DordaVik.Forms
         {
             string rtnMsg;
             DataTable table = (DataTable)dgvSettlRecord.DataSource;
+            if (this.dgvSettlRecord.CurrentRow == null)
+            {
+                MessageBox.Show("请选择要撤销的结算记录！");
+                return;
+            }
             int rowIndex = this.dgvSettlRecord.CurrentRow.Index;
             Global.pat.insuplc_admdvs = table.Rows[rowIndex]["insuplc_admdvs"].ToString();
             Global.pat.mdtrtID = table.Rows[rowIndex]["MdtrtID"].ToString();
@@ -61,7 +66,10 @@ namespace DordaVik.Forms
                 string errMsg = "";
                
                 MobilePay mp = new MobilePay(json.ToString(), out errMsg);
-                mp.MobilePayCancelSettlement(out errMsg);
+                if (errMsg != "" || mp.MobilePayCancelSettlement(out errMsg) != 0)
+                {
+                    MessageBox.Show("移动支付结算撤销失败！" + errMsg);
+                }
             }
             else
             {
