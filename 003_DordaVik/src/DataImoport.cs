@@ -38,9 +38,8 @@ namespace DordaVik
 
 
             JArray jaResult = JArray.Parse(JsonHelper.getDestValue(joResult, "result"));
-            // Fewer than two entries is treated as nothing left to import, so a single-entry
-            // download returns -1 without sending anything.
-            if (jaResult.Count < 2)
+            // An empty download is treated as nothing left to import and returns -1.
+            if (jaResult.Count < 1)
             {
                 return JsonHelper.setIrisReturnValue(-1, "没有更多的数据了!");
             }
@@ -108,14 +107,17 @@ namespace DordaVik
             int layout = rowCount / onceSize;
 
             processBar.Maximum = rowCount;
+            JObject joApply;
             for (int i = 0; i < layout; i++)
             {
                 // The bar is advanced before each batch is sent, and DoEvents lets the form
-                // repaint during the long loop.
+                // repaint during the long loop. A failed batch stops the import with its error.
                 processBar.Value = (i + 1) * onceSize;
                 Application.DoEvents();
-                applyDataToIris("09010035",
+                joApply = applyDataToIris("09010035",
                     JArray.Parse(JsonHelper.toJsonString(jaResult.ToList().GetRange(i * onceSize, onceSize).ToArray())));
+                if (JsonHelper.parseIrisRtnValue(joApply, out s) != 0)
+                    return JsonHelper.setExceptionJson(-1, "导入目录信息失败", s);
             }
 
             processBar.Value = rowCount;
@@ -123,8 +125,12 @@ namespace DordaVik
             // The remainder batch is sent only when the row count is not a multiple of fifty, so
             // an exact multiple never sends an empty array.
             if ((rowCount % onceSize) != 0)
-                applyDataToIris("09010035",
+            {
+                joApply = applyDataToIris("09010035",
                 JArray.Parse(JsonHelper.toJsonString(jaResult.ToList().GetRange(layout * onceSize, rowCount % onceSize).ToArray())));
+                if (JsonHelper.parseIrisRtnValue(joApply, out s) != 0)
+                    return JsonHelper.setExceptionJson(-1, "导入目录信息失败", s);
+            }
 
             return JsonHelper.setIrisReturnValue(0, "成功");
 
@@ -133,7 +139,7 @@ namespace DordaVik
 
         /// <summary>
         /// Sends one batch with the given code and the current user ID. Any exception becomes a -1
-        /// result instead of being thrown, and the caller ignores the returned value.
+        /// result instead of being thrown, and the caller stops on a failed result.
         /// </summary>
         private JObject applyDataToIris(string code, JArray jaParam)
         {
