@@ -1,3 +1,7 @@
+using System;
+using System.IO;
+using DordaVik;
+using DordaVik.Business;
 using DordaVik.Helper;
 using DordaVik.Variables;
 using Newtonsoft.Json.Linq;
@@ -5,7 +9,8 @@ using Xunit;
 
 namespace Enterprise.Tests
 {
-    // DordaVik's centre envelope and reply rules, through its own JsonHelper and Global state; no server is called.
+    // DordaVik's centre envelope and reply rules, through its own JsonHelper and Global state; the centre's file
+    // download, after the host's Init, against the centre stand-in on 127.0.0.1:18081.
     [Collection("DordaVik")]
     public class DordaVikTests
     {
@@ -40,6 +45,18 @@ namespace Enterprise.Tests
             Assert.Equal("目录对照重复", msg);
             Assert.Equal(-2, JObject.Parse("{\"errorCode\":\"500\",\"errorMessage\":\"网关异常\"}").parseCenterRtnValue(out msg));
             Assert.Equal("网关异常", msg);
+        }
+
+        [Fact]
+        public void RefusedCentreFileDownloadLeavesTheFileClosed()
+        {
+            string dir = Path.GetDirectoryName(typeof(InsuBusiness).Assembly.Location);
+            Environment.CurrentDirectory = dir;
+            new InsuBusiness().Init(File.ReadAllText(Path.Combine(dir, "../../../../examples/HisCaller/samples/Init.json")));
+            JObject rtn = new CenterBusiness().SaveFile(JObject.Parse("{output:{filename:'refused.zip',file_qury_no:'none'}}"), "");
+            Assert.Equal(-100, (int)rtn["errorCode"]);
+            using (new FileStream(Path.Combine(dir, "Download", "refused.zip"), FileMode.Open, FileAccess.ReadWrite, FileShare.None)) { }
+            File.Delete(Path.Combine(dir, "Download", "refused.zip"));
         }
     }
 }

@@ -133,6 +133,7 @@ namespace DordaVik.Helper
                 catch (WebException webEx)
                 {
                     response = webEx.Response as HttpWebResponse;
+                    response?.Close();
                     return JsonHelper.setExceptionJson(-99, "centerServeiceInvok中获得响应流异常", webEx.Message);
                 }
                 Stream instream = response.GetResponseStream();
@@ -208,6 +209,7 @@ namespace DordaVik.Helper
             string msg = string.Empty;
             int status = 0;
             string cenInf = "";
+            FileStream fs = null;
             try
             {
                 JObject jsonObj = JObject.Parse(data);
@@ -227,7 +229,7 @@ namespace DordaVik.Helper
                 {
                     File.Delete(path);
                 }
-                FileStream fs = new FileStream(path, FileMode.Append, FileAccess.Write, FileShare.ReadWrite);
+                fs = new FileStream(path, FileMode.Append, FileAccess.Write, FileShare.ReadWrite);
                 Global.curEvt.URL = Global.inf.centerURL + "/hsa-fsi-9102";
                 HttpWebRequest request = (HttpWebRequest)WebRequest.Create(Global.curEvt.URL);
                 request.Method = "POST";
@@ -284,6 +286,9 @@ namespace DordaVik.Helper
             }
             catch (Exception ex)
             {
+                // The file and an error response are closed, so the download file is not left locked.
+                fs?.Close();
+                (ex as WebException)?.Response?.Close();
                 status = -100;
                 msg = ex.Message;
                 dynamic json = new JObject();

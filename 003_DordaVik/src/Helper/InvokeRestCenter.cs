@@ -72,6 +72,8 @@ namespace DordaVik.Helper
                     Stream stream = response2.GetResponseStream();
                     StreamReader reader = new StreamReader(stream, Encoding.UTF8);
                     string responseContent = reader.ReadToEnd();
+                    reader.Close();
+                    response2.Close();
                     outputData = JsonHelper.setExceptionJson(-99, "异常返回", responseContent).ToString();
                     return -1;
                 }
@@ -113,6 +115,7 @@ namespace DordaVik.Helper
             string err_msg = string.Empty;
             int errorcode = 0;
             dynamic odata = new JObject();
+            System.IO.FileStream fs = null;
             try
             {
                 JObject inputJson = JObject.Parse(inputData);
@@ -138,7 +141,7 @@ namespace DordaVik.Helper
                 {
                     System.IO.File.Delete(fileNameWithPath);
                 }
-                System.IO.FileStream fs = new System.IO.FileStream(fileNameWithPath,
+                fs = new System.IO.FileStream(fileNameWithPath,
                 System.IO.FileMode.Append, System.IO.FileAccess.Write, System.IO.FileShare.ReadWrite);
 
                 // This overwrites the shared current URL, so it stays at the download endpoint
@@ -209,6 +212,9 @@ namespace DordaVik.Helper
             }
             catch (Exception ex)
             {
+                // The file and an error response are closed, so the download file is not left locked.
+                fs?.Close();
+                (ex as WebException)?.Response?.Close();
                 errorcode = -100;
                 err_msg = ex.Message;
                 dynamic odata1 = new JObject();
