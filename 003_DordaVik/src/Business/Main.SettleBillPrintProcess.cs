@@ -20,6 +20,7 @@ namespace DordaVik.Business
             {
                 SettlementChecklist fromSet = new SettlementChecklist();
                 fromSet.ShowDialog();
+                fromSet.Dispose();
             }
             else
             {
@@ -39,6 +40,7 @@ namespace DordaVik.Business
                 {
                     fromSet.ShowDialog();
                 }
+                fromSet.Dispose();
             }
             return IrisReturn("", null);
         }
