@@ -226,8 +226,9 @@ namespace DordaVik.Business
 
                 return 0;
             }
-            catch (Exception)
+            catch (Exception ex)
             {
+                outPar = "医保认证异常：" + ex.Message;
                 return -1;
             }
         }
