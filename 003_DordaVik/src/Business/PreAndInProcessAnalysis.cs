@@ -348,6 +348,7 @@ namespace DordaVik.Business
                 // node is the result.
                 if (mis.convertFsiOrderDtos(fsi_order_dtos, out errmsg) != 0)
                 {
+                    MessageBox.Show("GetFsi__order_dtos:" + errmsg);
                     return null;
                 }
                 JObject outpar = JObject.Parse(errmsg);
