@@ -95,11 +95,11 @@ namespace DordaVik.Helper
                 if (ret.result?.GetType() == typeof(JObject))
                 {
                     JObject jo = (JObject)ret.result;
-                    // A "rows" array with at least one element is what gets converted, so T must
-                    // be a collection type in that case. An empty or missing "rows" converts the
-                    // whole result object instead.
+                    // A "rows" array, even an empty one, is what gets converted, so T must be a
+                    // collection type in that case. A missing "rows" converts the whole result
+                    // object instead.
                     JArray ja = jo.Value<JArray>("rows");
-                    if (ja?.Count > 0)
+                    if (ja != null)
                     {
                         return ja.ToObject<T>();
                     }
