@@ -265,5 +265,19 @@ namespace Enterprise.Tests
             Assert.Single(Sql("SELECT ID FROM BS_MedInsuSettlement WHERE Adm_Dr = $v AND ValidFlag = 1", adm));
             Sql("UPDATE BS_MedInsuSettlement SET ValidFlag = 0 WHERE Adm_Dr = $v", adm);
         }
+
+        [Fact]
+        public void HandleExceptionCancelsTheChosenSettlementOfASortedGrid()
+        {
+            string setl = Inpatient()[1];
+            Assert.Empty(Work(new HandleException(), f =>
+            {
+                DataGridView grid = Field<DataGridView>(f, "dgvSettlRecord");
+                grid.Sort(grid.Columns["SettlementID"], System.ComponentModel.ListSortDirection.Ascending);
+                grid.CurrentCell = grid.Rows.Cast<DataGridViewRow>().Single(r => (string)((DataRowView)r.DataBoundItem)["SettlementID"] == setl).Cells[0];
+                Click(f, "btCancleSettl_Click");
+            }));
+            Assert.Equal(2, Sql("SELECT ID FROM BS_MedInsuSettlement WHERE SettlementID = $v AND ValidFlag = 0", setl).Count);
+        }
     }
 }

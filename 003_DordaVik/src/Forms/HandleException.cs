@@ -43,7 +43,8 @@ namespace DordaVik.Forms
                 MessageBox.Show("请选择要撤销的结算记录！");
                 return;
             }
-            int rowIndex = this.dgvSettlRecord.CurrentRow.Index;
+            // The bound row is read, so a grid sorted by a column header still cancels the chosen settlement.
+            int rowIndex = table.Rows.IndexOf(((DataRowView)this.dgvSettlRecord.CurrentRow.DataBoundItem).Row);
             Global.pat.insuplc_admdvs = table.Rows[rowIndex]["insuplc_admdvs"].ToString();
             Global.pat.mdtrtID = table.Rows[rowIndex]["MdtrtID"].ToString();
             Global.pat.psn_no = table.Rows[rowIndex]["PersonnelNO"].ToString();
@@ -123,7 +124,7 @@ namespace DordaVik.Forms
             DataTable dt = (DataTable)dgvLog.DataSource;
             JObject jsonData = new JObject();
             JObject jsonCenter= new JObject();
-            int index = this.dgvLog.CurrentRow.Index;
+            int index = dt.Rows.IndexOf(((DataRowView)this.dgvLog.CurrentRow.DataBoundItem).Row);
             if (tbCBD_Log.Text != "")
             {
                 Global.pat.insuplc_admdvs = tbCBD_Log.Text;
