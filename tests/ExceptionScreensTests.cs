@@ -151,6 +151,10 @@ namespace Enterprise.Tests
             }));
             Assert.Empty(Sql("SELECT ID FROM BS_MedInsuSettlement WHERE Adm_Dr = $v AND ValidFlag = 1", adm));
             Assert.Empty(Sql("SELECT ID FROM his_settle WHERE admID = $v AND ValidFlag = 1", adm));
+            // the refund's own settlement id is kept as the cancelled settlement's new id
+            JObject done = (JObject)Sql("SELECT SettlementID, CancelSettlementID FROM BS_MedInsuSettlement WHERE Adm_Dr = $v AND BillType = 1", adm)[0];
+            Assert.NotEqual("", (string)done["CancelSettlementID"] ?? "");
+            Assert.NotEqual((string)done["SettlementID"], (string)done["CancelSettlementID"]);
         }
 
         [Fact]
@@ -241,6 +245,39 @@ namespace Enterprise.Tests
                 Assert.Equal(name, (string)JObject.Parse(Field<RichTextBox>(f, "txtLocal").Text)["infno"]);
             });
             File.Delete(Path.Combine(Dir, "config", name + ".json"));
+        }
+
+        [Fact]
+        public void HandleExceptionReportsAFailedMobilePayCancelAndANoRowClick()
+        {
+            // a settled visit kept as a mobile-pay settlement whose order the centre does not know, so its refund fails
+            Inpatient();
+            Save("09010051", new JObject(setlinfo.Properties()) { ["admID"] = adm, ["admType"] = 3, ["BillType"] = 1, ["ConfirmFlag"] = 1, ["InsuranceAreaCode"] = "110100", ["pay_ord_id"] = "X" + adm });
+            List<string> shown = Work(new HandleException(), f =>
+            {
+                Pick(f, "dgvSettlRecord", "PayOrdID", "X" + adm);
+                Click(f, "btCancleSettl_Click");
+                Field<DataGridView>(f, "dgvSettlRecord").CurrentCell = null;
+                Click(f, "btCancleSettl_Click");
+            });
+            Assert.True(shown.Count == 2 && shown[0].StartsWith("移动支付结算撤销失败！"), string.Join("|", shown));
+            Assert.Equal("请选择要撤销的结算记录！", shown[1]);
+            Assert.Single(Sql("SELECT ID FROM BS_MedInsuSettlement WHERE Adm_Dr = $v AND ValidFlag = 1", adm));
+            Sql("UPDATE BS_MedInsuSettlement SET ValidFlag = 0 WHERE Adm_Dr = $v", adm);
+        }
+
+        [Fact]
+        public void HandleExceptionCancelsTheChosenSettlementOfASortedGrid()
+        {
+            string setl = Inpatient()[1];
+            Assert.Empty(Work(new HandleException(), f =>
+            {
+                DataGridView grid = Field<DataGridView>(f, "dgvSettlRecord");
+                grid.Sort(grid.Columns["SettlementID"], System.ComponentModel.ListSortDirection.Ascending);
+                grid.CurrentCell = grid.Rows.Cast<DataGridViewRow>().Single(r => (string)((DataRowView)r.DataBoundItem)["SettlementID"] == setl).Cells[0];
+                Click(f, "btCancleSettl_Click");
+            }));
+            Assert.Equal(2, Sql("SELECT ID FROM BS_MedInsuSettlement WHERE SettlementID = $v AND ValidFlag = 0", setl).Count);
         }
     }
 }

@@ -286,6 +286,8 @@ namespace DordaVik.Helper
             }
             catch (Exception ex)
             {
+                // An error response is closed here and the file in finally, so it is not left locked.
+                (ex as WebException)?.Response?.Close();
                 status = -100;
                 msg = ex.Message;
                 dynamic json = new JObject();

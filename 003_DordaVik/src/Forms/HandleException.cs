@@ -38,7 +38,13 @@ namespace DordaVik.Forms
         {
             string rtnMsg;
             DataTable table = (DataTable)dgvSettlRecord.DataSource;
-            int rowIndex = this.dgvSettlRecord.CurrentRow.Index;
+            if (this.dgvSettlRecord.CurrentRow == null)
+            {
+                MessageBox.Show("请选择要撤销的结算记录！");
+                return;
+            }
+            // The bound row is read, so a grid sorted by a column header still cancels the chosen settlement.
+            int rowIndex = table.Rows.IndexOf(((DataRowView)this.dgvSettlRecord.CurrentRow.DataBoundItem).Row);
             Global.pat.insuplc_admdvs = table.Rows[rowIndex]["insuplc_admdvs"].ToString();
             Global.pat.mdtrtID = table.Rows[rowIndex]["MdtrtID"].ToString();
             Global.pat.psn_no = table.Rows[rowIndex]["PersonnelNO"].ToString();
@@ -61,7 +67,10 @@ namespace DordaVik.Forms
                 string errMsg = "";
                
                 MobilePay mp = new MobilePay(json.ToString(), out errMsg);
-                mp.MobilePayCancelSettlement(out errMsg);
+                if (errMsg != "" || mp.MobilePayCancelSettlement(out errMsg) != 0)
+                {
+                    MessageBox.Show("移动支付结算撤销失败！" + errMsg);
+                }
             }
             else
             {
@@ -115,7 +124,7 @@ namespace DordaVik.Forms
             DataTable dt = (DataTable)dgvLog.DataSource;
             JObject jsonData = new JObject();
             JObject jsonCenter= new JObject();
-            int index = this.dgvLog.CurrentRow.Index;
+            int index = dt.Rows.IndexOf(((DataRowView)this.dgvLog.CurrentRow.DataBoundItem).Row);
             if (tbCBD_Log.Text != "")
             {
                 Global.pat.insuplc_admdvs = tbCBD_Log.Text;

@@ -72,6 +72,7 @@ namespace DordaVik.Helper
                     Stream stream = response2.GetResponseStream();
                     StreamReader reader = new StreamReader(stream, Encoding.UTF8);
                     string responseContent = reader.ReadToEnd();
+                    reader.Close();
                     response2.Close();
                     outputData = JsonHelper.setExceptionJson(-99, "异常返回", responseContent).ToString();
                     return -1;
@@ -211,6 +212,8 @@ namespace DordaVik.Helper
             }
             catch (Exception ex)
             {
+                // An error response is closed here and the file in finally, so it is not left locked.
+                (ex as WebException)?.Response?.Close();
                 errorcode = -100;
                 err_msg = ex.Message;
                 dynamic odata1 = new JObject();
