@@ -323,5 +323,38 @@ namespace Enterprise.Tests
             Assert.Equal("02", row["ChargeItemLevel"]);
             Assert.Equal("乙类", row["ChargeItemLevelName"]);
         }
+
+
+        // a grid sorted by a column header maps and edits the row the user picked
+        [Fact]
+        public void SortedGridsMapAndEditTheSelectedRow()
+        {
+            Sql("DELETE FROM dir_map WHERE HISCode = 'YP0043'");
+            F<TabControl>("tabControl1").SelectedIndex = 1;
+            F<UITextBox>("tbHISDirectoryFilter").Text = "YP004";
+            Run("btnQueryHISDirectory_Click");
+            F<UITextBox>("tbInsuCode").Text = "XA00000043";
+            Run("btnQueryCenterDirectory_Click");
+            UIDataGridView his = Grid("dgvHISDirectory");
+            his.Sort(his.Columns["itemCode"], System.ComponentModel.ListSortDirection.Descending);
+            his.CurrentCell = his.Rows.Cast<DataGridViewRow>().Single(r => (string)r.Cells["itemCode"].Value == "YP0043").Cells["itemCode"];
+            Run("tsmiMapping_Click");
+            Assert.Equal("43", Sql("SELECT ChargeItemDr FROM dir_map WHERE HISCode = 'YP0043'")[0]["ChargeItemDr"].ToString());
+
+            F<TabControl>("tabControl1").SelectedIndex = 0;
+            ChooseType(0);
+            F<UITextBox>("tbDircetoryName").Text = "中心药品";
+            Run("btnQuery_Click");
+            UIDataGridView dir = Grid("dgvDirectoy");
+            dir.Sort(dir.Columns["Code"], System.ComponentModel.ListSortDirection.Descending);
+            dir.CurrentCell = dir.Rows[0].Cells["Code"];
+            string code = null;
+            Run("btEditDir_Click", f =>
+            {
+                code = ((TextBox[])f.GetType().GetField("textBoxes", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(f))[0].Text;
+                f.Close();
+            });
+            Assert.Equal("XA00000020", code);
+        }
     }
 }

@@ -2,10 +2,10 @@
  * Pairs the charge item on the current row of the hospital grid with the current row of the centre
  * catalogue grid, or cancels that pairing. Each request sends a one-element params array and an
  * operation code to the insurance service through InvokeHelper, then writes the outcome into the
- * row's flag cell. Both operations index the bound DataTables by the grid's current row index, so
- * the tables' row order must match the grid rows. Global.inf and Global.user supply the hospital,
- * interface and user IDs sent with every request. A separate routine imports a catalogue text file
- * while driving the form's progress bar.
+ * row's flag cell. Both operations read hidden fields from the table rows bound to the grids'
+ * current rows, so a grid sorted by a column header still sends its own rows. Global.inf and
+ * Global.user supply the hospital, interface and user IDs sent with every request. A separate
+ * routine imports a catalogue text file while driving the form's progress bar.
  */
 using Microsoft.CSharp.RuntimeBinder;
 using Newtonsoft.Json.Linq;
@@ -32,11 +32,11 @@ namespace DordaVik.Forms
                 MessageBox.Show("请查询中心目录");
                 return;
             }
-            // Grid row indexes are reused as DataTable row indexes to reach hidden fields such as
-            // MapID, ID and medInsuDirectoryID.
+            // Hidden fields such as MapID, ID and medInsuDirectoryID are read from the rows bound to
+            // the current grid rows, which stay right when a grid is sorted.
             int selectedRowIndex = dgvCenterDirectory.CurrentRow.Index;
-            var HisDirectoryRows = ((System.Data.DataTable)dgvHISDirectory.DataSource);
-            var CenterDirectory = ((System.Data.DataTable)dgvCenterDirectory.DataSource);
+            var HisDirectoryRow = (System.Data.DataRowView)dgvHISDirectory.CurrentRow.DataBoundItem;
+            var CenterDirectory = (System.Data.DataRowView)dgvCenterDirectory.CurrentRow.DataBoundItem;
             //界面赋值
             dgvHISDirectory.Rows[currentRowIndex].Cells["insuCode"].Value = dgvCenterDirectory.Rows[selectedRowIndex].Cells["Code"].Value.ToString();
             // The grid shows the new code and name before the service call, so a failed save
@@ -50,14 +50,14 @@ namespace DordaVik.Forms
             // The hospital row's MapID is sent as ID, and State is always sent as 1.
             var Params = new JObject
             {
-                ["ID"] = new JValue(HisDirectoryRows.Rows[currentRowIndex]["MapID"]),
+                ["ID"] = new JValue(HisDirectoryRow["MapID"]),
                 ["HospitalDr"] = (Global.inf.hospitalDr),
                 ["updateUserID"] = (Global.user.ID),
                 ["InterfaceDr"] = Global.inf.interfaceDr,
                 ["HISCode"] = new JValue(dgvHISDirectory.Rows[currentRowIndex].Cells["itemCode"].Value),
                 ["HISName"] = new JValue(dgvHISDirectory.Rows[currentRowIndex].Cells["itemDesc"].Value),
-                ["ChargeItemDr"] = new JValue(HisDirectoryRows.Rows[currentRowIndex]["ID"]),
-                ["DiretoryDr"] = new JValue(CenterDirectory.Rows[selectedRowIndex]["medInsuDirectoryID"]),
+                ["ChargeItemDr"] = new JValue(HisDirectoryRow["ID"]),
+                ["DiretoryDr"] = new JValue(CenterDirectory["medInsuDirectoryID"]),
                 ["State"] = 1,
                 ["HisType"] = HisType,
                 ["HisTypeName"] = HisTypeName,
@@ -92,11 +92,11 @@ namespace DordaVik.Forms
             // Uses the same row lookup as Mapping, but only the map ID and HIS code identify the
             // pairing to cancel.
             int currentRowIndex = dgvHISDirectory.CurrentRow.Index;
-            var HisDirectoryRows = ((System.Data.DataTable)dgvHISDirectory.DataSource);
+            var HisDirectoryRow = (System.Data.DataRowView)dgvHISDirectory.CurrentRow.DataBoundItem;
             var MappingInfo = new JArray();
             var Params = new JObject
             {
-                ["ID"] = new JValue(HisDirectoryRows.Rows[currentRowIndex]["MapID"]),
+                ["ID"] = new JValue(HisDirectoryRow["MapID"]),
                 ["HospitalDr"] = (Global.inf.hospitalDr),
                 ["updateUserID"] = (Global.user.ID),
                 ["InterfaceDr"] = Global.inf.interfaceDr,

@@ -474,9 +474,8 @@ namespace DordaVik.Forms
                 return;
             }
 
-            // The grid's current row index is used as the DataTable row index, so this holds only
-            // while the grid shows the table unsorted and unfiltered.
-            DataRow dr = dt.Rows[this.dgvDirectoy.CurrentRow.Index];
+            // The row bound to the grid's current row is edited, also when the grid is sorted.
+            DataRow dr = ((DataRowView)this.dgvDirectoy.CurrentRow.DataBoundItem).Row;
             AddSingleDirectory add = new AddSingleDirectory(this.rbgDirecType.SelectedIndex, dr);
             if (add.ShowDialog() == DialogResult.OK)
             {

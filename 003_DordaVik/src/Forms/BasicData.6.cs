@@ -53,10 +53,10 @@ namespace DordaVik.Forms
             }
             string errorMsg = "";
             string typeCode = "";
-            // CurrentRow.Index is used directly as a DataTable row index, which holds only while
-            // the grid shows the table rows in their own order, with no sorting or filtering.
-            int selectedChoice = dgvHISDirectory.CurrentRow.Index;
+            // The table row bound to the grid's current row is read, so a sorted grid uploads the
+            // row the user selected.
             DataTable dt = (DataTable)dgvHISDirectory.DataSource;
+            int selectedChoice = dt.Rows.IndexOf(((DataRowView)dgvHISDirectory.CurrentRow.DataBoundItem).Row);
             // The radio group index maps to the catalogue list type: 0 gives 101 (drugs), 1 gives
             // 201 (treatment), 2 gives 301 (materials). Any other index leaves typeCode empty.
             int upopt = rbgDirecType_C.SelectedIndex + 1;
@@ -129,7 +129,7 @@ namespace DordaVik.Forms
             string errorMsg = "";
             string typeCode = "";
             DataTable dt = (DataTable)dgvHISDirectory.DataSource;
-            int selectedChoice = dgvHISDirectory.CurrentRow.Index;
+            int selectedChoice = dt.Rows.IndexOf(((DataRowView)dgvHISDirectory.CurrentRow.DataBoundItem).Row);
             string insuCode = dt.Rows[selectedChoice]["InsuCode"].ToString();
             // This reads the "HisCode" column, while the upload reads "itemCode"; both columns
             // must exist in the query result.
