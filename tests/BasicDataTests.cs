@@ -356,5 +356,29 @@ namespace Enterprise.Tests
             });
             Assert.Equal("XA00000020", code);
         }
+
+        // in a sorted mapped view the selected row is uploaded and withdrawn; withdrawing all records each row the
+        // centre withdrew, under the interface's area, though another row fails
+        [Fact]
+        public void SortedMappedViewUploadsAndWithdrawsTheSelectedRowAndAllRecordsEachWithdrawal()
+        {
+            Mapped("YP0045", "XN02BEA099A001010101234");
+            Mapped("YP0046", "XJ01CAA040A001010104457");
+            F<UITextBox>("tbHISDirectoryFilter").Text = "YP004";
+            Run("btnQueryHISDirectory_Click");
+            UIDataGridView his = Grid("dgvHISDirectory");
+            his.Sort(his.Columns["itemCode"], System.ComponentModel.ListSortDirection.Descending);
+            his.CurrentCell = his.Rows[0].Cells["itemCode"];
+            Run("ToolStripMenuItem_Upload_Click");
+            Assert.Equal("3", MapState("YP0046"));
+            Run("ToolStripMenuItem_CancelUpload_Click");
+            Assert.Equal("2", MapState("YP0046"));
+            Run("ToolStripMenuItem_Upload_Click");
+            Global.pat.insuplc_admdvs = "440300";
+            Run("btnCancelUpShip_Click");
+            Assert.Equal("2", MapState("YP0046"));
+            Assert.Equal("1", MapState("YP0045"));
+            Assert.Equal("510100", Global.pat.insuplc_admdvs);
+        }
     }
 }

@@ -311,14 +311,13 @@ namespace DordaVik.Forms
             }
             DataTable dt = (DataTable)dgvHISDirectory.DataSource;
             var mapIDList = new List<string>();
-            // Every MapID is collected whether or not its row succeeded, but they are only written
-            // back when all rows succeed.
+            // Only the MapIDs of rows the centre withdrew are collected and written back, also when
+            // other rows fail.
             for (int i = 0; i < dt.Rows.Count; i++)
             {
                 
                 string insuCode = dt.Rows[i]["InsuCode"].ToString();
                 string hisCode = dt.Rows[i]["HisCode"].ToString();
-                mapIDList.Add(dt.Rows[i]["MapID"].ToString());
                 JObject inJo = new JObject();//输入项数据添加
                 inJo.Add("fixmedins_code", Global.inf.hospitalNO);
                 inJo.Add("fixmedins_hilist_id", hisCode);
@@ -327,24 +326,26 @@ namespace DordaVik.Forms
                 JObject inputParam = new JObject();
                 inputParam.Add("data", inJo);//输入项数据
                 InvokeHelper invoker = new InvokeHelper();
-                
-                // Global.pat.insuplc_admdvs is not set here; the call uses whatever value is
-                // already in place.
+                Global.pat.insuplc_admdvs = Global.inf.areaCode;
                 JObject returnJo = invoker.invokeCenterService(TradeEnum.DirectoryContrastCancel, inputParam);
                 if (JsonHelper.parseCenterRtnValue(returnJo, out returnMsg) != 0)
                 {
                     isSuccess = false;
                     errorMsg += "<" + inputParam.ToString() + "：" + returnMsg + ">";
                 }
+                else
+                {
+                    mapIDList.Add(dt.Rows[i]["MapID"].ToString());
+                }
             }
+            // State 2 marks the withdrawn rows locally.
+            UpdateUploadStatus(String.Join(",", mapIDList.ToArray()), 2);
             if (!isSuccess)
             {
                 MessageBox.Show("全部撤销目录对照关系上传成功，部分撤销异常：" + errorMsg);
             }
             else
             {
-                // State 2 marks the rows as withdrawn locally.
-                UpdateUploadStatus(String.Join(",", mapIDList.ToArray()), 2);
                 MessageBox.Show("全部撤销目录对照关系上传成功！");
             }
         }
