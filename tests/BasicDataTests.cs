@@ -324,6 +324,16 @@ namespace Enterprise.Tests
             Assert.Equal("乙类", row["ChargeItemLevelName"]);
         }
 
+        [Fact]
+        public void EmptyHisListIsShownAndItsDoubleClickDoesNothing()
+        {
+            F<TabControl>("tabControl1").SelectedIndex = 1;
+            F<UITextBox>("tbHISDirectoryFilter").Text = "无此项目";
+            Run("btnQueryHISDirectory_Click");
+            Assert.Empty(Rows("dgvHISDirectory").Rows);
+            Run("dgvHISDirectory_DoubleClick");
+            Assert.Empty(said);
+        }
 
         // a grid sorted by a column header maps and edits the row the user picked
         [Fact]

@@ -196,8 +196,8 @@ namespace DordaVik.Forms
             // Clearing the source first makes the grid rebuild its columns for the new table.
             dgvHISDirectory.DataSource = null;
             dgvHISDirectory.DataSource = dataTable;
-            // The first column is locked, so the table must have at least one column.
-            dgvHISDirectory.Columns[0].ReadOnly = true;
+            // The first column is locked; an empty result binds a table without columns.
+            if (dgvHISDirectory.Columns.Count > 0) dgvHISDirectory.Columns[0].ReadOnly = true;
 
             GridViewSetter gridViewSetter = new GridViewSetter();
             // Header text and widths are set after binding because the rebind replaces the

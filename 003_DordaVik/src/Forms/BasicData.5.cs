@@ -377,6 +377,7 @@ namespace DordaVik.Forms
         private void dgvHISDirectory_DoubleClick(object sender, EventArgs e)
         {
             int currentPage = this.pgHISDirect.ActivePage;
+            if (this.dgvHISDirectory.CurrentRow == null) return;
             var flag = this.dgvHISDirectory.Rows[this.dgvHISDirectory.CurrentRow.Index].Cells["flag"].Value.ToString();
             if (flag == "未对照")
             {
