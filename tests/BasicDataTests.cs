@@ -390,5 +390,24 @@ namespace Enterprise.Tests
             Assert.Equal("1", MapState("YP0045"));
             Assert.Equal("510100", Global.pat.insuplc_admdvs);
         }
+
+        // an entry without a charge level gets no class name from the entry refreshed before it
+        [Fact]
+        public void ChargeLevelRefreshGivesNoClassNameToAnEntryWithoutLevel()
+        {
+            Mapped("YP0045", "XN02BEA099A001010101234");
+            Mapped("YP0046", "J00.x00");
+            try
+            {
+                F<UITextBox>("tbHISDirectoryFilter").Text = "YP004";
+                Run("btnQueryHISDirectory_Click");
+                Run("batchUpdateCategory_Click");
+                Assert.Equal("", (string)Sql("SELECT ChargeItemLevelName FROM insu_dir WHERE InterfaceDr = 1 AND HisType = 1 AND Code = 'J00.x00'")[0]["ChargeItemLevelName"]);
+            }
+            finally
+            {
+                Sql("DELETE FROM insu_dir WHERE InterfaceDr = 1 AND HisType = 1 AND Code = 'J00.x00'");
+            }
+        }
     }
 }

@@ -29,6 +29,7 @@ namespace DordaVik.Forms
 				else
 				{
 					string text = "";
+					string failed = "";
 					// If no directory type is selected, HisType stays an empty string.
 					if (this.rbgDirecType_C.SelectedIndex == 0)
 					{
@@ -80,8 +81,7 @@ namespace DordaVik.Forms
 						// per row.
 						JObject jObject2 = (JObject)this.invoker.invokeCenterService(TradeEnum.InsuDirectory, centerJson);
 						string errMsg;
-						// When the service returns a failure, the row is skipped silently, and the
-						// completion message still shows.
+						// A row the service fails on is skipped and its error is shown at the end.
 						if (JsonHelper.parseCenterReturnJson(jObject2, out errMsg) == 0)
 						{
 							JArray jArray = JArray.Parse(jObject2["output"]["data"].ToString());
@@ -92,7 +92,7 @@ namespace DordaVik.Forms
 								jObject["Code"] = jArray[j]["hilist_code"].ToString();
 								jObject["Name"] = jArray[j]["hilist_name"].ToString();
 								jObject["ChargeItemLevel"] = jArray[j]["chrgitm_lv"].ToString();
-								// Level codes 01, 02 and 03 map to class A, B and C.
+								// Level codes 01, 02 and 03 map to class A, B and C; any other level has no class name.
 								if (jObject["ChargeItemLevel"].ToString() == "01")
 								{
 									jObject["ChargeItemLevelName"] = "甲类";
@@ -105,11 +105,19 @@ namespace DordaVik.Forms
 								{
 									jObject["ChargeItemLevelName"] = "丙类";
 								}
+								else
+								{
+									jObject["ChargeItemLevelName"] = "";
+								}
 								JObject jObject3 = (JObject)this.mIS.UpdateDirectoryBySelf(jObject);
 							}
 						}
+						else
+						{
+							failed += errMsg + "\n";
+						}
 					}
-					MessageBox.Show("更新完成！");
+					MessageBox.Show(failed == "" ? "更新完成！" : "更新失败：\n" + failed);
 				}
 			}
 		}
