@@ -3,6 +3,7 @@ using System.Data;
 using System.Windows.Forms;
 using Newtonsoft.Json.Linq;
 using DordaVik.Helper;
+using DordaVik.Variables;
 
 namespace DordaVik.Forms
 {
@@ -43,7 +44,7 @@ namespace DordaVik.Forms
             condItem.alias = "";
             condItem.include = "Hosp";
             condItem.groupID = "324";
-            condItem.hospID = "25";
+            condItem.hospID = Global.inf.hisHospitalDr;
             condItem.type = type;
             condItem.specInput = "";
             cond.Add(condItem);

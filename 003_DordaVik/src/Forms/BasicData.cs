@@ -351,7 +351,7 @@ namespace DordaVik.Forms
                                     dt = (DataTable)jRes["output"]["medinsinfo"].ToObject(typeof(DataTable));
                                     // The list is converted before this emptiness check, so an
                                     // empty result still reaches the grid as an empty table.
-                                    if (jRes["output"]["medinsinfo"].ToString()=="")
+                                    if (dt.Rows.Count == 0)
                                     {
                                         MessageBox.Show("查询成功,但返回结果集为空！");
                                     }
@@ -403,9 +403,9 @@ namespace DordaVik.Forms
                     queryInsuDirectory(pageIndex, count, directoryType + 1, interfaceDr, serviceCode);
                     break;
             }
-            // The width adaptation always targets dgvCenterDirectory, whichever grid was filled.
+            // The width adaptation targets the grid that was filled.
             GridViewSetter gridViewSetter = new GridViewSetter();
-            gridViewSetter.DatagridviewColumnWidthAdaptation(this.dgvCenterDirectory);
+            gridViewSetter.DatagridviewColumnWidthAdaptation(dgv);
         }
         #endregion
     }
