@@ -323,5 +323,91 @@ namespace Enterprise.Tests
             Assert.Equal("02", row["ChargeItemLevel"]);
             Assert.Equal("乙类", row["ChargeItemLevelName"]);
         }
+
+        [Fact]
+        public void EmptyHisListIsShownAndItsDoubleClickDoesNothing()
+        {
+            F<TabControl>("tabControl1").SelectedIndex = 1;
+            F<UITextBox>("tbHISDirectoryFilter").Text = "无此项目";
+            Run("btnQueryHISDirectory_Click");
+            Assert.Empty(Rows("dgvHISDirectory").Rows);
+            Run("dgvHISDirectory_DoubleClick");
+            Assert.Empty(said);
+        }
+
+        // a grid sorted by a column header maps and edits the row the user picked
+        [Fact]
+        public void SortedGridsMapAndEditTheSelectedRow()
+        {
+            Sql("DELETE FROM dir_map WHERE HISCode = 'YP0043'");
+            F<TabControl>("tabControl1").SelectedIndex = 1;
+            F<UITextBox>("tbHISDirectoryFilter").Text = "YP004";
+            Run("btnQueryHISDirectory_Click");
+            F<UITextBox>("tbInsuCode").Text = "XA00000043";
+            Run("btnQueryCenterDirectory_Click");
+            UIDataGridView his = Grid("dgvHISDirectory");
+            his.Sort(his.Columns["itemCode"], System.ComponentModel.ListSortDirection.Descending);
+            his.CurrentCell = his.Rows.Cast<DataGridViewRow>().Single(r => (string)r.Cells["itemCode"].Value == "YP0043").Cells["itemCode"];
+            Run("tsmiMapping_Click");
+            Assert.Equal("43", Sql("SELECT ChargeItemDr FROM dir_map WHERE HISCode = 'YP0043'")[0]["ChargeItemDr"].ToString());
+
+            F<TabControl>("tabControl1").SelectedIndex = 0;
+            ChooseType(0);
+            F<UITextBox>("tbDircetoryName").Text = "中心药品";
+            Run("btnQuery_Click");
+            UIDataGridView dir = Grid("dgvDirectoy");
+            dir.Sort(dir.Columns["Code"], System.ComponentModel.ListSortDirection.Descending);
+            dir.CurrentCell = dir.Rows[0].Cells["Code"];
+            string code = null;
+            Run("btEditDir_Click", f =>
+            {
+                code = ((TextBox[])f.GetType().GetField("textBoxes", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(f))[0].Text;
+                f.Close();
+            });
+            Assert.Equal("XA00000020", code);
+        }
+
+        // in a sorted mapped view the selected row is uploaded and withdrawn; withdrawing all records each row the
+        // centre withdrew, under the interface's area, though another row fails
+        [Fact]
+        public void SortedMappedViewUploadsAndWithdrawsTheSelectedRowAndAllRecordsEachWithdrawal()
+        {
+            Mapped("YP0045", "XN02BEA099A001010101234");
+            Mapped("YP0046", "XJ01CAA040A001010104457");
+            F<UITextBox>("tbHISDirectoryFilter").Text = "YP004";
+            Run("btnQueryHISDirectory_Click");
+            UIDataGridView his = Grid("dgvHISDirectory");
+            his.Sort(his.Columns["itemCode"], System.ComponentModel.ListSortDirection.Descending);
+            his.CurrentCell = his.Rows[0].Cells["itemCode"];
+            Run("ToolStripMenuItem_Upload_Click");
+            Assert.Equal("3", MapState("YP0046"));
+            Run("ToolStripMenuItem_CancelUpload_Click");
+            Assert.Equal("2", MapState("YP0046"));
+            Run("ToolStripMenuItem_Upload_Click");
+            Global.pat.insuplc_admdvs = "440300";
+            Run("btnCancelUpShip_Click");
+            Assert.Equal("2", MapState("YP0046"));
+            Assert.Equal("1", MapState("YP0045"));
+            Assert.Equal("510100", Global.pat.insuplc_admdvs);
+        }
+
+        // an entry without a charge level gets no class name from the entry refreshed before it
+        [Fact]
+        public void ChargeLevelRefreshGivesNoClassNameToAnEntryWithoutLevel()
+        {
+            Mapped("YP0045", "XN02BEA099A001010101234");
+            Mapped("YP0046", "J00.x00");
+            try
+            {
+                F<UITextBox>("tbHISDirectoryFilter").Text = "YP004";
+                Run("btnQueryHISDirectory_Click");
+                Run("batchUpdateCategory_Click");
+                Assert.Equal("", (string)Sql("SELECT ChargeItemLevelName FROM insu_dir WHERE InterfaceDr = 1 AND HisType = 1 AND Code = 'J00.x00'")[0]["ChargeItemLevelName"]);
+            }
+            finally
+            {
+                Sql("DELETE FROM insu_dir WHERE InterfaceDr = 1 AND HisType = 1 AND Code = 'J00.x00'");
+            }
+        }
     }
 }
