@@ -240,6 +240,21 @@ namespace Enterprise.Tests
             Assert.Single(Sql("SELECT * FROM his_settle WHERE admID = $adm AND ValidFlag = 1"));
         }
 
+        // a card or e-voucher of a person the centre does not know, or no ID card on the reader: the charge stops at the card read with the reader's or the centre's message and settles nothing
+        [Theory]
+        [InlineData("01")]
+        [InlineData("02")]
+        [InlineData("03")]
+        public void SettlementM5FailsWhereTheCardCannotBeReadOrThePersonIsUnknown(string card)
+        {
+            NewVisit(1001);
+            File.WriteAllText(Environment.GetEnvironmentVariable("CARD_FILE"), "admdvs=110100\ncard_no=A00000000\n"
+                + "card_sn=110100D156000005000000000000000\nec_token=110100ecUnknown\n");
+            JObject rtn = Call(ib.Settlement, Sample("Settlement-M5"), Card(card));
+            Assert.StartsWith("获取基本信息提示：", (string)rtn["errorMessage"]);
+            Assert.Empty(Sql("SELECT * FROM BS_MedInsuSettlement WHERE Adm_Dr = $adm AND ValidFlag = 1"));
+        }
+
         [Fact]
         public void SettlementM5CCancelsTheOutpatientCharge()
         {
