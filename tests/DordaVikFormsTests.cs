@@ -50,7 +50,8 @@ namespace Enterprise.Tests
             Answer(f => f == frm, f =>
             {
                 DataGridView dgv = Field<DataGridView>(f, "dgvInsuInfo");
-                dgv.CurrentCell = dgv.Rows[1].Cells[0];
+                dgv.Sort(dgv.Columns[0], System.ComponentModel.ListSortDirection.Descending); // 390 first
+                dgv.CurrentCell = dgv.Rows[0].Cells[0];
                 ((Button)f.AcceptButton).PerformClick();
             });
             Assert.Equal(DialogResult.OK, frm.ShowDialog());

@@ -55,6 +55,7 @@ namespace DirectoryDownload
         {
             //1.判断对照标识值
             int pageNum = pgHISDirect.ActivePage;
+            if (dgvHISDirectory.CurrentRow == null) return;
             // The row's flag text decides the action: unmapped rows are mapped, mapped rows are
             // unmapped, and any other value does nothing.
             string flag = dgvHISDirectory.Rows[dgvHISDirectory.CurrentRow.Index].Cells["flag"].Value.ToString();

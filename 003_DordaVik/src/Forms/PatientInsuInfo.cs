@@ -36,8 +36,9 @@ namespace DordaVik.Forms
 
         private void btnOK_Click(object sender, EventArgs e)
         {
-            insuInfoIndex = dgvInsuInfo.CurrentRow == null ? 0 : dgvInsuInfo.CurrentRow.Index;
-            idInfoIndex = dgvIdInfo.CurrentRow == null ? 0 : dgvIdInfo.CurrentRow.Index;
+            // the table rows stand in the order of the arrays, so a sorted grid still gives the chosen record
+            insuInfoIndex = dgvInsuInfo.CurrentRow == null ? 0 : ((DataTable)dgvInsuInfo.DataSource).Rows.IndexOf(((DataRowView)dgvInsuInfo.CurrentRow.DataBoundItem).Row);
+            idInfoIndex = dgvIdInfo.CurrentRow == null ? 0 : ((DataTable)dgvIdInfo.DataSource).Rows.IndexOf(((DataRowView)dgvIdInfo.CurrentRow.DataBoundItem).Row);
             DialogResult = DialogResult.OK;
         }
 

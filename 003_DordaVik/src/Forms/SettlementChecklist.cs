@@ -72,7 +72,7 @@ namespace DordaVik.Forms
                 MessageBox.Show("没有可打印的结算记录！");
                 return;
             }
-            printRow = dt.Rows[dgvSettlRecord.CurrentRow == null ? 0 : dgvSettlRecord.CurrentRow.Index];
+            printRow = dgvSettlRecord.CurrentRow == null ? dt.Rows[0] : ((DataRowView)dgvSettlRecord.CurrentRow.DataBoundItem).Row;
             using (PrintDocument document = new PrintDocument())
             {
                 document.DocumentName = "医保结算单";
