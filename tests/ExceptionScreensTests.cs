@@ -248,6 +248,58 @@ namespace Enterprise.Tests
         }
 
         [Fact]
+        public void JsonMappingFormEditsArrayRowsFixedValuesAndKeepsEachDirection()
+        {
+            string name = "M" + adm, file = Path.Combine(Dir, "config", name + ".json");
+            var stored = new JsonMapper(name);
+            stored.SetInputMapping(new List<FieldMapping> { new FieldMapping { Source = "psn_no", Target = "data.psnNo" } });
+            stored.SetOutputMapping(new List<FieldMapping> { new FieldMapping { Source = "data.result", Target = "result" } });
+            stored.Save();
+            try
+            {
+                List<string> shown = Work(new JsonMappingForm(), f =>
+                {
+                    ListBox map = Field<ListBox>(f, "lstMap"), local = Field<ListBox>(f, "lstLocal");
+                    Click(f, "lstMap_DoubleClick");
+                    // the trade name typed after opening picks the config loaded
+                    Field<TextBox>(f, "txtName").Text = name;
+                    Field<RichTextBox>(f, "txtBase").Text = "{\"psn_no\":\"1\",\"diseinfo\":[{\"diag_code\":\"J06\"}]}";
+                    Field<RichTextBox>(f, "txtLocal").Text = "{\"data\":{\"psnNo\":\"\",\"dise\":[{\"code\":\"\"}],\"tags\":[{\"kind\":\"\"}]}}";
+                    Click(f, "btnLoad_Click");
+                    Click(f, "btnConfig_Click");
+                    Assert.Equal(new[] { "psn_no>data.psnNo" }, map.Items.Cast<string>());
+                    // a fixed value or a global variable without a local field asks for one
+                    local.SelectedIndex = -1;
+                    Click(f, "fixValue_Click");
+                    Click(f, "medtrt_id_Click");
+                    Assert.Equal(1, map.Items.Count);
+                    // an array child mapped and taken back again, a fixed value (the input box answered empty) under a new array
+                    Field<ListBox>(f, "lstBase").SelectedItem = "diseinfo[].diag_code";
+                    local.SelectedItem = "data.dise[].code";
+                    Click(f, "btnMap_Click");
+                    map.SelectedItem = "diseinfo[].diag_code>data.dise[].code";
+                    Click(f, "lstMap_DoubleClick");
+                    local.SelectedItem = "data.tags[].kind";
+                    Click(f, "fixValue_Click");
+                    Assert.Equal(new[] { "psn_no>data.psnNo", "data.tags[].kind>【】" }, map.Items.Cast<string>());
+                    Click(f, "btnTest_Click");
+                    Assert.Equal("{\"data\":{\"psnNo\":\"1\",\"tags\":[{\"kind\":\"\"}]}}", JObject.Parse(Field<RichTextBox>(f, "txtLocal").Text).ToString(Formatting.None));
+                    // the input list saved after the radio moved to output stays the input mapping
+                    Field<RadioButton>(f, "radioOutput").Checked = true;
+                    Click(f, "btnSave_Click");
+                });
+                Assert.Equal(new[] { "请先选中地方版属性!", "请先选中地方版属性!" }, shown.Take(2));
+                var saved = new JsonMapper(name);
+                Assert.Equal("result", saved.GetOutputMapping().Single().Target);
+                Assert.Equal("", saved.GetInputMapping().Single(m => m.Target == "data.tags[]").Child.Single().Value);
+            }
+            finally
+            {
+                File.Delete(file);
+            }
+        }
+
+        [Fact]
         public void HandleExceptionReportsAFailedMobilePayCancelAndANoRowClick()
         {
             // a settled visit kept as a mobile-pay settlement whose order the centre does not know, so its refund fails
