@@ -105,13 +105,16 @@ namespace DirectoryDownload.Business
             errorMessage = "";
             try
             {
+                // ends with 0 once a round leaves the version where it was, else on the first failure
+                string lastVer = null;
                 while (result == 0)
                 {
                     IrisInterfaceService service = new IrisInterfaceService();
                     JObject _joResult = service.getDirectoryMaxVersionNO(directoryType);
                     string ver = _joResult["result"]["MaxVersionNO"].ToString();
                     result = JsonHelper.parseBusinessJson(_joResult, out errorMessage);
-                    if (result != 0) return result;
+                    if (result != 0 || ver == lastVer) return result;
+                    lastVer = ver;
                     result = SingleDownload(ver, directoryType, uiProcessBar, out errorMessage);   
                 }             
                 return result;
