@@ -16,20 +16,16 @@ namespace DordaVik.Business
         /// </summary>
         public JObject DownDictionay(JObject joData)
         {
-            string value = "";
             try
             {
-                dynamic val = new JObject();
-                val.data = joData;
-                JObject val2 = invoker.invokeCenterService(TradeEnum.DictionaryDownload, val);
-                value = val2.ToString();
-                return val2;
+                dynamic joInput = new JObject();
+                joInput.data = joData;
+                JObject joRtn = invoker.invokeCenterService(TradeEnum.DictionaryDownload, joInput);
+                return joRtn;
             }
             catch (Exception ex)
             {
-                JObject val3 = JsonHelper.setExceptionJson(-1, "DownDictionay:", ex.Message);
-                value = val3.ToString();
-                return val3;
+                return JsonHelper.setExceptionJson(-1, "DownDictionay:", ex.Message);
             }
         }
 
@@ -43,12 +39,11 @@ namespace DordaVik.Business
         {
             try
             {
-                dynamic val = new JObject();
-                val.ver = ver;
-                JObject val2 = new JObject();
-                val2.Add("data", val);
-                JObject val3 = val2;
-                return invoker.invokeCenterService(trade, val3);
+                dynamic joData = new JObject();
+                joData.ver = ver;
+                JObject joInput = new JObject();
+                joInput.Add("data", joData);
+                return invoker.invokeCenterService(trade, joInput);
             }
             catch (Exception ex)
             {
@@ -70,16 +65,15 @@ namespace DordaVik.Business
                 var filename = jo.getDestValue("output.filename");
                 var file_qury_no = jo.getDestValue("output.file_qury_no");
                 var data_cnt = jo.getDestValue("output.data_cnt");
-                dynamic val = new JObject();
-                dynamic val2 = new JObject();
-                val2.filename = filename;
-                val2.file_qury_no = file_qury_no;
-                val2.fixmedins_code = Global.inf.hospitalNO;
-                val.fsDownloadIn = val2;
+                dynamic joInput = new JObject();
+                dynamic joFileInfo = new JObject();
+                joFileInfo.filename = filename;
+                joFileInfo.file_qury_no = file_qury_no;
+                joFileInfo.fixmedins_code = Global.inf.hospitalNO;
+                joInput.fsDownloadIn = joFileInfo;
                 // Trade 9102 is built with setCenterInpar and sent through DownloadCenterFile
                 // rather than invokeCenterService.
-                JObject val3 = invoker.DownloadCenterFile(JsonHelper.setCenterInpar("9102", val));
-                return val3;
+                return invoker.DownloadCenterFile(JsonHelper.setCenterInpar("9102", joInput));
             }
             catch (Exception ex)
             {
@@ -97,19 +91,19 @@ namespace DordaVik.Business
         {
             try
             {
-                JObject val = new JObject();
+                JObject joInput = new JObject();
                 // The organisation query nests its input under "medinsinfo". Every other inquiry
                 // trade nests it under "data".
                 if (trade == TradeEnum.MedicalOrgination)
                 {
-                    val.Add("medinsinfo",joInData);
+                    joInput.Add("medinsinfo",joInData);
                 }
                 else
                 {
-                    val.Add("data",joInData);
+                    joInput.Add("data",joInData);
                 }
 
-                return invoker.invokeCenterService(trade, val);
+                return invoker.invokeCenterService(trade, joInput);
             }
             catch (Exception ex)
             {
@@ -128,17 +122,17 @@ namespace DordaVik.Business
             string errMsg = "";
             try
             {
-                dynamic tmp = new JObject();
-                tmp.opter_no = Global.user.ID;
-                tmp.mac = Global.curEvt.mac;
-                tmp.ip = Global.curEvt.ip;
+                dynamic joSignIn = new JObject();
+                joSignIn.opter_no = Global.user.ID;
+                joSignIn.mac = Global.curEvt.mac;
+                joSignIn.ip = Global.curEvt.ip;
 
-                dynamic tmp1 = new JObject();
-                tmp1.signIn = tmp;
+                dynamic joInput = new JObject();
+                joInput.signIn = joSignIn;
 
                 // The response is turned into a string and parsed again, so joRtn is a separate
                 // object from the one the invoker returned.
-                RespMsg = invoker.invokeCenterService(TradeEnum.SignIn, tmp1).ToString();
+                RespMsg = invoker.invokeCenterService(TradeEnum.SignIn, joInput).ToString();
                 joRtn = JObject.Parse(RespMsg);
 
                 // A successful sign-in stores sign_no on the current event. Any other infcode
@@ -257,15 +251,14 @@ namespace DordaVik.Business
             outparam = "";
             try
             {
-                dynamic val = new JObject();
-                val.mdtrt_id = Global.pat.mdtrtID;
-                val.psn_no = Global.pat.psn_no;
+                dynamic joData = new JObject();
+                joData.mdtrt_id = Global.pat.mdtrtID;
+                joData.psn_no = Global.pat.psn_no;
                 // The hospital's adm_Dr number is sent as the registration's ipt_otp_no.
-                val.ipt_otp_no = Global.pat.adm_Dr.ToString();
-                JObject val2 = new JObject();
-                val2.Add("data", val);
-                JObject val3 = val2;
-                JObject retObj = invoker.invokeCenterService(trade, val3);
+                joData.ipt_otp_no = Global.pat.adm_Dr.ToString();
+                JObject joInput = new JObject();
+                joInput.Add("data", joData);
+                JObject retObj = invoker.invokeCenterService(trade, joInput);
                 string errMsg;
                 int result;
                 if (retObj.parseCenterRtnValue(out errMsg) != 0)
@@ -294,11 +287,11 @@ namespace DordaVik.Business
             errMsg = "";
             try
             {
-                dynamic val = new JObject();
-                val.mdtrt_id = Global.pat.mdtrtID;
-                val.adm_Dr = Global.pat.adm_Dr.ToString();
-                val.psn_no = Global.pat.psn_no;
-                JObject val3;
+                dynamic joData = new JObject();
+                joData.mdtrt_id = Global.pat.mdtrtID;
+                joData.adm_Dr = Global.pat.adm_Dr.ToString();
+                joData.psn_no = Global.pat.psn_no;
+                JObject joInput;
                 // The two cancel shapes differ. Outpatient fee cancel sends a single object with
                 // chrg_bchno under "data". Every other trade sends a one-element array with
                 // feedetl_sn under "data".
@@ -306,19 +299,19 @@ namespace DordaVik.Business
                 {
                     // Both cancel branches send the fixed value "0000" rather than a per-item
                     // number taken from the patient.
-                    val.chrg_bchno = "0000";
-                    val3 = new JObject();
-                    val3.Add("data", val);
+                    joData.chrg_bchno = "0000";
+                    joInput = new JObject();
+                    joInput.Add("data", joData);
                 }
                 else
                 {
-                    val.feedetl_sn = "0000";
-                    var val4 = new JArray();
-                    val4.Add(val);
-                    val3 = new JObject();
-                    val3.Add("data", val4);
+                    joData.feedetl_sn = "0000";
+                    var jaData = new JArray();
+                    jaData.Add(joData);
+                    joInput = new JObject();
+                    joInput.Add("data", jaData);
                 }
-                JObject retObj = invoker.invokeCenterService(trade, val3);
+                JObject retObj = invoker.invokeCenterService(trade, joInput);
                 int result;
                 if (retObj.parseCenterRtnValue(out errMsg) != 0)
                 {
@@ -347,16 +340,15 @@ namespace DordaVik.Business
             outparam = "";
             try
             {
-                dynamic val = new JObject();
-                val.mdtrt_id = Global.pat.mdtrtID;
-                val.psn_no = Global.pat.psn_no;
-                val.setl_id = Global.pat.settlID;
+                dynamic joData = new JObject();
+                joData.mdtrt_id = Global.pat.mdtrtID;
+                joData.psn_no = Global.pat.psn_no;
+                joData.setl_id = Global.pat.settlID;
                 // The centre receives exp_content as an empty string.
-                val.exp_content = "";
-                JObject val2 = new JObject();
-                val2.Add("data", val);
-                JObject val3 = val2;
-                JObject retObj = invoker.invokeCenterService(trade, val3);
+                joData.exp_content = "";
+                JObject joInput = new JObject();
+                joInput.Add("data", joData);
+                JObject retObj = invoker.invokeCenterService(trade, joInput);
                 string errMsg;
                 int result;
                 if (retObj.parseCenterRtnValue(out errMsg) != 0)
