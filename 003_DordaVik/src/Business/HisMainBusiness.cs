@@ -1080,9 +1080,9 @@ namespace DordaVik.Business
                     local_diseIn = frm.local_dise_code;
 
 
-                    JObject joDiseinfo_inputParam1 = new JObject();//诊断信息
-                    joDiseinfo_inputParam1.Add("local_dise", local_diseIn);
-                    joDiseinfo_inputParam1.Add("old_mdtrt_id", "");
+                    JObject joDscgExpContent = new JObject();//诊断信息
+                    joDscgExpContent.Add("local_dise", local_diseIn);
+                    joDscgExpContent.Add("old_mdtrt_id", "");
 
                     JObject joDiseinfo_inputParam = new JObject();//诊断信息
                     joDiseinfo_inputParam.Add("mdtrt_id", Global.pat.mdtrtID);
@@ -1107,7 +1107,7 @@ namespace DordaVik.Business
                     // The discharge way is fixed at "1" in the request, regardless of the form's
                     // leaving type.
                     joDiseinfo_inputParam.Add("dscg_way", "1");
-                    joDiseinfo_inputParam.Add("exp_content", joDiseinfo_inputParam1);
+                    joDiseinfo_inputParam.Add("exp_content", joDscgExpContent);
                     joDiseinfo_inputParam.Add("insuplc_admdvs", Global.pat.insuplc_admdvs);
                     joDiseinfo_inputParam.Add("mdtrtarea_admvs", Global.inf.areaCode);
 
@@ -1436,7 +1436,7 @@ namespace DordaVik.Business
             { 
                 string strMsg = "";
 
-                JArray jaFeeDetail1 = new JArray();
+                JArray jaBatch = new JArray();
 
                 for (int i = 0; i < jaFeeDetail.Count; i++)
                 {
@@ -1448,15 +1448,15 @@ namespace DordaVik.Business
                     // Rows with validFlag "N" are not sent. A missing validFlag throws and
                     // returns -1.
                     if (jaFeeDetail[i]["validFlag"].ToString() != "N")
-                        jaFeeDetail1.Add(jaFeeDetail[i]);
+                        jaBatch.Add(jaFeeDetail[i]);
 
                     // Flushes on every singleCount-th index or on the last index. With 120 rows
                     // and singleCount 50, batches close at i = 49, 99 and 119. A singleCount of 0
                     // throws on the modulo and the catch returns -1.
-                    if (((i + 1) % singleCount == 0 || i + 1 == jaFeeDetail.Count) && jaFeeDetail1.Count > 0)
+                    if (((i + 1) % singleCount == 0 || i + 1 == jaFeeDetail.Count) && jaBatch.Count > 0)
                     {
                         JObject inFeeDetail = new JObject();
-                        inFeeDetail.Add("feedetail", jaFeeDetail1);
+                        inFeeDetail.Add("feedetail", jaBatch);
                         JObject rtn = invoker.invokeCenterService(trade, inFeeDetail);
 
                         if (JsonHelper.parseCenterRtnValue(rtn, out strMsg) != 0)
@@ -1467,7 +1467,7 @@ namespace DordaVik.Business
                         }
 
                         // Rows are stored locally only after the centre accepts them.
-                        if (mIS.insertFee(jaFeeDetail1, out strMsg) != 0)
+                        if (mIS.insertFee(jaBatch, out strMsg) != 0)
                         {
                             outParam += strMsg;
                             return -1;
@@ -1486,7 +1486,7 @@ namespace DordaVik.Business
                         }
                         // A new array is made because the old one is now held by the sent request
                         // and the local insert.
-                        jaFeeDetail1 = new JArray();
+                        jaBatch = new JArray();
                     }
                 }
 
@@ -1731,16 +1731,16 @@ namespace DordaVik.Business
             JObject rtn = new JObject();
             try
             {
-                JObject j = cBus.DownDirecotry(trade, inParam);
-                if (JsonHelper.parseCenterRtnValue(j, out strMsg) != 0)
+                JObject joCenterRtn = cBus.DownDirecotry(trade, inParam);
+                if (JsonHelper.parseCenterRtnValue(joCenterRtn, out strMsg) != 0)
                 {
                     rtn = JsonHelper.setExceptionJson(-100, "下载异常", strMsg);
                     return rtn;
                 }
-                string filename = JsonHelper.getDestValue(j, "output.filename");
+                string filename = JsonHelper.getDestValue(joCenterRtn, "output.filename");
                 // SaveFile writes the downloaded content. Its result uses the HIS return format,
                 // which is why parseIrisRtnValue is used here.
-                JObject joInpar = cBus.SaveFile(j, inParam);//保存文件
+                JObject joInpar = cBus.SaveFile(joCenterRtn, inParam);//保存文件
  
                 if (JsonHelper.parseIrisRtnValue(joInpar,out strMsg) != 0)
                 {
@@ -1753,7 +1753,7 @@ namespace DordaVik.Business
                 // The extracted path is the file name with its last four characters removed. For
                 // example, "data.zip" gives YBDLOAD\data. A name shorter than four characters
                 // throws.
-                string destfile = path + "\\" + filename.Substring(0,filename.Length - 4); ;
+                string destfile = path + "\\" + filename.Substring(0,filename.Length - 4);
                 //解压 
                 if (tools.ExtractFile(filePath, path,out strMsg) != 0)
                 {

@@ -175,9 +175,9 @@ namespace DordaVik.Business
                 }
                 string m6202inpar = outParam;
 
-                JObject joOutput2 = invoker.invokeMPService("6202", m6202inpar);
+                JObject joOutput6202 = invoker.invokeMPService("6202", m6202inpar);
                 //医疗保障OUT结算（结算）
-                if (JsonHelper.parseMPRtnValue(joOutput2, out outParam) != 0)
+                if (JsonHelper.parseMPRtnValue(joOutput6202, out outParam) != 0)
                 {
                     outPar = outParam;
                     return -1;
@@ -277,9 +277,9 @@ namespace DordaVik.Business
                 {
                     setlinfo = JsonHelper.getDestValue(joOutput, "data.extData.SETLINFO");
                 }
-                JObject jsondata = JObject.Parse(setlinfo);
+                JObject joSetlinfo = JObject.Parse(setlinfo);
                 //修改结算信息
-                setSettlementsBy6301Rtn(jsondata);
+                setSettlementsBy6301Rtn(joSetlinfo);
                 // The flag is set after the query values are copied in, so the update marks the
                 // row confirmed with the service's own amounts.
                 this.MSettl.confirmFlag = 1;
@@ -387,8 +387,8 @@ namespace DordaVik.Business
                     return -1;
                 }
                 JObject jo = JObject.Parse(outPar);
-                JObject jaData = JObject.Parse(JsonHelper.getDestValue(jo, "data"));
-                setPatientByEc(jaData);
+                JObject joData = JObject.Parse(JsonHelper.getDestValue(jo, "data"));
+                setPatientByEc(joData);
                 return 0;
             }
             catch (Exception ex)
@@ -984,27 +984,27 @@ namespace DordaVik.Business
                 // A failed HIS call returns -1 with errMsg left empty.
                 if (hIS.getPatDiagnoses(MPat, out outPar) != 0) return -1;
                 JObject joReturn = JObject.Parse(outPar);
-                JObject jsonobj = JObject.Parse(JsonHelper.getDestValue(joReturn, "mdtrtinfo"));
-                JArray jarr = JArray.Parse(JsonHelper.getDestValue(joReturn, "diseinfo"));
+                JObject joMdtrtinfo = JObject.Parse(JsonHelper.getDestValue(joReturn, "mdtrtinfo"));
+                JArray jaHisDiseinfo = JArray.Parse(JsonHelper.getDestValue(joReturn, "diseinfo"));
                 JArray jaDiseinfo = new JArray();
-                for (int i = 0; i < jarr.Count; i++)
+                for (int i = 0; i < jaHisDiseinfo.Count; i++)
                 {
                     JObject jo = new JObject();
-                    jo.Add("diagType", jarr[i]["diag_type"]);
-                    jo.Add("diagSrtNo", jarr[i]["diag_srt_no"]);
-                    jo.Add("diagCode", jarr[i]["diag_code"]);
-                    jo.Add("diagName", jarr[i]["diag_name"]);
-                    jo.Add("diagDept", jarr[i]["diag_dept"]);
-                    jo.Add("diseDorNo", jarr[i]["dise_dor_no"]);
-                    jo.Add("diseDorName", jarr[i]["dise_dor_name"]);
-                    jo.Add("diagTime", jarr[i]["diag_time"]);
+                    jo.Add("diagType", jaHisDiseinfo[i]["diag_type"]);
+                    jo.Add("diagSrtNo", jaHisDiseinfo[i]["diag_srt_no"]);
+                    jo.Add("diagCode", jaHisDiseinfo[i]["diag_code"]);
+                    jo.Add("diagName", jaHisDiseinfo[i]["diag_name"]);
+                    jo.Add("diagDept", jaHisDiseinfo[i]["diag_dept"]);
+                    jo.Add("diseDorNo", jaHisDiseinfo[i]["dise_dor_no"]);
+                    jo.Add("diseDorName", jaHisDiseinfo[i]["dise_dor_name"]);
+                    jo.Add("diagTime", jaHisDiseinfo[i]["diag_time"]);
                     jo.Add("valiFlag", "1");
                     jaDiseinfo.Add(jo);
                 }
-                JObject newJO = new JObject();
-                newJO.Add("diseinfoList", jaDiseinfo);
-                newJO.Add("mdtrtinfo", jsonobj);
-                outPar = newJO.ToString();
+                JObject joDiagnoses = new JObject();
+                joDiagnoses.Add("diseinfoList", jaDiseinfo);
+                joDiagnoses.Add("mdtrtinfo", joMdtrtinfo);
+                outPar = joDiagnoses.ToString();
                 errMsg = outPar;
                 return 0;
             }
@@ -1630,10 +1630,10 @@ namespace DordaVik.Business
         /// <summary>
         /// 插入结算费用明细
         /// </summary>
-        /// <param name="jaTmp"></param>
+        /// <param name="jaFeeDetail"></param>
         /// <param name="outParam"></param>
         /// <returns></returns>
-        public int insertFee(JArray jaTmp, out string outParam)
+        public int insertFee(JArray jaFeeDetail, out string outParam)
         {
             string errMsg = "";
             try
@@ -1646,7 +1646,7 @@ namespace DordaVik.Business
                 joInpar.Add("admID", MPat.adm_Dr);
                 joInpar.Add("mdtrt_id", MPat.mdtrtID);
                 joInpar.Add("updateUserID", Global.user.ID);
-                joInpar.Add("params", jaTmp);
+                joInpar.Add("params", jaFeeDetail);
 
                 JObject joOutput = invoker.invokeInsuService(joInpar.ToString(), "插入2301明细");
 
