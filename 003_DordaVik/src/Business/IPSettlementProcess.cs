@@ -17,7 +17,7 @@ namespace DordaVik.Business
             string strLog = "";
 
             //住院结算上传
-            JObject data = JObject.Parse(JsonHelper.getDestValue(input, "Settlement")); ;
+            JObject data = JObject.Parse(JsonHelper.getDestValue(input, "Settlement"));
 
             // A missing exp_content gets a new object; Add throws if the electronic bill keys
             // already exist.

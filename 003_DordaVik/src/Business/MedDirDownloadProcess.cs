@@ -41,7 +41,7 @@ namespace DordaVik.Business
                     JObject joVerNo = mIS.getDirectoryMaxVersionNO(directoryType);
                     // Throws if "result" or "MaxVersionNO" is missing; the catch below then turns
                     // that into -1.
-                    string ver = (joVerNo["result"]["MaxVersionNO"]).ToString();
+                    string ver = joVerNo["result"]["MaxVersionNO"].ToString();
 
                     //1.1、将版本号显示
                     if (!string.IsNullOrEmpty(ver) && VerChangeEvent != null)
@@ -127,7 +127,7 @@ namespace DordaVik.Business
                 JObject joCenter = hBus.DownloadDirectory(enumCenterInvoke, ver);
                 if (JsonHelper.parseIrisRtnValue(joCenter, out errorMessage) == 0)
                 {
-                    filePath = (joCenter["filePath"]).ToString();
+                    filePath = joCenter["filePath"].ToString();
                     //4、导入医保字典数据
                     /*
                      **0	医保字典

@@ -48,12 +48,12 @@ namespace DordaVik.Business
                         }
 
                         // If the ID card read fails, no patient lookup runs and the read fails.
-                        int nRet1 = cardReader.ReadSFZ(out outParam);
-                        if (nRet1 == 0)
+                        int nRet = cardReader.ReadSFZ(out outParam);
+                        if (nRet == 0)
                         {
-                            nRet1 = trade1101(out outParam);
+                            nRet = trade1101(out outParam);
                         }
-                        return nRet1 == 0 ? Success() : Error(outParam);
+                        return nRet == 0 ? Success() : Error(outParam);
 
                     }
                     else if (form.cardType == "03")
@@ -117,8 +117,8 @@ namespace DordaVik.Business
             joData.Add("psn_name", DordaVik.Variables.Global.pat.name);
             joInput.Add("data", joData);
 
-            InvokeHelper insert = new InvokeHelper();
-            JObject joRtn = insert.invokeCenterService(TradeEnum.PatientInfo, joInput);
+            InvokeHelper ih = new InvokeHelper();
+            JObject joRtn = ih.invokeCenterService(TradeEnum.PatientInfo, joInput);
             if (JsonHelper.parseCenterRtnValue(joRtn, out errMsg) != 0)
             {
                 outParam = "获取病人信息失败：" + errMsg;
