@@ -113,7 +113,7 @@ namespace DordaVik.Business
             }
             /***********预结算end********/
 
-            outParam = JObject.Parse(outputSettlement.ToString()).ToString();
+            outParam = outputSettlement.ToString();
             return Success();
         }
     }

@@ -14,22 +14,22 @@ namespace DordaVik.Business
             DordaVik.Variables.Global.pat.RYorCY = "2";
 
             // Steps run in the order added: pre-settlement, then exit, then settlement.
-            ProcessManager result = new ProcessManager()
+            ProcessManager pm = new ProcessManager()
                 .Add(new IPPreSettlementProcess())   //1、预结算交易
                 .Add(new IPExitProcess())
                 .Add(new IPSettlementProcess(joInput));           //3、结算交易
 
-            return result.Run(joInput);
+            return pm.Run(joInput);
         }
 
         public string DisCharge(JObject joParam)
         {
             // Cancellation is preceded by a query of the settlement.
-            ProcessManager result = new ProcessManager()
+            ProcessManager pm = new ProcessManager()
                 .Add(new IPQuerySettlementProcess())    //1、查询结算交易
                 .Add(new IPSettlementCancelProcess(joParam))  //2、结算撤销交易
             ;
-            return result.Run(joParam);
+            return pm.Run(joParam);
         }
         #endregion
     }

@@ -50,10 +50,10 @@ namespace DordaVik.Business
             if (mIS.convertHisFeeWithInsuCode(hisFee, out outParam) != 0) {
                 return Exception("转换HIS费用", outParam);
             }
-            JArray array = JArray.Parse(JsonHelper.getDestValue(JObject.Parse(outParam), "data"));
+            JArray jaFee = JArray.Parse(JsonHelper.getDestValue(JObject.Parse(outParam), "data"));
 
             //上传费用
-            if (hBus.uploadFeeToCenter(TradeEnum.InpatientFeeUpload, 50, array, out outParam) != 0)
+            if (hBus.uploadFeeToCenter(TradeEnum.InpatientFeeUpload, 50, jaFee, out outParam) != 0)
             {
                 return Exception("上传费用", outParam);
             }

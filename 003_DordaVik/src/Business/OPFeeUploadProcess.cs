@@ -6,7 +6,7 @@ namespace DordaVik.Business
     {
         public override CallResult Process(JObject input)
         {
-            string jaFee = "";
+            string errMsg = "";
             //1、获取费用明细
             CallResult cr = hBus.getFeeDetail();
             // A negative Code means failure; cr.Data then holds the error text, and on success it
@@ -19,9 +19,9 @@ namespace DordaVik.Business
             JArray jaItemInput = JArray.Parse(cr.Data);
 
             //2、调用中心接口：费用上传
-            if (hBus.uploadFeeToCenter(TradeEnum.OutpatientFeeUpload, 50, jaItemInput, out jaFee) != 0)
+            if (hBus.uploadFeeToCenter(TradeEnum.OutpatientFeeUpload, 50, jaItemInput, out errMsg) != 0)
             {
-                return Exception("费用上传", jaFee);
+                return Exception("费用上传", errMsg);
             }
             return Success();
         }
