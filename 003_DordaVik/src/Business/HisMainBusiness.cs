@@ -623,7 +623,7 @@ namespace DordaVik.Business
 
             // This parse is outside the try, so malformed HIS data throws to the caller instead of
             // becoming a -1 result.
-            JObject jo_WSDM = JObject.Parse(error);
+            JObject joHisRtnInfo = JObject.Parse(error);
             string outParam = "";
             DordaVik.Common.Utils.GetInsuCode();
 
@@ -631,7 +631,7 @@ namespace DordaVik.Business
             JObject joRegInfo = new JObject();   
             try
             {
-                JArray jaDiagInfo = JArray.Parse(DordaVik.Helper.JsonHelper.getDestValue(jo_WSDM, "diseinfo"));
+                JArray jaDiagInfo = JArray.Parse(DordaVik.Helper.JsonHelper.getDestValue(joHisRtnInfo, "diseinfo"));
                 string diseName = "";
                 string diseCode = "";
 
@@ -824,9 +824,9 @@ namespace DordaVik.Business
                     JObject joMdtrtinfoInputParam = new JObject();//就诊信息
                     joMdtrtinfoInputParam.Add("psn_no", Global.pat.psn_no);
                     joMdtrtinfoInputParam.Add("insutype", Global.pat.insuType);
-                    joMdtrtinfoInputParam.Add("coner_name", DordaVik.Helper.JsonHelper.getDestValue(jo_WSDM, "mdtrtinfo.coner_name"));
-                    joMdtrtinfoInputParam.Add("tel", DordaVik.Helper.JsonHelper.getDestValue(jo_WSDM, "mdtrtinfo.tel"));
-                    joMdtrtinfoInputParam.Add("begntime", DordaVik.Helper.JsonHelper.getDestValue(jo_WSDM, "mdtrtinfo.begntime"));
+                    joMdtrtinfoInputParam.Add("coner_name", DordaVik.Helper.JsonHelper.getDestValue(joHisRtnInfo, "mdtrtinfo.coner_name"));
+                    joMdtrtinfoInputParam.Add("tel", DordaVik.Helper.JsonHelper.getDestValue(joHisRtnInfo, "mdtrtinfo.tel"));
+                    joMdtrtinfoInputParam.Add("begntime", DordaVik.Helper.JsonHelper.getDestValue(joHisRtnInfo, "mdtrtinfo.begntime"));
                     joMdtrtinfoInputParam.Add("mdtrt_cert_type", Global.pat.mdtrtcertType);
                     // true selects the admission form of the certificate number. The discharge
                     // path passes false.
@@ -834,16 +834,16 @@ namespace DordaVik.Business
                     joMdtrtinfoInputParam.Add("med_type", frm.med_type);
 
 
-                    string tmpAdmNo = Utils.convertAdmDr(DordaVik.Helper.JsonHelper.getDestValue(jo_WSDM, "mdtrtinfo.ipt_no"));
+                    string tmpAdmNo = Utils.convertAdmDr(DordaVik.Helper.JsonHelper.getDestValue(joHisRtnInfo, "mdtrtinfo.ipt_no"));
                     // ipt_no is the HIS admission ID from Global.pat, not the ipt_no returned with
                     // the diagnoses.
                     joMdtrtinfoInputParam.Add("ipt_no", Global.pat.adm_Dr.ToString());
-                    joMdtrtinfoInputParam.Add("medrcdno", DordaVik.Helper.JsonHelper.getDestValue(jo_WSDM, "mdtrtinfo.medrcdno"));
-                    joMdtrtinfoInputParam.Add("atddr_no", DordaVik.Helper.JsonHelper.getDestValue(jo_WSDM, "mdtrtinfo.atddr_no"));
-                    joMdtrtinfoInputParam.Add("chfpdr_name", DordaVik.Helper.JsonHelper.getDestValue(jo_WSDM, "mdtrtinfo.chfpdr_name"));
+                    joMdtrtinfoInputParam.Add("medrcdno", DordaVik.Helper.JsonHelper.getDestValue(joHisRtnInfo, "mdtrtinfo.medrcdno"));
+                    joMdtrtinfoInputParam.Add("atddr_no", DordaVik.Helper.JsonHelper.getDestValue(joHisRtnInfo, "mdtrtinfo.atddr_no"));
+                    joMdtrtinfoInputParam.Add("chfpdr_name", DordaVik.Helper.JsonHelper.getDestValue(joHisRtnInfo, "mdtrtinfo.chfpdr_name"));
 
-                    string attachContent = DordaVik.Helper.JsonHelper.getDestValue(jo_WSDM, "mdtrtinfo.dscg_maindiag_name");
-                    string dscg_maindiag_name = DordaVik.Helper.JsonHelper.getDestValue(jo_WSDM, "mdtrtinfo.adm_diag_dscr");
+                    string attachContent = DordaVik.Helper.JsonHelper.getDestValue(joHisRtnInfo, "mdtrtinfo.dscg_maindiag_name");
+                    string dscg_maindiag_name = DordaVik.Helper.JsonHelper.getDestValue(joHisRtnInfo, "mdtrtinfo.adm_diag_dscr");
 
                     // adm_diag_dscr prefers the admission description and falls back to the
                     // discharge main-diagnosis name, while dscg_maindiag_name always gets the
@@ -854,26 +854,26 @@ namespace DordaVik.Business
                     }
 
                     joMdtrtinfoInputParam.Add("adm_diag_dscr", dscg_maindiag_name);
-                    joMdtrtinfoInputParam.Add("adm_dept_codg", DordaVik.Helper.JsonHelper.getDestValue(jo_WSDM, "mdtrtinfo.adm_dept_codg"));
-                    joMdtrtinfoInputParam.Add("adm_dept_name", DordaVik.Helper.JsonHelper.getDestValue(jo_WSDM, "mdtrtinfo.adm_dept_name"));
-                    joMdtrtinfoInputParam.Add("adm_bed", DordaVik.Helper.JsonHelper.getDestValue(jo_WSDM, "mdtrtinfo.adm_bed"));
-                    joMdtrtinfoInputParam.Add("dscg_maindiag_code", DordaVik.Helper.JsonHelper.getDestValue(jo_WSDM, "mdtrtinfo.dscg_maindiag_code"));
+                    joMdtrtinfoInputParam.Add("adm_dept_codg", DordaVik.Helper.JsonHelper.getDestValue(joHisRtnInfo, "mdtrtinfo.adm_dept_codg"));
+                    joMdtrtinfoInputParam.Add("adm_dept_name", DordaVik.Helper.JsonHelper.getDestValue(joHisRtnInfo, "mdtrtinfo.adm_dept_name"));
+                    joMdtrtinfoInputParam.Add("adm_bed", DordaVik.Helper.JsonHelper.getDestValue(joHisRtnInfo, "mdtrtinfo.adm_bed"));
+                    joMdtrtinfoInputParam.Add("dscg_maindiag_code", DordaVik.Helper.JsonHelper.getDestValue(joHisRtnInfo, "mdtrtinfo.dscg_maindiag_code"));
                     joMdtrtinfoInputParam.Add("dscg_maindiag_name", attachContent);
-                    joMdtrtinfoInputParam.Add("main_cond_dscr", DordaVik.Helper.JsonHelper.getDestValue(jo_WSDM, "mdtrtinfo.main_cond_dscr"));
+                    joMdtrtinfoInputParam.Add("main_cond_dscr", DordaVik.Helper.JsonHelper.getDestValue(joHisRtnInfo, "mdtrtinfo.main_cond_dscr"));
                     joMdtrtinfoInputParam.Add("dise_codg", tmp_diseCodg);
                     joMdtrtinfoInputParam.Add("dise_name", tmp_diseName);
                     joMdtrtinfoInputParam.Add("oprn_oprt_code", frm.oprn_oprt_code ?? "");
                     joMdtrtinfoInputParam.Add("oprn_oprt_name", frm.oprn_oprt_name ?? "");
-                    joMdtrtinfoInputParam.Add("fpsc_no", DordaVik.Helper.JsonHelper.getDestValue(jo_WSDM, "mdtrtinfo.fpsc_no"));
-                    joMdtrtinfoInputParam.Add("matn_type", DordaVik.Helper.JsonHelper.getDestValue(jo_WSDM, "mdtrtinfo.matn_type"));
-                    joMdtrtinfoInputParam.Add("birctrl_type", DordaVik.Helper.JsonHelper.getDestValue(jo_WSDM, "mdtrtinfo.birctrl_type"));
-                    joMdtrtinfoInputParam.Add("latechb_flag", DordaVik.Helper.JsonHelper.getDestValue(jo_WSDM, "mdtrtinfo.latechb_flag"));
-                    joMdtrtinfoInputParam.Add("geso_val", DordaVik.Helper.JsonHelper.getDestValue(jo_WSDM, "mdtrtinfo.geso_val"));
-                    joMdtrtinfoInputParam.Add("fetts", DordaVik.Helper.JsonHelper.getDestValue(jo_WSDM, "mdtrtinfo.fetts"));
-                    joMdtrtinfoInputParam.Add("fetus_cnt", DordaVik.Helper.JsonHelper.getDestValue(jo_WSDM, "mdtrtinfo.fetus_cnt"));
-                    joMdtrtinfoInputParam.Add("pret_flag", DordaVik.Helper.JsonHelper.getDestValue(jo_WSDM, "mdtrtinfo.pret_flag"));
+                    joMdtrtinfoInputParam.Add("fpsc_no", DordaVik.Helper.JsonHelper.getDestValue(joHisRtnInfo, "mdtrtinfo.fpsc_no"));
+                    joMdtrtinfoInputParam.Add("matn_type", DordaVik.Helper.JsonHelper.getDestValue(joHisRtnInfo, "mdtrtinfo.matn_type"));
+                    joMdtrtinfoInputParam.Add("birctrl_type", DordaVik.Helper.JsonHelper.getDestValue(joHisRtnInfo, "mdtrtinfo.birctrl_type"));
+                    joMdtrtinfoInputParam.Add("latechb_flag", DordaVik.Helper.JsonHelper.getDestValue(joHisRtnInfo, "mdtrtinfo.latechb_flag"));
+                    joMdtrtinfoInputParam.Add("geso_val", DordaVik.Helper.JsonHelper.getDestValue(joHisRtnInfo, "mdtrtinfo.geso_val"));
+                    joMdtrtinfoInputParam.Add("fetts", DordaVik.Helper.JsonHelper.getDestValue(joHisRtnInfo, "mdtrtinfo.fetts"));
+                    joMdtrtinfoInputParam.Add("fetus_cnt", DordaVik.Helper.JsonHelper.getDestValue(joHisRtnInfo, "mdtrtinfo.fetus_cnt"));
+                    joMdtrtinfoInputParam.Add("pret_flag", DordaVik.Helper.JsonHelper.getDestValue(joHisRtnInfo, "mdtrtinfo.pret_flag"));
                     joMdtrtinfoInputParam.Add("birctrl_matn_date", "");
-                    joMdtrtinfoInputParam.Add("dise_type_code", DordaVik.Helper.JsonHelper.getDestValue(jo_WSDM, "mdtrtinfo.dise_type_code"));
+                    joMdtrtinfoInputParam.Add("dise_type_code", DordaVik.Helper.JsonHelper.getDestValue(joHisRtnInfo, "mdtrtinfo.dise_type_code"));
                     // exp_content is sent as a nested object, not as a string.
                     joMdtrtinfoInputParam.Add("exp_content", joDiseinfo_inputParam);
                     joMdtrtinfoInputParam.Add("insuplc_admdvs", Global.pat.insuplc_admdvs);
@@ -1190,13 +1190,13 @@ namespace DordaVik.Business
 
             // As with inpatients, the diagnoses arrive in error on success. This parse is outside
             // the try.
-            JObject jo_WSDM = JObject.Parse(error);
+            JObject joHisRtnInfo = JObject.Parse(error);
             Common.Utils.GetInsuCode();
 
             JObject joRegInfo = new JObject();
             try
             {
-                JArray jaDiagInfo = JArray.Parse(DordaVik.Helper.JsonHelper.getDestValue(jo_WSDM, "diseinfo"));
+                JArray jaDiagInfo = JArray.Parse(DordaVik.Helper.JsonHelper.getDestValue(joHisRtnInfo, "diseinfo"));
 
                 //显示登记界面
                 OutpatientRegistration frm = new OutpatientRegistration();
@@ -1279,12 +1279,12 @@ namespace DordaVik.Business
                     // for the code and the name separately.
                     if (string.IsNullOrEmpty(tmp_diseCodg))
                     {
-                        tmp_diseCodg = DordaVik.Helper.JsonHelper.getDestValue(jo_WSDM, "mdtrtinfo.dscg_maindiag_code");
+                        tmp_diseCodg = DordaVik.Helper.JsonHelper.getDestValue(joHisRtnInfo, "mdtrtinfo.dscg_maindiag_code");
                     }
 
                     if (string.IsNullOrEmpty(tmp_diseName))
                     {
-                        tmp_diseName = DordaVik.Helper.JsonHelper.getDestValue(jo_WSDM, "mdtrtinfo.dscg_maindiag_name");
+                        tmp_diseName = DordaVik.Helper.JsonHelper.getDestValue(joHisRtnInfo, "mdtrtinfo.dscg_maindiag_name");
                     }
                     
                     //入院登记参数封装
@@ -1295,17 +1295,17 @@ namespace DordaVik.Business
                     // The form's insurance and medical types are written back to Global.pat, and
                     // settlement reads them from there.
                     Global.pat.insuType = frm.insuType;
-                    joDiseinfo_inputParam.Add("begntime", DordaVik.Helper.JsonHelper.getDestValue(jo_WSDM, "mdtrtinfo.begntime"));
+                    joDiseinfo_inputParam.Add("begntime", DordaVik.Helper.JsonHelper.getDestValue(joHisRtnInfo, "mdtrtinfo.begntime"));
                     joDiseinfo_inputParam.Add("mdtrt_cert_type", Global.pat.mdtrtcertType);
                     joDiseinfo_inputParam.Add("mdtrt_cert_no", Utils.ConvertMdtrtcertNo(true));
 
                     // The outpatient number is the HIS admission ID after convertAdmDr.
                     string tmpAdmNo = Utils.convertAdmDr(Global.pat.adm_Dr.ToString());
                     joDiseinfo_inputParam.Add("ipt_otp_no", tmpAdmNo);
-                    joDiseinfo_inputParam.Add("atddr_no", DordaVik.Helper.JsonHelper.getDestValue(jo_WSDM, "mdtrtinfo.atddr_no"));
-                    joDiseinfo_inputParam.Add("dr_name", DordaVik.Helper.JsonHelper.getDestValue(jo_WSDM, "mdtrtinfo.chfpdr_name"));
-                    joDiseinfo_inputParam.Add("dept_code", DordaVik.Helper.JsonHelper.getDestValue(jo_WSDM, "mdtrtinfo.adm_dept_codg"));
-                    joDiseinfo_inputParam.Add("dept_name", DordaVik.Helper.JsonHelper.getDestValue(jo_WSDM, "mdtrtinfo.adm_dept_name"));
+                    joDiseinfo_inputParam.Add("atddr_no", DordaVik.Helper.JsonHelper.getDestValue(joHisRtnInfo, "mdtrtinfo.atddr_no"));
+                    joDiseinfo_inputParam.Add("dr_name", DordaVik.Helper.JsonHelper.getDestValue(joHisRtnInfo, "mdtrtinfo.chfpdr_name"));
+                    joDiseinfo_inputParam.Add("dept_code", DordaVik.Helper.JsonHelper.getDestValue(joHisRtnInfo, "mdtrtinfo.adm_dept_codg"));
+                    joDiseinfo_inputParam.Add("dept_name", DordaVik.Helper.JsonHelper.getDestValue(joHisRtnInfo, "mdtrtinfo.adm_dept_name"));
                     joDiseinfo_inputParam.Add("exp_content", "");
                     joDiseinfo_inputParam.Add("caty", "A10");
                     joDiseinfo_inputParam.Add("card_sn", Global.pat.card.SN);
@@ -1330,12 +1330,12 @@ namespace DordaVik.Business
                     joMdtrtinfoInputParam.Add("psn_no", Global.pat.psn_no);
                     Global.pat.medType = frm.med_type;
                     joMdtrtinfoInputParam.Add("med_type", frm.med_type);
-                    joMdtrtinfoInputParam.Add("begntime", DordaVik.Helper.JsonHelper.getDestValue(jo_WSDM, "mdtrtinfo.begntime"));
-                    joMdtrtinfoInputParam.Add("main_cond_dscr", DordaVik.Helper.JsonHelper.getDestValue(jo_WSDM, "mdtrtinfo.main_cond_dscr"));
+                    joMdtrtinfoInputParam.Add("begntime", DordaVik.Helper.JsonHelper.getDestValue(joHisRtnInfo, "mdtrtinfo.begntime"));
+                    joMdtrtinfoInputParam.Add("main_cond_dscr", DordaVik.Helper.JsonHelper.getDestValue(joHisRtnInfo, "mdtrtinfo.main_cond_dscr"));
                     joMdtrtinfoInputParam.Add("dise_codg", tmp_diseCodg);
                     joMdtrtinfoInputParam.Add("dise_name", tmp_diseName);
-                    joMdtrtinfoInputParam.Add("birctrl_type", DordaVik.Helper.JsonHelper.getDestValue(jo_WSDM, "mdtrtinfo.birctrl_type"));
-                    joMdtrtinfoInputParam.Add("matn_type", DordaVik.Helper.JsonHelper.getDestValue(jo_WSDM, "mdtrtinfo.matn_type"));
+                    joMdtrtinfoInputParam.Add("birctrl_type", DordaVik.Helper.JsonHelper.getDestValue(joHisRtnInfo, "mdtrtinfo.birctrl_type"));
+                    joMdtrtinfoInputParam.Add("matn_type", DordaVik.Helper.JsonHelper.getDestValue(joHisRtnInfo, "mdtrtinfo.matn_type"));
                     JObject tmp_exp_content = new JObject();    //扩展字段JSON
                     tmp_exp_content.Add("dise_reim_mon", "");  //慢特病报销月数
                     tmp_exp_content.Add("deve_flag", "");
