@@ -1,15 +1,13 @@
 using Newtonsoft.Json.Linq;
-using PTControl;
 using DordaVik.Business;
 using DordaVik.Helper;
 using System;
 using System.Data;
-using System.Runtime.CompilerServices;
 using System.Windows.Forms;
 
 namespace DordaVik.Forms
 {
-	public partial class BasicData : System.Windows.Forms.Form
+	public partial class BasicData : Form
 	{
 		private void batchUpdateCategory_Click(object sender, EventArgs e)
 		{
@@ -21,95 +19,95 @@ namespace DordaVik.Forms
 			}
 			else
 			{
-				DataTable dataTable = (DataTable)this.dgvHISDirectory.DataSource;
-				if (dataTable == null || dataTable.Rows.Count < 1)
+				DataTable hisDirectory = (DataTable)this.dgvHISDirectory.DataSource;
+				if (hisDirectory == null || hisDirectory.Rows.Count < 1)
 				{
 					MessageBox.Show("表中无数据，请检查！");
 				}
 				else
 				{
-					string text = "";
+					string hisType = "";
 					string failed = "";
 					// If no directory type is selected, HisType stays an empty string.
 					if (this.rbgDirecType_C.SelectedIndex == 0)
 					{
-						text = "1";
+						hisType = "1";
 					}
 					else if (this.rbgDirecType_C.SelectedIndex == 1)
 					{
-						text = "2";
+						hisType = "2";
 					}
 					else if (this.rbgDirecType_C.SelectedIndex == 2)
 					{
-						text = "3";
+						hisType = "3";
 					}
 					// This query object is built once and reused. Only hilist_code changes per
 					// row, and every other filter stays blank.
-					JObject invoker = new JObject();
-					invoker.Add("query_date", "");
-					invoker.Add("hilist_code", "");
-					invoker.Add("insu_admdvs", "");
-					invoker.Add("begndate", "");
-					invoker.Add("hilist_name", "");
-					invoker.Add("wubi", "");
-					invoker.Add("pinyin", "");
-					invoker.Add("med_chrgitm_type", "");
-					invoker.Add("chrgitm_lv", "");
-					invoker.Add("lmt_used_flag", "");
-					invoker.Add("list_type", "");
-					invoker.Add("med_use_flag", "");
-					invoker.Add("matn_used_flag", "");
-					invoker.Add("hilist_use_type", "");
-					invoker.Add("lmt_cpnd_type", "");
-					invoker.Add("vali_flag", "");
-					invoker.Add("updt_time", "2019-01-01");
+					JObject inquiry = new JObject();
+					inquiry.Add("query_date", "");
+					inquiry.Add("hilist_code", "");
+					inquiry.Add("insu_admdvs", "");
+					inquiry.Add("begndate", "");
+					inquiry.Add("hilist_name", "");
+					inquiry.Add("wubi", "");
+					inquiry.Add("pinyin", "");
+					inquiry.Add("med_chrgitm_type", "");
+					inquiry.Add("chrgitm_lv", "");
+					inquiry.Add("lmt_used_flag", "");
+					inquiry.Add("list_type", "");
+					inquiry.Add("med_use_flag", "");
+					inquiry.Add("matn_used_flag", "");
+					inquiry.Add("hilist_use_type", "");
+					inquiry.Add("lmt_cpnd_type", "");
+					inquiry.Add("vali_flag", "");
+					inquiry.Add("updt_time", "2019-01-01");
 					// Only the first page of up to 50 matches per code is read. Any further
 					// matches are not processed.
-					invoker.Add("page_num", 1);
-					invoker.Add("page_size", 50);
+					inquiry.Add("page_num", 1);
+					inquiry.Add("page_size", 50);
 					JObject centerJson = new JObject();
-					JObject jObject = new JObject();
-					jObject.Add("Code", "");
-					jObject.Add("Name", "");
-					jObject.Add("HisType", text);
-					jObject.Add("ChargeItemLevel", "");
-					for (int i = 0; i < dataTable.Rows.Count; i++)
+					JObject levelUpdate = new JObject();
+					levelUpdate.Add("Code", "");
+					levelUpdate.Add("Name", "");
+					levelUpdate.Add("HisType", hisType);
+					levelUpdate.Add("ChargeItemLevel", "");
+					for (int i = 0; i < hisDirectory.Rows.Count; i++)
 					{
-						invoker["hilist_code"] = dataTable.Rows[i]["insuCode"].ToString();
-						centerJson["data"] = invoker;
+						inquiry["hilist_code"] = hisDirectory.Rows[i]["insuCode"].ToString();
+						centerJson["data"] = inquiry;
 						// Rows are queried one at a time, so a large table makes one service call
 						// per row.
-						JObject jObject2 = (JObject)this.invoker.invokeCenterService(TradeEnum.InsuDirectory, centerJson);
+						JObject centerReply = this.invoker.invokeCenterService(TradeEnum.InsuDirectory, centerJson);
 						string errMsg;
 						// A row the service fails on is skipped and its error is shown at the end.
-						if (JsonHelper.parseCenterReturnJson(jObject2, out errMsg) == 0)
+						if (JsonHelper.parseCenterReturnJson(centerReply, out errMsg) == 0)
 						{
-							JArray jArray = JArray.Parse(jObject2["output"]["data"].ToString());
-							for (int j = 0; j < jArray.Count; j++)
+							JArray entries = JArray.Parse(centerReply["output"]["data"].ToString());
+							for (int j = 0; j < entries.Count; j++)
 							{
 								// The same update object is overwritten for each returned entry,
 								// and each entry triggers its own save.
-								jObject["Code"] = jArray[j]["hilist_code"].ToString();
-								jObject["Name"] = jArray[j]["hilist_name"].ToString();
-								jObject["ChargeItemLevel"] = jArray[j]["chrgitm_lv"].ToString();
+								levelUpdate["Code"] = entries[j]["hilist_code"].ToString();
+								levelUpdate["Name"] = entries[j]["hilist_name"].ToString();
+								levelUpdate["ChargeItemLevel"] = entries[j]["chrgitm_lv"].ToString();
 								// Level codes 01, 02 and 03 map to class A, B and C; any other level has no class name.
-								if (jObject["ChargeItemLevel"].ToString() == "01")
+								if (levelUpdate["ChargeItemLevel"].ToString() == "01")
 								{
-									jObject["ChargeItemLevelName"] = "甲类";
+									levelUpdate["ChargeItemLevelName"] = "甲类";
 								}
-								else if (jObject["ChargeItemLevel"].ToString() == "02")
+								else if (levelUpdate["ChargeItemLevel"].ToString() == "02")
 								{
-									jObject["ChargeItemLevelName"] = "乙类";
+									levelUpdate["ChargeItemLevelName"] = "乙类";
 								}
-								else if (jObject["ChargeItemLevel"].ToString() == "03")
+								else if (levelUpdate["ChargeItemLevel"].ToString() == "03")
 								{
-									jObject["ChargeItemLevelName"] = "丙类";
+									levelUpdate["ChargeItemLevelName"] = "丙类";
 								}
 								else
 								{
-									jObject["ChargeItemLevelName"] = "";
+									levelUpdate["ChargeItemLevelName"] = "";
 								}
-								JObject jObject3 = (JObject)this.mIS.UpdateDirectoryBySelf(jObject);
+								this.mIS.UpdateDirectoryBySelf(levelUpdate);
 							}
 						}
 						else
