@@ -73,20 +73,19 @@ namespace DordaVik.Forms
             #endregion
             para.code = "09010012";
 
-            string obj2 = invoker.invokeInsuService(para, "");
-            JObject jsonObject2 = JObject.Parse(obj2);
+            string reply = invoker.invokeInsuService(para, "");
+            JObject joReply = JObject.Parse(reply);
             // Throws if the reply has no "result" object, because only Data is null-checked.
-            if (jsonObject2["result"]["Data"] == null)
+            if (joReply["result"]["Data"] == null)
             {
                 MessageBox.Show("该节点不存在");
             }
             else
             {
-                JObject jsonObject = JObject.Parse(obj2);
-                DataTable table = (DataTable)jsonObject["result"]["Data"].ToObject(typeof(DataTable));
+                DataTable table = (DataTable)joReply["result"]["Data"].ToObject(typeof(DataTable));
                 // TotalCount must be an integer string, or Int32.Parse throws.
-                int g = Int32.Parse(jsonObject["result"]["TotalCount"].ToString());
-                this.pgCenterDirect.TotalCount = g;
+                int totalCount = Int32.Parse(joReply["result"]["TotalCount"].ToString());
+                this.pgCenterDirect.TotalCount = totalCount;
                 // Page size is fixed at 50 here whatever pageSize was requested, so the pager's
                 // page count assumes 50 rows per page.
                 this.pgCenterDirect.PageSize = 50;

@@ -29,9 +29,9 @@ namespace DordaVik.Forms
                 JObject joRet = cBus.DownDictionay(joData);
                 if (JsonHelper.parseCenterRtnValue(joRet, out errorMessage) == 0)
                 {
-                    DataImoport dt = new DataImoport();
+                    DataImoport importer = new DataImoport();
                     JArray ja = JArray.Parse(JsonHelper.getDestValue(joRet, "output.list"));
-                    JObject joImportRet = dt.importDictionary(uiProcessBar, ja, dictCode);
+                    JObject joImportRet = importer.importDictionary(uiProcessBar, ja, dictCode);
 
                     // The insurer reply and the import reply are checked by different parsers, so
                     // a failed import is reported separately from a failed download.
@@ -181,8 +181,8 @@ namespace DordaVik.Forms
 
             if (JsonHelper.parseCenterRtnValue(joDataRet, out errorMessage) == 0)
             {
-                DataImoport dt = new DataImoport();
-                JObject joImportRet = dt.importMedDataToIris(trade, joDataRet, uiProcessBar);
+                DataImoport importer = new DataImoport();
+                JObject joImportRet = importer.importMedDataToIris(trade, joDataRet, uiProcessBar);
 
                 if (JsonHelper.parseIrisRtnValue(joImportRet, out errorMessage) == 0)
                 {

@@ -32,15 +32,15 @@ namespace DordaVik.Forms
                     break;
             }
 
-            JObject returnInfo1 = new JObject();   //查询HIS医院目录
-            JObject returnInfo2 = new JObject();   //查询HIS医院目录
+            JObject joHisDir = new JObject();   //查询HIS医院目录
+            JObject joDirectory = new JObject();   //查询HIS医院目录
             InvokeHelper invokeHelper = new InvokeHelper();
 
             string flag = "";
             if (rbAll.Checked)
             {
-                JArray specCode = new JArray();
-                JArray specWithDes = new JArray();
+                JArray pagination = new JArray();
+                JArray queryParams = new JArray();
 
                 flag = "All";
                 dynamic inputParam = new JObject();
@@ -56,7 +56,7 @@ namespace DordaVik.Forms
                 inputParam.type = type; //获取医院目录类型：drugs/diagnosi/consumables
                 inputParam.flag = flag; //根据客户项目具体情况/All-获取所有目录/Maped-获取关联医院目录/NoMaped-获取未关联医院目录
                 inputParam.specInput = txtSpecFilter.Text.Trim(); //助记码/诊断名称，需要精确匹配
-                specWithDes.Add(inputParam);
+                queryParams.Add(inputParam);
 
 
                 // 列表查询参数
@@ -65,17 +65,17 @@ namespace DordaVik.Forms
                 inputPara.currentPage = currentPage; //当前页码
                 inputPara.sortColumn = "Code"; //可以排序中间设置的排序字段
                 inputPara.sortOrder = "asc"; //排序方式asc\desc
-                specCode.Add(inputPara);
+                pagination.Add(inputPara);
 
 
-                if (hIS.getHISDir(specCode, specWithDes, out returnInfo1, out errMsg) != 0)
+                if (hIS.getHISDir(pagination, queryParams, out joHisDir, out errMsg) != 0)
                 {
                     return -1;
                 }
 
-                returnInfo2 = mIS.ConvertHISDir(returnInfo1);
+                joDirectory = mIS.ConvertHISDir(joHisDir);
 
-                if (JsonHelper.parseIrisRtnValue(returnInfo2, out errMsg) != 0)
+                if (JsonHelper.parseIrisRtnValue(joDirectory, out errMsg) != 0)
                 {
                     return -1;
                 }
@@ -83,8 +83,8 @@ namespace DordaVik.Forms
 
             if (rbMaped.Checked)
             {
-                JArray specCode = new JArray();
-                JArray specWithDes = new JArray();
+                JArray pagination = new JArray();
+                JArray queryParams = new JArray();
 
                 flag = "Maped";
                 dynamic inputParam = new JObject();
@@ -93,7 +93,7 @@ namespace DordaVik.Forms
                 inputParam.HospitalDr = Global.inf.hospitalDr; //医院Dr
                 inputParam.InterfaceDr = Global.inf.interfaceDr; //业务类型Dr
                 inputParam.hisType = type; //drugs-药品/diagnosi-诊断/consumables-耗材
-                specWithDes.Add(inputParam);
+                queryParams.Add(inputParam);
 
 
                 dynamic inputPara = new JObject();
@@ -101,12 +101,12 @@ namespace DordaVik.Forms
                 inputPara.currentPage = currentPage; //当前页码
                 inputPara.sortColumn = "HisCode"; //可以排序中间设置的排序字段
                 inputPara.sortOrder = "asc"; //排序方式asc\desc
-                specCode.Add(inputPara);
+                pagination.Add(inputPara);
                 JObject retValue = new JObject();
                 // The matched list takes two steps: first the matched rows are paged by HisCode,
                 // then their TotalCount and Data go to the HIS query as compareArr so it returns
                 // those entries.
-                retValue = mIS.GetMappedHISDir(specCode, specWithDes);
+                retValue = mIS.GetMappedHISDir(pagination, queryParams);
 
                 if (JsonHelper.parseIrisRtnValue(retValue, out errMsg) != 0)
                 {
@@ -124,11 +124,11 @@ namespace DordaVik.Forms
                 inputParam.groupID = "324"; //根据医院自己项目情况设置
                 inputParam.compareArr = retValue["result"]["Data"];
 
-                specWithDes = new JArray();
-                specWithDes.Add(inputParam);
+                queryParams = new JArray();
+                queryParams.Add(inputParam);
                 // The same paging array is sent again, so both steps ask for the same page and
                 // size.
-                if (hIS.getHISDir(specCode, specWithDes, out returnInfo2, out errMsg) != 0)
+                if (hIS.getHISDir(pagination, queryParams, out joDirectory, out errMsg) != 0)
                 {
                     return -1;
                 }
@@ -139,8 +139,8 @@ namespace DordaVik.Forms
             // mode.
             if (rbNoMaped.Checked)
             {
-                JArray specCode = new JArray();
-                JArray specWithDes = new JArray();
+                JArray pagination = new JArray();
+                JArray queryParams = new JArray();
 
                 flag = "All";
                 dynamic inputParam = new JObject();
@@ -156,7 +156,7 @@ namespace DordaVik.Forms
                 inputParam.type = type; //获取医院目录类型：drugs/diagnosi/consumables
                 inputParam.flag = flag; //根据客户项目具体情况/All-获取所有目录/Maped-获取关联医院目录/NoMaped-获取未关联医院目录
                 inputParam.specInput = ""; //助记码/诊断名称，需要精确匹配
-                specWithDes.Add(inputParam);
+                queryParams.Add(inputParam);
 
 
                 // 列表查询参数
@@ -165,37 +165,34 @@ namespace DordaVik.Forms
                 inputPara.currentPage = currentPage; //当前页码
                 inputPara.sortColumn = "Code"; //可以排序中间设置的排序字段
                 inputPara.sortOrder = "asc"; //排序方式asc\desc
-                specCode.Add(inputPara);
+                pagination.Add(inputPara);
 
 
-                if (hIS.getHISDir(specCode, specWithDes, out returnInfo1, out errMsg) != 0)
+                if (hIS.getHISDir(pagination, queryParams, out joHisDir, out errMsg) != 0)
                 {
                     return -1;
                 }
-                returnInfo2 = mIS.GetNoMappHISDir(returnInfo1);
-                if (JsonHelper.parseIrisRtnValue(returnInfo2, out errMsg) != 0)
+                joDirectory = mIS.GetNoMappHISDir(joHisDir);
+                if (JsonHelper.parseIrisRtnValue(joDirectory, out errMsg) != 0)
                 {
                     return -1;
                 }
             }
-            // Exactly one of the three mode buttons must be checked; otherwise returnInfo2 stays
+            // Exactly one of the three mode buttons must be checked; otherwise joDirectory stays
             // an empty object and reading result below fails.
-            System.Data.DataTable dataTable = new System.Data.DataTable();
-
-
-            dataTable = (System.Data.DataTable)returnInfo2["result"]["Data"].ToObject(typeof(System.Data.DataTable));
+            System.Data.DataTable directoryTable = (System.Data.DataTable)joDirectory["result"]["Data"].ToObject(typeof(System.Data.DataTable));
             // Only the current page is kept for export, not the whole catalogue.
-            dtExport = dataTable;
+            dtExport = directoryTable;
 
 
             // TotalCount must be integer text or int.Parse throws; the pager works out pages from
             // it, for example 95 entries at 20 per page give 5 pages.
-            int iTotalCount = int.Parse(returnInfo2["result"]["TotalCount"].ToString());
+            int iTotalCount = int.Parse(joDirectory["result"]["TotalCount"].ToString());
             pgHISDirect.TotalCount = iTotalCount;
             pgHISDirect.PageSize = pageSize;
             // Clearing the source first makes the grid rebuild its columns for the new table.
             dgvHISDirectory.DataSource = null;
-            dgvHISDirectory.DataSource = dataTable;
+            dgvHISDirectory.DataSource = directoryTable;
             // The first column is locked; an empty result binds a table without columns.
             if (dgvHISDirectory.Columns.Count > 0) dgvHISDirectory.Columns[0].ReadOnly = true;
 

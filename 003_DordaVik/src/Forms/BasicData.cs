@@ -121,8 +121,6 @@ namespace DordaVik.Forms
             this.rbgDirecType.ValueChanged += new Sunny.UI.UIRadioButtonGroup.OnValueChanged(this.rbgDirecType_ValueChanged);
             this.pgDownload.PageChanged += new Sunny.UI.UIPagination.OnPageChangeEventHandler(this.pgDownload_PageChanged);
             this.pgCenterDirect.PageChanged += new Sunny.UI.UIPagination.OnPageChangeEventHandler(this.pgCenterDirect_PageChanged);
-            Font cuBlack = new Font("UTF-8", 8);
-            Font cRed = new Font("UTF-8",9);         
             rbgDirecType.SelectedIndex = 8;
             rbAll.Checked = true;
             // The starting sizes are recorded before the first auto-size so that later resizing
@@ -146,7 +144,7 @@ namespace DordaVik.Forms
                 string yks202 = "";
                 string aka113 = "";
                 UIDataGridView currentDgv;
-                UIPagination currentPage1;
+                UIPagination currentPager;
                 // The tab decides both which filters are read and which grid and pager get the
                 // result, so a query from tab 0 never touches dgvCenterDirectory.
                 if (tabControl1.SelectedIndex == 0)
@@ -155,7 +153,7 @@ namespace DordaVik.Forms
                     aka120 = tbDircetoryName.Text;
                     ckc501 = "";
                     currentDgv = dgvDirectoy;
-                    currentPage1 = pgDownload;                   
+                    currentPager = pgDownload;                   
                 }
                 else
                 {                  
@@ -163,7 +161,7 @@ namespace DordaVik.Forms
                     aka130 = tbInsuCode.Text;
                     currentDgv = dgvCenterDirectory;
                     ckc501 = this.tbApprovalNO.Text;  //批准文号
-                    currentPage1 = pgCenterDirect;
+                    currentPager = pgCenterDirect;
                     aka113 = tbManufacturer.Text;//生产厂家
                     ake005 = tbDosageForm.Text;//剂型
                     yks202 = tbSpecifications.Text;//规格
@@ -209,8 +207,8 @@ namespace DordaVik.Forms
                 // TotalCount comes from the server total, not from the row count, so the pager can
                 // offer pages not yet fetched. For example, a total of 230 with pageSize 50 gives
                 // 5 pages.
-                currentPage1.TotalCount = recfond;
-                currentPage1.PageSize = pageSize;
+                currentPager.TotalCount = recfond;
+                currentPager.PageSize = pageSize;
                 currentDgv.DataSource = dt;
                 // Column 0 is locked after every bind because rebinding DataSource rebuilds the
                 // columns. This throws when the table has no columns, which the catch reports as a
