@@ -55,18 +55,18 @@ namespace DordaVik.Forms
             if ("3".Equals(admType))//门诊交易，调用移动支付医保结算撤销接口
             {
                 
-                dynamic json = new JObject();
-                dynamic json1 = new JObject(), json2 = new JObject();
-                json1.admID = Global.pat.adm_Dr;
-                json2.payOrdId = table.Rows[rowIndex]["PayOrdID"].ToString();
-                json2.mdtrt_id = Global.pat.mdtrtID;
-                json["params"] = new JArray();
-                json["params"].Add(json1);
-                json["insuAdmObj"] = json2;
+                dynamic payInput = new JObject();
+                dynamic admParam = new JObject(), insuAdmObj = new JObject();
+                admParam.admID = Global.pat.adm_Dr;
+                insuAdmObj.payOrdId = table.Rows[rowIndex]["PayOrdID"].ToString();
+                insuAdmObj.mdtrt_id = Global.pat.mdtrtID;
+                payInput["params"] = new JArray();
+                payInput["params"].Add(admParam);
+                payInput["insuAdmObj"] = insuAdmObj;
 
                 string errMsg = "";
                
-                MobilePay mp = new MobilePay(json.ToString(), out errMsg);
+                MobilePay mp = new MobilePay(payInput.ToString(), out errMsg);
                 if (errMsg != "" || mp.MobilePayCancelSettlement(out errMsg) != 0)
                 {
                     MessageBox.Show("移动支付结算撤销失败！" + errMsg);
@@ -135,10 +135,10 @@ namespace DordaVik.Forms
             jsonCenter.Add("psn_no", dt.Rows[index]["psn_no"].ToString());
             jsonCenter.Add("oinfno", dt.Rows[index]["infno"].ToString());
             jsonData.Add("data", jsonCenter);
-            JObject jsoonrtn;
-            jsoonrtn = invoker.invokeCenterService(TradeEnum.ReverseTransaction, jsonData);
+            JObject centerReply;
+            centerReply = invoker.invokeCenterService(TradeEnum.ReverseTransaction, jsonData);
             string err = "";
-            int result = JsonHelper.parseCenterRtnValue(jsoonrtn, out err);
+            int result = JsonHelper.parseCenterRtnValue(centerReply, out err);
             if (result != 0) { MessageBox.Show("冲正失败" + err); }
 
             else
@@ -158,18 +158,18 @@ namespace DordaVik.Forms
         private void btnPatInfoShow_Click(object sender, EventArgs e)
         {
             string rtnMsg = "";
-            JObject jsonCBSC = new JObject();
+            JObject centerReply = new JObject();
             Global.pat.insuplc_admdvs = this.tbCBD_Hand.Text;
 
             if (Chk_DealNo.Checked)
             {
-                jsonCBSC = invoker.invokeCenterAgentService(this.tb_DealNo.Text, JObject.Parse(rtbInparam.Text));
+                centerReply = invoker.invokeCenterAgentService(this.tb_DealNo.Text, JObject.Parse(rtbInparam.Text));
             }
             else
             {
-                jsonCBSC = invoker.invokeCenterService(TradeEnum.ReverseTransaction, JObject.Parse(rtbInparam.Text));
+                centerReply = invoker.invokeCenterService(TradeEnum.ReverseTransaction, JObject.Parse(rtbInparam.Text));
             }
-            if (JsonHelper.parseCenterRtnValue(jsonCBSC, out rtnMsg) != 0)
+            if (JsonHelper.parseCenterRtnValue(centerReply, out rtnMsg) != 0)
             {
                 MessageBox.Show("调用失败：" + rtnMsg);
             }

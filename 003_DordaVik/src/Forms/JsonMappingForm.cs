@@ -158,10 +158,10 @@ namespace DordaVik.Forms
                 sb.Append(arrayPattern);
                 if (jArray.Count > 0)
                 {
-                    JToken str = jArray[0];
+                    JToken firstElement = jArray[0];
                     // The first element gets a copy of the prefix, so an array of scalars such as
                     // [1,2] lists the single path "a.c[]".
-                    parseJsonToList(str, lstBox, new StringBuilder(sb.ToString()));
+                    parseJsonToList(firstElement, lstBox, new StringBuilder(sb.ToString()));
                 }
             }
             else if (jToken is JObject)
