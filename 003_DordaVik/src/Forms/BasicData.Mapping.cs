@@ -7,13 +7,11 @@
  * Global.user supply the hospital, interface and user IDs sent with every request. A separate
  * routine imports a catalogue text file while driving the form's progress bar.
  */
-using Microsoft.CSharp.RuntimeBinder;
 using Newtonsoft.Json.Linq;
 using DordaVik.Helper;
 using DordaVik.Variables;
 using System;
 using System.Windows.Forms;
-using Binder = Microsoft.CSharp.RuntimeBinder.Binder;
 
 namespace DordaVik.Forms
 {
@@ -72,9 +70,9 @@ namespace DordaVik.Forms
                 ["params"] = MappingInfo,
                 ["code"] = "09010040"
             };
-            InvokeHelper invokeInsuService = new InvokeHelper();
+            InvokeHelper invokeHelper = new InvokeHelper();
             // An errorCode of 0 counts as success; any other value only changes the flag text.
-            JObject invokeRes = invokeInsuService.invokeInsuService(paramObject.ToString(), "插入对照信息");
+            JObject invokeRes = invokeHelper.invokeInsuService(paramObject.ToString(), "插入对照信息");
             if ((int)invokeRes["errorCode"] == 0)
             {
                 dgvHISDirectory.Rows[currentRowIndex].Cells["flag"].Value = "已对照";
@@ -110,8 +108,8 @@ namespace DordaVik.Forms
                 ["params"] = MappingInfo,
                 ["code"] = "09010041"
             };
-            InvokeHelper invokeInsuService = new InvokeHelper();
-            JObject invokeRes = invokeInsuService.invokeInsuService(paramObject.ToString(), "取消对照");
+            InvokeHelper invokeHelper = new InvokeHelper();
+            JObject invokeRes = invokeHelper.invokeInsuService(paramObject.ToString(), "取消对照");
             // On success all three pairing cells are blanked; on failure the shown code and name
             // stay in place.
             if ((int)invokeRes["errorCode"] == 0)
@@ -129,9 +127,9 @@ namespace DordaVik.Forms
         {
             // Imports a fixed file path, passing 50, 2 and this form's progress bar so the import
             // can report its progress here.
-            DataImoport img = new DataImoport();
+            DataImoport importer = new DataImoport();
             string filePath = @"E:\insu\Demo\bin\Debug\20230101535395327567680436.txt";
-            var msg = img.importDataToIrisByTxt(filePath, 50, 2, this.uiProcessBar1);
+            importer.importDataToIrisByTxt(filePath, 50, 2, this.uiProcessBar1);
         }
     }
 }

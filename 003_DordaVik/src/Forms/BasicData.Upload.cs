@@ -9,7 +9,6 @@ using System.Data;
 using System.Data.SqlClient;
 using System.Linq;
 using System.Windows.Forms;
-using DordaVik.Common;
 
 namespace DordaVik.Forms
 {
