@@ -58,16 +58,16 @@ namespace DordaVik.Forms
             int selectedChoice = dt.Rows.IndexOf(((DataRowView)dgvHISDirectory.CurrentRow.DataBoundItem).Row);
             // The radio group index maps to the catalogue list type: 0 gives 101 (drugs), 1 gives
             // 201 (treatment), 2 gives 301 (materials). Any other index leaves typeCode empty.
-            int upopt = rbgDirecType_C.SelectedIndex + 1;
-            if (upopt == 1)
+            int hisType = rbgDirecType_C.SelectedIndex + 1;
+            if (hisType == 1)
             {
                 typeCode = "101";
             }
-            else if (upopt == 2)
+            else if (hisType == 2)
             {
                 typeCode = "201";
             }
-            else if (upopt == 3)
+            else if (hisType == 3)
             {
                 typeCode = "301";
             }
@@ -134,16 +134,16 @@ namespace DordaVik.Forms
             // must exist in the query result.
             string hisCode = dt.Rows[selectedChoice]["HisCode"].ToString();
             string mapID = dt.Rows[selectedChoice]["MapID"].ToString();
-            int upopt = rbgDirecType_C.SelectedIndex + 1;
-            if (upopt == 1)
+            int hisType = rbgDirecType_C.SelectedIndex + 1;
+            if (hisType == 1)
             {
                 typeCode = "101";
             }
-            else if (upopt == 2)
+            else if (hisType == 2)
             {
                 typeCode = "201";
             }
-            else if (upopt == 3)
+            else if (hisType == 3)
             {
                 typeCode = "301";
             }
@@ -188,16 +188,16 @@ namespace DordaVik.Forms
             bool isSuccess = true;
             JObject jo = new JObject();//输入项数据添加
             string enddate = DateTime.Now.ToString("yyyy-MM-dd");
-            int upopt = rbgDirecType_C.SelectedIndex + 1;
-            if (upopt == 1)
+            int hisType = rbgDirecType_C.SelectedIndex + 1;
+            if (hisType == 1)
             {
                 typeCode = "101";
             }
-            else if (upopt == 2)
+            else if (hisType == 2)
             {
                 typeCode = "201";
             }
-            else if (upopt == 3)
+            else if (hisType == 3)
             {
                 typeCode = "301";
             }
@@ -295,16 +295,16 @@ namespace DordaVik.Forms
             string returnMsg = "";
             bool isSuccess = true;
             string enddate = DateTime.Now.ToString("yyyy-MM-dd");
-            int upopt = rbgDirecType_C.SelectedIndex + 1;
-            if (upopt == 1)
+            int hisType = rbgDirecType_C.SelectedIndex + 1;
+            if (hisType == 1)
             {
                 typeCode = "101";
             }
-            else if (upopt == 2)
+            else if (hisType == 2)
             {
                 typeCode = "201";
             }
-            else if (upopt == 3)
+            else if (hisType == 3)
             {
                 typeCode = "301";
             }

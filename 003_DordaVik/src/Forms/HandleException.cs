@@ -190,15 +190,15 @@ namespace DordaVik.Forms
             if (this.tbOutPatName.Text != "") { sql = sql + " and Pat_Name='" + this.tbOutPatName.Text.Replace("'", "''") + "'"; }
             if (this.tbOutPatRegID.Text != "") { sql = sql + " and InsuRegID='" + this.tbOutPatRegID.Text.Replace("'", "''") + "'"; }
             if (this.tbOutPatPsnNO.Text != "") { sql = sql + " and PersonalNO='" + this.tbOutPatPsnNO.Text.Replace("'", "''") + "'"; }
-            JObject mpsql = new JObject();
-            mpsql.Add("sqlStr", sql);
+            JObject sqlParam = new JObject();
+            sqlParam.Add("sqlStr", sql);
             JArray ja = new JArray();
-            ja.Add(mpsql);
-            JObject mpargs = new JObject();
-            mpargs.Add("params", ja);
-            mpargs.Add("code", "09010062");
+            ja.Add(sqlParam);
+            JObject queryInput = new JObject();
+            queryInput.Add("params", ja);
+            queryInput.Add("code", "09010062");
             InvokeHelper invoker = new InvokeHelper();
-            JObject jsonRtn = invoker.invokeInsuService(mpargs.ToString(), "查询门诊挂号");
+            JObject jsonRtn = invoker.invokeInsuService(queryInput.ToString(), "查询门诊挂号");
             try
             {
                 DataTable dt;
