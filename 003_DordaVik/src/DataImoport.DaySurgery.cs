@@ -18,17 +18,17 @@ namespace DordaVik
             json.ID = "";
             json.HospitalDr = Global.inf.hospitalDr;
             json.InterfaceDr = Global.inf.interfaceDr;
-            json.Code = arr[1].ToString();
-            json.Name = arr[2].ToString();
+            json.Code = arr[1];
+            json.Name = arr[2];
             json.HisType = "8";//日间手术限制
             json.HisTypeName = "日间手术";
-            json.Connotation = arr[8].ToString();
-            json.ValidFlag = arr[3].ToString();
-            json.Note = arr[9].ToString();
-            json.VersionNO = arr[7].ToString();
-            json.VersionName = arr[10].ToString();
+            json.Connotation = arr[8];
+            json.ValidFlag = arr[3];
+            json.Note = arr[9];
+            json.VersionNO = arr[7];
+            json.VersionName = arr[10];
             json.UseFlag = 1;
-            json.UniqueRecordNO = arr[4].ToString();
+            json.UniqueRecordNO = arr[4];
 
             return json;
         }

@@ -10,10 +10,10 @@ namespace DordaVik
     {
         public JObject importDictionary(UIProcessBar uiProcessBar, JArray jaList, string dictCode)
         {
-            int num = 0;
-            string str = "";
+            int errorCount = 0;
+            string errorMessage = "";
             string datas = "";
-            JObject element = new JObject();
+            JObject result = new JObject();
             try
             {
                 JArray values = new JArray();
@@ -22,54 +22,54 @@ namespace DordaVik
                 for (int i = 0; i < jaList.Count; i++)
                 {
                     uiProcessBar.Value = i + 1;
-                    dynamic obj2 = new JObject();
-                    obj2.ID = "";
-                    obj2.updateUserID = Global.user.ID;
-                    obj2.HospitalDr = Global.inf.hospitalDr;
-                    obj2.InterfaceDr = Global.inf.interfaceDr;
-                    obj2.Type = jaList[i]["type"]?.ToString() ?? dictCode;
-                    obj2.Code = jaList[i]["value"].ToString();
-                    obj2.Name = jaList[i]["label"].ToString();
-                    obj2.Description = jaList[i]["parent_value"].ToString();
-                    obj2.PinyinSearchCode = "";
-                    obj2.ValiFlag = jaList[i]["vali_flag"].ToString();
-                    obj2.UseFlag = 1;
-                    values.Add(obj2);
-                    int num4 = i + 1;
+                    dynamic dictEntry = new JObject();
+                    dictEntry.ID = "";
+                    dictEntry.updateUserID = Global.user.ID;
+                    dictEntry.HospitalDr = Global.inf.hospitalDr;
+                    dictEntry.InterfaceDr = Global.inf.interfaceDr;
+                    dictEntry.Type = jaList[i]["type"]?.ToString() ?? dictCode;
+                    dictEntry.Code = jaList[i]["value"].ToString();
+                    dictEntry.Name = jaList[i]["label"].ToString();
+                    dictEntry.Description = jaList[i]["parent_value"].ToString();
+                    dictEntry.PinyinSearchCode = "";
+                    dictEntry.ValiFlag = jaList[i]["vali_flag"].ToString();
+                    dictEntry.UseFlag = 1;
+                    values.Add(dictEntry);
+                    int done = i + 1;
                     string QueryID = "09010011";
-                    if ((num4 % 50) == 0)
+                    if ((done % 50) == 0)
                     {
                         if (i != 0)
                         {
                             JObject irisReturnJson = this.applyDataToIris(QueryID, values);
                             if (irisReturnJson["errorCode"].ToString() != "0")
                             {
-                                num++;
-                                str = str + "\r\n" + irisReturnJson["errorMessage"].ToString();
+                                errorCount++;
+                                errorMessage = errorMessage + "\r\n" + irisReturnJson["errorMessage"].ToString();
                             }
                             values = new JArray();
                         }
                     }
-                    if (((num4 == count) && ((num4 % 50) != 0)) && (num4 != 0))
+                    if (((done == count) && ((done % 50) != 0)) && (done != 0))
                     {
-                        JObject obj4 = this.applyDataToIris(QueryID, values);
-                        if (obj4["errorCode"].ToString() != "0")
+                        JObject irisReturnJson = this.applyDataToIris(QueryID, values);
+                        if (irisReturnJson["errorCode"].ToString() != "0")
                         {
-                            num++;
-                            str = str + "\r\n" + obj4["errorMessage"].ToString();
+                            errorCount++;
+                            errorMessage = errorMessage + "\r\n" + irisReturnJson["errorMessage"].ToString();
                         }
                         values = new JArray();
                     }
                 }
-                element = JsonHelper.setIrisReturnValue(0 - num, str, new JObject());
-                datas = element.ToString();
-                return element;
+                result = JsonHelper.setIrisReturnValue(0 - errorCount, errorMessage, new JObject());
+                datas = result.ToString();
+                return result;
             }
             catch (Exception exception)
             {
-                element = JsonHelper.setExceptionJson(-1, "importDictinary", exception.Message);
-                datas = element.ToString();
-                return element;
+                result = JsonHelper.setExceptionJson(-1, "importDictinary", exception.Message);
+                datas = result.ToString();
+                return result;
             }
             finally
             {

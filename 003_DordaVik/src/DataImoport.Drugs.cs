@@ -7,19 +7,19 @@ namespace DordaVik
     {
         private JObject GetDrugsJsonByTxt(string[] arr)
         {
-            dynamic o2 = new JObject();
-            o2.ID = "";
-            o2.updateUserID = Global.user.ID;
-            o2.HospitalDr = Global.inf.hospitalDr; o2.InterfaceDr = Global.inf.interfaceDr;
-            o2.Code = arr[0]; o2.Name = arr[7]; o2.HisType = "1"; o2.HisTypeName = "药品";
-            o2.LocateCode = ""; o2.LocateName = ""; o2.DosageFormCode = arr[9]; o2.DosageFormName = arr[10];
-            o2.CategoryCode = arr[11]; o2.CategoryName = arr[12]; o2.Specification = arr[13]; o2.SpecificationCode = arr[14];
-            o2.UnitOfPackag = arr[43]; o2.UnitOfValuation = arr[40]; o2.StartDate = convertArrayNull(arr[37]); o2.EndDate = convertArrayNull(arr[38]);
-            o2.PinyinSearchCode = arr[51]; o2.Instructions = arr[36]; o2.ExceptContent = ""; o2.Connotation = ""; o2.ValidFlag = 1;
-            o2.Note = arr[78]; o2.VersionNO = arr[83]; o2.VersionName = arr[84]; o2.UseFlag = 1; o2.DrugSafetyStandardCode = arr[9];
-            o2.ApprovalNO = arr[56]; o2.SpecialFlag = convertArrayNull(arr[62]); o2.LimitFlag = convertArrayNull(arr[58]);
-            o2.LimitRange = arr[57]; o2.UniqueRecordNO = arr[79]; o2.Manufacturers = arr[53];
-            return o2;
+            dynamic drug = new JObject();
+            drug.ID = "";
+            drug.updateUserID = Global.user.ID;
+            drug.HospitalDr = Global.inf.hospitalDr; drug.InterfaceDr = Global.inf.interfaceDr;
+            drug.Code = arr[0]; drug.Name = arr[7]; drug.HisType = "1"; drug.HisTypeName = "药品";
+            drug.LocateCode = ""; drug.LocateName = ""; drug.DosageFormCode = arr[9]; drug.DosageFormName = arr[10];
+            drug.CategoryCode = arr[11]; drug.CategoryName = arr[12]; drug.Specification = arr[13]; drug.SpecificationCode = arr[14];
+            drug.UnitOfPackag = arr[43]; drug.UnitOfValuation = arr[40]; drug.StartDate = convertArrayNull(arr[37]); drug.EndDate = convertArrayNull(arr[38]);
+            drug.PinyinSearchCode = arr[51]; drug.Instructions = arr[36]; drug.ExceptContent = ""; drug.Connotation = ""; drug.ValidFlag = 1;
+            drug.Note = arr[78]; drug.VersionNO = arr[83]; drug.VersionName = arr[84]; drug.UseFlag = 1; drug.DrugSafetyStandardCode = arr[9];
+            drug.ApprovalNO = arr[56]; drug.SpecialFlag = convertArrayNull(arr[62]); drug.LimitFlag = convertArrayNull(arr[58]);
+            drug.LimitRange = arr[57]; drug.UniqueRecordNO = arr[79]; drug.Manufacturers = arr[53];
+            return drug;
         }
     }
 }

@@ -16,63 +16,63 @@ namespace DordaVik
             string entryErrorNumMsg = "";
             try
             {
-                string[] str = System.IO.File.ReadAllLines(txtPath);
+                string[] lines = System.IO.File.ReadAllLines(txtPath);
                 dynamic jsonArray = new JArray();
-                int count = str.Length;
+                int count = lines.Length;
                 processBar.Maximum = count;
                 for (int i = 0; i < count; i++)
                 {
-                    processBar.Value = (i + 1);
+                    processBar.Value = i + 1;
                     Application.DoEvents();
-                    string line = str[i];
-                    string[] arrLines = line.Split('\t');
+                    string line = lines[i];
+                    string[] columns = line.Split('\t');
                     string entryCode = string.Empty;
                     switch (direcType)
                     {
                         case 1:
-                            jsonArray.Add(GetDrugsJsonByTxt(arrLines));
+                            jsonArray.Add(GetDrugsJsonByTxt(columns));
                             break;
                         case 2:
-                            jsonArray.Add(GetMedicalServiceJsonByTxt(arrLines));
+                            jsonArray.Add(GetMedicalServiceJsonByTxt(columns));
                             break;
                         case 3:
-                            jsonArray.Add(GetMaterialJsonByTxt(arrLines));
+                            jsonArray.Add(GetMaterialJsonByTxt(columns));
                             break;
                         case 4:
-                            jsonArray.Add(GetDiagnoseJsonByTxt(arrLines));
+                            jsonArray.Add(GetDiagnoseJsonByTxt(columns));
                             break;
                         case 5:
-                            jsonArray.Add(GetOperationJsonByTxt(arrLines));
+                            jsonArray.Add(GetOperationJsonByTxt(columns));
                             break;
                         case 6:
-                            jsonArray.Add(GetChronicDiseaseJsonByTxt(arrLines));
+                            jsonArray.Add(GetChronicDiseaseJsonByTxt(columns));
                             break;
                         case 7:
-                            jsonArray.Add(GetDRGsJsonByTxt(arrLines));
+                            jsonArray.Add(GetDRGsJsonByTxt(columns));
                             break;
                         case 8:
-                            jsonArray.Add(GetDaySurgeryJsonByTxt(arrLines));
+                            jsonArray.Add(GetDaySurgeryJsonByTxt(columns));
                             break;
                     }
                     entryCode = "09010035";
-                    int n = (i + 1);
-                    if ((n) % size == 0 && i != 0)
+                    int n = i + 1;
+                    if (n % size == 0 && i != 0)
                     {
-                        JObject jobject1 = applyDataToIris(entryCode, jsonArray);
-                        if (jobject1["errorCode"].ToString() != "0")
+                        JObject irisReturnJson = applyDataToIris(entryCode, jsonArray);
+                        if (irisReturnJson["errorCode"].ToString() != "0")
                         {
                             entryErrorNum = entryErrorNum + 1;
-                            entryErrorNumMsg = "\r\n" + entryErrorNumMsg + jobject1["errorMessage"].ToString();
+                            entryErrorNumMsg = "\r\n" + entryErrorNumMsg + irisReturnJson["errorMessage"].ToString();
                         }
                         jsonArray = new JArray();
                     }
                     if (n == count && n % size != 0)
                     {
-                        JObject jobject1 = applyDataToIris(entryCode, jsonArray);
-                         if (jobject1["errorCode"].ToString() != "0")
+                        JObject irisReturnJson = applyDataToIris(entryCode, jsonArray);
+                         if (irisReturnJson["errorCode"].ToString() != "0")
                          {
                              entryErrorNum = entryErrorNum + 1;
-                             entryErrorNumMsg = "\r\n" + entryErrorNumMsg + jobject1["errorMessage"].ToString();
+                             entryErrorNumMsg = "\r\n" + entryErrorNumMsg + irisReturnJson["errorMessage"].ToString();
                          }
                          jsonArray = new JArray();
                     }
@@ -87,17 +87,17 @@ namespace DordaVik
 
         string convertArrayNull(string arrayValue)
         {
-            string arrayValueEMPTY = string.Empty;
+            string value = string.Empty;
             if (arrayValue == "null")
             {
-                arrayValueEMPTY = "";
+                value = "";
             }
             else
             {
-                arrayValueEMPTY = arrayValue;
+                value = arrayValue;
             }
 
-            return arrayValueEMPTY;
+            return value;
         }
     }
 }

@@ -104,11 +104,11 @@ namespace DordaVik
             // Batches of fifty keep each call to applyDataToIris small. With 123 rows, two full
             // batches of 50 are sent, then one final batch of 23.
             int onceSize = 50;//每次50项，防止一次性传送量太大，追加时遗漏数据
-            int layout = rowCount / onceSize;
+            int fullBatches = rowCount / onceSize;
 
             processBar.Maximum = rowCount;
             JObject joApply;
-            for (int i = 0; i < layout; i++)
+            for (int i = 0; i < fullBatches; i++)
             {
                 // The bar is advanced before each batch is sent, and DoEvents lets the form
                 // repaint during the long loop. A failed batch stops the import with its error.
@@ -127,7 +127,7 @@ namespace DordaVik
             if ((rowCount % onceSize) != 0)
             {
                 joApply = applyDataToIris("09010035",
-                JArray.Parse(JsonHelper.toJsonString(jaResult.ToList().GetRange(layout * onceSize, rowCount % onceSize).ToArray())));
+                JArray.Parse(JsonHelper.toJsonString(jaResult.ToList().GetRange(fullBatches * onceSize, rowCount % onceSize).ToArray())));
                 if (JsonHelper.parseIrisRtnValue(joApply, out s) != 0)
                     return JsonHelper.setExceptionJson(-1, "导入目录信息失败", s);
             }
@@ -153,8 +153,7 @@ namespace DordaVik
                 joParam.Add("updateUserID", Global.user.ID);
                 InvokeHelper helper = new InvokeHelper();
 
-                string sParam = joParam.ToString();
-                joRtn = helper.invokeInsuService(sParam, "applyDataToIris");
+                joRtn = helper.invokeInsuService(joParam.ToString(), "applyDataToIris");
 
 
                 sJParam = joRtn.ToString();
