@@ -274,7 +274,7 @@ namespace DordaVik.FormSetter
         /// 中医疾病诊断目录 格式设置
         /// </summary>
         /// <param name="dgv"></param>
-        public void GetChineseDiagnoseJsonByTxt(DataGridView dgv)
+        public void SetHeaderTextOfChineseDiagnose(DataGridView dgv)
         {
             dgv.Columns.Clear();//先清除表格列
             dgv.AutoGenerateColumns = false;
@@ -295,7 +295,7 @@ namespace DordaVik.FormSetter
         /// 中医证候目录 格式设置
         /// </summary>
         /// <param name="dgv"></param>
-        public void GetTCMSyndromeJsonByTxt(DataGridView dgv)
+        public void SetHeaderTextOfTCMSyndrome(DataGridView dgv)
         {
             dgv.Columns.Clear();//先清除表格列
             dgv.AutoGenerateColumns = false;
@@ -354,7 +354,7 @@ namespace DordaVik.FormSetter
         /// 民族药目录 格式设置
         /// </summary>
         /// <param name="dgv"></param>
-        public void GetEthnicMedicineJsonByTxt(DataGridView dgv)
+        public void SetHeaderTextOfEthnicMedicine(DataGridView dgv)
         {
             dgv.Columns.Clear();//先清除表格列
             dgv.AutoGenerateColumns = false;
@@ -410,7 +410,7 @@ namespace DordaVik.FormSetter
         /// Builds the medical insurance catalogue grid with the center's field names. hilist_code
         /// is the key that the price, self-pay and mapping grids also show.
         /// </summary>
-        public void GetMedInsuCatalogJsonByTxt(DataGridView dgv)
+        public void SetHeaderTextOfMedInsuCatalog(DataGridView dgv)
         {
             dgv.Columns.Clear();//先清除表格列
             dgv.AutoGenerateColumns = false;
@@ -446,7 +446,7 @@ namespace DordaVik.FormSetter
         /// <summary>
         /// Builds the grid that maps med_list_codg to hilist_code, one row per mapping.
         /// </summary>
-        public void GetMedInsuCorrespondencJsonByTxt(DataGridView dgv)
+        public void SetHeaderTextOfMedInsuCorrespondence(DataGridView dgv)
         {
             dgv.Columns.Clear();//先清除表格列
             dgv.AutoGenerateColumns = false;
@@ -474,7 +474,7 @@ namespace DordaVik.FormSetter
         /// Builds the grid that maps this institution's own list entries, medins_list_codg, to the
         /// center's med_list_codg.
         /// </summary>
-        public void GetMedInstCorrespondencJsonByTxt(DataGridView dgv)
+        public void SetHeaderTextOfMedInstCorrespondence(DataGridView dgv)
         {
             dgv.Columns.Clear();//先清除表格列
             dgv.AutoGenerateColumns = false;
@@ -511,7 +511,7 @@ namespace DordaVik.FormSetter
         /// Builds the price cap grid, keyed by hilist_code. It adds tabname, which the catalogue
         /// grids do not have.
         /// </summary>
-        public void GetMedInsuFixedPriceJsonByTxt(DataGridView dgv)
+        public void SetHeaderTextOfMedInsuFixedPrice(DataGridView dgv)
         {
             dgv.Columns.Clear();//先清除表格列
             dgv.AutoGenerateColumns = false;
@@ -541,7 +541,7 @@ namespace DordaVik.FormSetter
         /// Builds the self-pay proportion grid. A hilist_code can have several rows that differ by
         /// person type, region and date range.
         /// </summary>
-        public void GetMedInsuFirstPayProportionJsonByTxt(DataGridView dgv)
+        public void SetHeaderTextOfMedInsuFirstPayProportion(DataGridView dgv)
         {
             dgv.Columns.Clear();//先清除表格列
             dgv.AutoGenerateColumns = false;
@@ -571,7 +571,7 @@ namespace DordaVik.FormSetter
         /// Builds the medical institution grid. AutoGenerateColumns is not set here, so with the
         /// grid's default of true, binding also adds columns for fields not listed.
         /// </summary>
-        public void GetMedicalInstitutionJsonByTxt(DataGridView dgv)
+        public void SetHeaderTextOfMedicalInstitution(DataGridView dgv)
         {
             dgv.Columns.Clear();//先清除表格列
             AddDGVColumn(dgv, "定点医药机构编号", "fixmedins_code", 180);

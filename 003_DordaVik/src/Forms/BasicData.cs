@@ -271,31 +271,31 @@ namespace DordaVik.Forms
                     setter.SetHeaderTextOfTumorMorphology(dgv);
                     break;
                 case 12:
-                    setter.GetChineseDiagnoseJsonByTxt(dgv);
+                    setter.SetHeaderTextOfChineseDiagnose(dgv);
                     break;
                 case 13:
-                    setter.GetTCMSyndromeJsonByTxt(dgv);
+                    setter.SetHeaderTextOfTCMSyndrome(dgv);
                     break;
                 case 14:
-                    setter.GetEthnicMedicineJsonByTxt(dgv);
+                    setter.SetHeaderTextOfEthnicMedicine(dgv);
                     break;
                 case 15:
-                    setter.GetMedInsuCatalogJsonByTxt(dgv);
+                    setter.SetHeaderTextOfMedInsuCatalog(dgv);
                     break;
                 case 16:
-                    setter.GetMedInsuCorrespondencJsonByTxt(dgv);
+                    setter.SetHeaderTextOfMedInsuCorrespondence(dgv);
                     break;
                 case 17:
-                    setter.GetMedInstCorrespondencJsonByTxt(dgv);
+                    setter.SetHeaderTextOfMedInstCorrespondence(dgv);
                     break;
                 case 18:
-                    setter.GetMedInsuFixedPriceJsonByTxt(dgv);
+                    setter.SetHeaderTextOfMedInsuFixedPrice(dgv);
                     break;
                 case 19:
-                    setter.GetMedInsuFirstPayProportionJsonByTxt(dgv);
+                    setter.SetHeaderTextOfMedInsuFirstPayProportion(dgv);
                     break;
                 case 20:
-                    setter.GetMedicalInstitutionJsonByTxt(dgv);
+                    setter.SetHeaderTextOfMedicalInstitution(dgv);
                     break;
             }
             setter.DatagridviewColumnWidthAdaptation(dgv); 
