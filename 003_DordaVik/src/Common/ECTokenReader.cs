@@ -99,10 +99,10 @@ namespace DordaVik.Common
             sOutPar = "";
             try
             {
-                CardReader instenceObj = new CardReader();
+                CardReader cardReader = new CardReader();
                 // The card reader's own return code is passed through unchanged; -1 is reserved
                 // here for an exception.
-                return instenceObj.ReadECToken(Global.inf.ecURL, JsonHelper.toJsonString(tmpInput), out sOutPar);
+                return cardReader.ReadECToken(Global.inf.ecURL, JsonHelper.toJsonString(tmpInput), out sOutPar);
             }
             catch (Exception ex)
             {

@@ -73,15 +73,15 @@ namespace DordaVik.Common
         /// <returns></returns>
         public static string SHA256EncryptStr(string data)
         {
-            byte[] strRe = Encoding.UTF8.GetBytes(data);
+            byte[] dataBytes = Encoding.UTF8.GetBytes(data);
             // The hash is written as lowercase hex, two characters per byte, so the result is
             // always 64 characters long.
-            byte[] byteOld = SHA256.Create().ComputeHash(strRe);
+            byte[] hash = SHA256.Create().ComputeHash(dataBytes);
             //hex String  
             StringBuilder sb = new StringBuilder();
-            for (int i = 0; i < byteOld.Length; i++)
+            for (int i = 0; i < hash.Length; i++)
             {
-                sb.Append(byteOld[i].ToString("x2"));
+                sb.Append(hash[i].ToString("x2"));
             }
             return sb.ToString();
         }

@@ -59,7 +59,7 @@ namespace DordaVik.Common
             byte[] userid = Encoding.UTF8.GetBytes(""/*UserId*/);
             byte[] sm2pri = Encoding.UTF8.GetBytes(sm2key/*Sm2key*/);
             byte[] sm4key = Encoding.UTF8.GetBytes(HaErBinEncrypt.sm4key/*Sm4key*/);
-            byte[] plain1 = Encoding.UTF8.GetBytes(plain/*明文加密*/);
+            byte[] plainBytes = Encoding.UTF8.GetBytes(plain/*明文加密*/);
             // The signature format is passed to the native library as the text "asn1".
             byte[] type = Encoding.UTF8.GetBytes("asn1"/*类型，无*/);
             // This buffer is not passed to the native call; output comes back through the two
@@ -71,7 +71,7 @@ namespace DordaVik.Common
                 IntPtr pCipher = IntPtr.Zero;
                 // iRe is not checked, so a failed native call still reaches the string
                 // conversions; a Zero pointer converts to null.
-                int iRe = Signature(userid, sm2pri, sm4key, plain1, type, ref pSignature, ref pCipher);
+                int iRe = Signature(userid, sm2pri, sm4key, plainBytes, type, ref pSignature, ref pCipher);
                 // The returned strings are read as ANSI text from memory the native library owns;
                 // nothing here frees it.
                 cipher = Marshal.PtrToStringAnsi(pCipher);
@@ -89,13 +89,13 @@ namespace DordaVik.Common
         public string Encrypt(string plain)
         {
             byte[] key = Encoding.UTF8.GetBytes(sm4key);
-            byte[] plain1 = Encoding.UTF8.GetBytes(plain/*明文加密*/);
+            byte[] plainBytes = Encoding.UTF8.GetBytes(plain/*明文加密*/);
             IntPtr pCipher = IntPtr.Zero;
             try
             {
                 // The key comes from the class constant, not a parameter, so Encrypt and Decrypt
                 // only pair with each other under the same constant.
-                pCipher = EncryptBySM4(key, plain1);
+                pCipher = EncryptBySM4(key, plainBytes);
                 return Marshal.PtrToStringAnsi(pCipher);
             }
             catch (Exception ex)
@@ -110,12 +110,12 @@ namespace DordaVik.Common
         public string Decrypt(string cipher)
         {
             byte[] key = Encoding.UTF8.GetBytes(sm4key);
-            byte[] cipher1 = Encoding.UTF8.GetBytes(cipher);
+            byte[] cipherBytes = Encoding.UTF8.GetBytes(cipher);
            
             IntPtr plain = IntPtr.Zero;
             try
             {
-                plain = DecryptBySM4_ECB(key, cipher1);
+                plain = DecryptBySM4_ECB(key, cipherBytes);
                 return Marshal.PtrToStringAnsi(plain);
             }
             catch (Exception ex)
@@ -131,11 +131,11 @@ namespace DordaVik.Common
         /// </summary>
         public static string EncryptBySM3HASH(string plain)
         {
-            byte[] plain1 = Encoding.UTF8.GetBytes(plain/*明文*/);
+            byte[] plainBytes = Encoding.UTF8.GetBytes(plain/*明文*/);
             IntPtr pHash = IntPtr.Zero;
             try
             {
-                pHash = EncryptBySM3HASH(plain1);
+                pHash = EncryptBySM3HASH(plainBytes);
                 return Marshal.PtrToStringAnsi(pHash);
             }
             catch (Exception ex)

@@ -15,9 +15,8 @@ namespace DordaVik.Common
         {
             // Converting local time to UTC before subtracting the 1970 epoch makes the value
             // independent of the machine's time zone; the long cast truncates toward zero.
-            TimeSpan cha = (DateTime.Now.ToUniversalTime() - new DateTime(1970,1,1));
-            long t = (long)cha.TotalMilliseconds;
-            return t;
+            TimeSpan sinceEpoch = (DateTime.Now.ToUniversalTime() - new DateTime(1970,1,1));
+            return (long)sinceEpoch.TotalMilliseconds;
         }
         /// <summary>
         /// Get10位时间戳
@@ -27,9 +26,8 @@ namespace DordaVik.Common
         {
             // Same epoch as get13 but in whole seconds, so get13() / 1000 gives the same value
             // within the same second.
-            TimeSpan cha = (DateTime.Now.ToUniversalTime() - new DateTime(1970, 1, 1));
-            long t = (long)cha.TotalSeconds;
-            return t;
+            TimeSpan sinceEpoch = (DateTime.Now.ToUniversalTime() - new DateTime(1970, 1, 1));
+            return (long)sinceEpoch.TotalSeconds;
         }
         
     }

@@ -37,23 +37,22 @@ namespace DordaVik.Helper
                 string _api_timestamp = TimeStamp.get13().ToString();
                 // The API name is the last URL segment; for example, "…/hsa-fsi-9102" gives
                 // "hsa-fsi-9102".
-                string nowUrl = Global.curEvt.URL.Substring((Global.curEvt.URL.LastIndexOf("/") + 1));
-                Global.writeLog(nowUrl);
+                string apiName = Global.curEvt.URL.Substring((Global.curEvt.URL.LastIndexOf("/") + 1));
+                Global.writeLog(apiName);
                 // The keys are in alphabetical order, and the values must match the headers sent
                 // below byte for byte, or the signature will not verify.
-                string preSignatureString = "_api_access_key=" + Global.inf.AK + "&_api_name=" + nowUrl + "&_api_timestamp=" + _api_timestamp + "" +
+                string preSignatureString = "_api_access_key=" + Global.inf.AK + "&_api_name=" + apiName + "&_api_timestamp=" + _api_timestamp + "" +
                                            "&_api_version=1.0.0";
                 string _api_signature = Encrypt.ToBase64hmac(preSignatureString, Global.inf.SK);
                 request.Headers.Add("_api_version", "1.0.0");
                 request.Headers.Add("_api_timestamp", _api_timestamp);
-                request.Headers.Add("_api_name", nowUrl);
+                request.Headers.Add("_api_name", apiName);
                 request.Headers.Add("_api_signature", _api_signature);
                 request.Headers.Add("_api_access_key", Global.inf.AK);
                 Global.writeLog("call api (ak):" + Global.inf.AK);
 
 
-                string strPostData = inputData;
-                byte[] byteArray = Encoding.UTF8.GetBytes(strPostData);
+                byte[] byteArray = Encoding.UTF8.GetBytes(inputData);
 
                 request.ContentLength = byteArray.Length;
                 Stream dataStream = request.GetRequestStream();
@@ -68,12 +67,12 @@ namespace DordaVik.Helper
                 {
                     // A non-2xx status lands here, and the server's error body is kept so that the
                     // caller can see why it was rejected.
-                    HttpWebResponse response2 = (HttpWebResponse)e.Response;
-                    Stream stream = response2.GetResponseStream();
+                    HttpWebResponse errorResponse = (HttpWebResponse)e.Response;
+                    Stream stream = errorResponse.GetResponseStream();
                     StreamReader reader = new StreamReader(stream, Encoding.UTF8);
                     string responseContent = reader.ReadToEnd();
                     reader.Close();
-                    response2.Close();
+                    errorResponse.Close();
                     outputData = JsonHelper.setExceptionJson(-99, "异常返回", responseContent).ToString();
                     return -1;
                 }
@@ -153,14 +152,14 @@ namespace DordaVik.Helper
                 string _api_timestamp = TimeStamp.get13().ToString();
                 // The last 12 characters are exactly "hsa-fsi-9102"; this only holds while the
                 // endpoint name keeps that length.
-                string nowUrl = Global.curEvt.URL.Substring(Global.curEvt.URL.Length - 12);
-                string preSignatureString = "_api_access_key=" + Global.inf.AK + "&_api_name=" + nowUrl + "&_api_timestamp=" + _api_timestamp + "" +
+                string apiName = Global.curEvt.URL.Substring(Global.curEvt.URL.Length - 12);
+                string preSignatureString = "_api_access_key=" + Global.inf.AK + "&_api_name=" + apiName + "&_api_timestamp=" + _api_timestamp + "" +
                                            "&_api_version=1.0.0";
                 string _api_signature = Encrypt.ToBase64hmac(preSignatureString, Global.inf.SK);
                 request.ContentType = "application/json";
                 request.Headers.Add("_api_version", "1.0.0");
                 request.Headers.Add("_api_timestamp", _api_timestamp);
-                request.Headers.Add("_api_name", nowUrl);
+                request.Headers.Add("_api_name", apiName);
                 request.Headers.Add("_api_signature", _api_signature);
                 request.Headers.Add("_api_access_key", Global.inf.AK);
 
@@ -216,10 +215,10 @@ namespace DordaVik.Helper
                 (ex as WebException)?.Response?.Close();
                 errorcode = -100;
                 err_msg = ex.Message;
-                dynamic odata1 = new JObject();
-                odata1.errorCode = errorcode;
-                odata1.errorMessage = err_msg;
-                outputData = odata1.ToString();
+                dynamic errorJson = new JObject();
+                errorJson.errorCode = errorcode;
+                errorJson.errorMessage = err_msg;
+                outputData = errorJson.ToString();
                 return -1;
             }
             finally

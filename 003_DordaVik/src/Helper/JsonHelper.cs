@@ -176,10 +176,9 @@ namespace DordaVik.Helper
             JProperty jProperty = jo.Property(propertyName);
             if (jProperty != null)
             {
-                string temp = jProperty.ToString();
                 // Wraps the single "name": value pair in braces so the result parses as a
                 // standalone JSON object.
-                string result = "{ " + temp + "}";
+                string result = "{ " + jProperty.ToString() + "}";
                 return result;
             }
             else
@@ -566,13 +565,13 @@ namespace DordaVik.Helper
             // static encrypt field inside this method.
             EncryptHelper encrypt = new EncryptHelper(Global.inf.appId, Global.inf.secretKey, Global.inf.publicKey, Global.inf.privateKey);
 
-            // plaintext1, which keeps nulls stripped, is what gets encrypted. The key-sorted
+            // plainJson, which keeps nulls stripped, is what gets encrypted. The key-sorted
             // plaintext is written to the log only.
-            string plaintext1 = Helper.JsonHelper.toJsonString(data);
+            string plainJson = Helper.JsonHelper.toJsonString(data);
             string plaintext = SignUtil.SortInput(data);
             Global.writeLog("【明文入参】:\r\n" + plaintext);
             string requestTM = string.Empty;
-            string cipherText = encrypt.encrypt(plaintext1, ref requestTM);
+            string cipherText = encrypt.encrypt(plainJson, ref requestTM);
             Global.writeLog("【密文入参】:\r\n" + cipherText);
             return cipherText;
 

@@ -434,11 +434,10 @@ namespace DordaVik.Helper
                     else
                     {
                         JObject templateObject = (targetObject[followPath[0]] ?? new JObject()) as JObject;
-                        string path = targetPath;
                         // Index 1 because templateObject already stands for the first segment. For
                         // a.b[].c this yields a.b = [{ c: value }], and a later rule such as a.b[].d
                         // fills the same last item.
-                        CreateJObjectFromString(templateObject, path, jvalue, 1, expression);
+                        CreateJObjectFromString(templateObject, targetPath, jvalue, 1, expression);
                         targetObject[followPath[0]] = templateObject;
                     }
                 }
@@ -531,10 +530,10 @@ namespace DordaVik.Helper
             try
             {
                 Type type = typeof(Common.ExpressionEvaluator);
-                MethodInfo method1 = type.GetMethod(method);
-                if (method1 != null)
+                MethodInfo methodInfo = type.GetMethod(method);
+                if (methodInfo != null)
                 {
-                    method1.Invoke(null, new object[] { key, value });
+                    methodInfo.Invoke(null, new object[] { key, value });
                 }
             }
             catch (Exception)
@@ -553,10 +552,10 @@ namespace DordaVik.Helper
             try
             {
                 Type type = typeof(Common.ExpressionEvaluator);
-                MethodInfo method1 = type.GetMethod(method);
-                if (method1 != null)
+                MethodInfo methodInfo = type.GetMethod(method);
+                if (methodInfo != null)
                 {
-                    result = method1.Invoke(null, new object[] { value });
+                    result = methodInfo.Invoke(null, new object[] { value });
                 }
 
             }
