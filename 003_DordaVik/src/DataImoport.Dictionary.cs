@@ -36,12 +36,12 @@ namespace DordaVik
                     dictEntry.UseFlag = 1;
                     values.Add(dictEntry);
                     int done = i + 1;
-                    string QueryID = "09010011";
+                    string entryCode = "09010011";
                     if ((done % 50) == 0)
                     {
                         if (i != 0)
                         {
-                            JObject irisReturnJson = this.applyDataToIris(QueryID, values);
+                            JObject irisReturnJson = this.applyDataToIris(entryCode, values);
                             if (irisReturnJson["errorCode"].ToString() != "0")
                             {
                                 errorCount++;
@@ -52,7 +52,7 @@ namespace DordaVik
                     }
                     if (((done == count) && ((done % 50) != 0)) && (done != 0))
                     {
-                        JObject irisReturnJson = this.applyDataToIris(QueryID, values);
+                        JObject irisReturnJson = this.applyDataToIris(entryCode, values);
                         if (irisReturnJson["errorCode"].ToString() != "0")
                         {
                             errorCount++;

@@ -35,8 +35,8 @@ namespace DordaVik.Common
             // ASCIIEncoding turns every non-ASCII character into '?', so different Chinese keys or
             // texts can give the same HMAC.
             ASCIIEncoding aSCII = new ASCIIEncoding();
-            byte[] byteText = aSCII.GetBytes(strEncrKey);
-            HMACSHA1 myHMACSHA1 = new HMACSHA1(byteText);
+            byte[] byteKey = aSCII.GetBytes(strEncrKey);
+            HMACSHA1 myHMACSHA1 = new HMACSHA1(byteKey);
             byte[] byteEncrypt = aSCII.GetBytes(strText);
             byte[] byteCrypt = myHMACSHA1.ComputeHash(byteEncrypt);
             return Convert.ToBase64String(byteCrypt);
