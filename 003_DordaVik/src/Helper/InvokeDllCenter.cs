@@ -168,11 +168,11 @@ namespace DordaVik.Helper
                 // A missing input or fsDownloadIn node throws here and ends in the catch below.
                 string filename = (string)inputObj["input"]["fsDownloadIn"]["filename"];
 
-                string uploadFile = Global.curEvt.path + "\\YBDLOAD\\" + filename;
+                string downloadFile = Global.curEvt.path + "\\YBDLOAD\\" + filename;
                 // Checked before any folder is created or file deleted. A name such as "..\\a.txt"
                 // resolves outside YBDLOAD and is rejected, and so is an empty name, which
                 // resolves to the folder itself.
-                if (!IsInsideFolder(Global.curEvt.path + "\\YBDLOAD", uploadFile))
+                if (!IsInsideFolder(Global.curEvt.path + "\\YBDLOAD", downloadFile))
                 {
                     throw new ArgumentException("文件名无效:" + filename);
                 }
@@ -182,10 +182,10 @@ namespace DordaVik.Helper
                     DirectoryInfo di = Directory.CreateDirectory(Global.curEvt.path + "\\YBDLOAD");
                 }
 
-                if (File.Exists(uploadFile))
+                if (File.Exists(downloadFile))
                 {
                     // The old copy is removed so a stale file is not reported as the new download.
-                    File.Delete(uploadFile); //删除之前下载的同名文件
+                    File.Delete(downloadFile); //删除之前下载的同名文件
                 }
                 
                 // The same input goes through Business, so Global.curEvt.funNo must already name
@@ -200,7 +200,7 @@ namespace DordaVik.Helper
                     outputJo.errorCode = 0;
                     outputJo.errorMessage = errMsg;
                     // Reports the computed local path. The file's presence is not checked here.
-                    outputJo.filePath = uploadFile;
+                    outputJo.filePath = downloadFile;
                     outputData = outputJo.ToString();
 
 
