@@ -153,7 +153,6 @@ namespace DordaVik
 
             if (init(InParam, out outParam) != 0)
             {
-                outParam = outParam;
                 return outParam;
             }
             JObject joInParam = JObject.Parse(InParam);
@@ -170,14 +169,7 @@ namespace DordaVik
                             return outParam;
                         }
 
-                        if (hBus.showPatInfo(outParam,out outParam) != 0)
-                        {
-                            outParam = outParam;
-                        }
-                        else
-                        {
-                            outParam = outParam;
-                        }
+                        hBus.showPatInfo(outParam,out outParam);
 
                         break;
                     case "Z1":
@@ -187,11 +179,7 @@ namespace DordaVik
                             return outParam;
                         }
 
-                        if (hBus.showPatInfo(outParam, out outParam) != 0)
-                        {
-                            outParam = outParam;
-                        }
-                        else
+                        if (hBus.showPatInfo(outParam, out outParam) == 0)
                         {
                             outParam = JsonHelper.setIrisReturnValue(0, "", JObject.Parse(outParam)).ToString();
                         }
@@ -232,7 +220,6 @@ namespace DordaVik
 
                 if (init(InParam, out outParam) != 0)
                 {
-                    outParam = outParam;
                     return outParam;
                 }
 
@@ -297,7 +284,6 @@ namespace DordaVik
 
                 if (init(InParam, out outParam) != 0)
                 {
-                    outParam = outParam;
                     return outParam;
                 }
                 hBus.GetFeeHisInfo(businessType, joInParam, out Global.pat);
@@ -352,7 +338,6 @@ namespace DordaVik
 
                 if (init(InParam, out outParam) != 0)
                 {
-                    outParam = outParam;
                     return outParam;
                 }
                 hBus.GetSettlementHisInfo(businessType,joInParam, out Global.pat);
@@ -430,7 +415,6 @@ namespace DordaVik
 
                 if (init(InParam, out outParam) != 0)
                 {
-                    outParam = outParam;
                     return outParam;
                 }
                 switch (businessType)
@@ -525,7 +509,6 @@ namespace DordaVik
 
                 if (init(InParam, out outParam) != 0)
                 {
-                    outParam = outParam;
                     return outParam;
                 }
 
