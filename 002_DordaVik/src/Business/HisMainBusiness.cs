@@ -45,12 +45,11 @@ namespace DordaVik.Business
                         joEC.Add("businessType", frm.businessType);
                         joEC.Add("deviceType", "");
 
-                        JObject joUser = joEC;
                         JObject joEcInpar = new JObject();
 
                         joEcInpar.Add("orgId", Global.inf.hospitalNO);
                         joEcInpar.Add("transType", "ec.query");
-                        joEcInpar.Add("data", joUser);
+                        joEcInpar.Add("data", joEC);
 
                         CardReader cr = new CardReader();
                         string debugMsg = "";
@@ -846,16 +845,16 @@ namespace DordaVik.Business
             string outParam = "";
             try
             {
-                JObject joFun1901Rtn = invoker.invokeCenterService(funNO, inParam);
-                if (joFun1901Rtn["infcode"].ToString() != "0")
+                JObject joCenterRtn = invoker.invokeCenterService(funNO, inParam);
+                if (joCenterRtn["infcode"].ToString() != "0")
                 {
-                    error = "下载异常：" + joFun1901Rtn["err_msg"].ToString();
-                    return JsonHelper.setExceptionJson(-100, error, joFun1901Rtn.ToString()).ToString();
+                    error = "下载异常：" + joCenterRtn["err_msg"].ToString();
+                    return JsonHelper.setExceptionJson(-100, error, joCenterRtn.ToString()).ToString();
                 }
 
-                string strFileName = JsonHelper.getDestValue(joFun1901Rtn, "output.filename");
-                string strFileQuryNo = JsonHelper.getDestValue(joFun1901Rtn, "output.file_qury_no");
-                string intCnt = JsonHelper.getDestValue(joFun1901Rtn, "output.data_cnt");
+                string strFileName = JsonHelper.getDestValue(joCenterRtn, "output.filename");
+                string strFileQuryNo = JsonHelper.getDestValue(joCenterRtn, "output.file_qury_no");
+                string strDataCnt = JsonHelper.getDestValue(joCenterRtn, "output.data_cnt");
                 dynamic joParamFileInfo = new JObject();
                 dynamic joFileInfo = new JObject();
                 joFileInfo.filename = strFileName;
@@ -871,14 +870,14 @@ namespace DordaVik.Business
                     outParam = joErrInfo.ToString();
                     return outParam;
                 }
-                string inParamPath = joRtn["filePath"].ToString();
-                string outParamPath = System.Environment.CurrentDirectory + "\\Download";
-                string txtPath = outParamPath + "\\" + strFileName.Substring(0, strFileName.Length - 4);
+                string zipPath = joRtn["filePath"].ToString();
+                string downloadPath = System.Environment.CurrentDirectory + "\\Download";
+                string txtPath = downloadPath + "\\" + strFileName.Substring(0, strFileName.Length - 4);
                 if (System.IO.File.Exists(txtPath))
                 {
                     System.IO.File.Delete(txtPath);
                 }
-                System.IO.Compression.ZipFile.ExtractToDirectory(inParamPath, outParamPath);
+                System.IO.Compression.ZipFile.ExtractToDirectory(zipPath, downloadPath);
                 JObject joRtnDown = (JObject)joRtn.DeepClone();
                 joRtnDown["filePath"] = txtPath;
                 outParam = joRtnDown.ToString();
