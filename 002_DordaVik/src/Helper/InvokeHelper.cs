@@ -24,7 +24,7 @@ namespace DordaVik.Helper
         }
         public JObject invokeIrisService(string data, string serviceDesc)//调用Iris服务-通用
         {
-            string regex = "";
+            string jsonString = "";
             string url = "";
             JObject json = new JObject();
             try
@@ -45,16 +45,16 @@ namespace DordaVik.Helper
                 reqStream.Close();
                 HttpWebResponse response = (HttpWebResponse)request.GetResponse();
                 StreamReader reader = new StreamReader(response.GetResponseStream(), Encoding.UTF8);
-                regex = reader.ReadToEnd();
+                jsonString = reader.ReadToEnd();
                 reader.Close();
                 response.Close();
-                json = JObject.Parse(regex);
+                json = JObject.Parse(jsonString);
                 return json;
             }
             catch (Exception ex)//处理异常
             {
                 json = JsonHelper.setExceptionJson(-1, serviceDesc, ex.Message);
-                regex = JsonConvert.SerializeObject(json);
+                jsonString = JsonConvert.SerializeObject(json);
                 return json;
             }
         }
@@ -119,8 +119,7 @@ namespace DordaVik.Helper
                 request.Headers.Add("_api_name", apiname);
                 request.Headers.Add("_api_signature", signature);
                 request.Headers.Add("_api_access_key", Global.inf.AK);
-                string postData = data;
-                byte[] indata = System.Text.Encoding.UTF8.GetBytes(postData);
+                byte[] indata = System.Text.Encoding.UTF8.GetBytes(data);
                 request.ContentLength = indata.Length;
                 Stream newStream = request.GetRequestStream();
                 newStream.Write(indata, 0, indata.Length);
@@ -154,49 +153,49 @@ namespace DordaVik.Helper
         public JObject invokeCenterService(string funNO, JObject data)//invokeCenterService调用中心服务
         {
             JObject cenJson = new JObject();
-            string cenInfV4Zip = "";
+            string compressedCenJson = "";
             try
             {
                 Global.curEvt.URL = Global.inf.centerURL + "/hsa-fsi-" + funNO;
                 cenJson = invokeCenterService(data.ToString());
-                cenInfV4Zip = JsonHelper.Compress(cenJson);
+                compressedCenJson = JsonHelper.Compress(cenJson);
                 return cenJson;
             }
             catch (Exception ex)
             {
                 cenJson.Add("infcode", -1);
                 cenJson.Add("err_msg", "invokeCenterService(2):" + ex.Message);
-                cenInfV4Zip = JsonHelper.Compress(cenJson);
+                compressedCenJson = JsonHelper.Compress(cenJson);
                 return cenJson;
             }
             finally
             {
                 Global.writeLog(funNO + "(" + Global.curEvt.URL + ")", JsonHelper.Compress(data), cenJson.ToString());//记录日志(压缩)
-                saveCenterLog(JsonHelper.Compress(data), cenInfV4Zip);//保存日志到数据库
+                saveCenterLog(JsonHelper.Compress(data), compressedCenJson);//保存日志到数据库
             }
         }
         public JObject invokeCenterService(string funNO, string data)//invokeCenterService调用中心服务
         {
             JObject cenJson = new JObject();
-            string cenInfV4Zip = "";
+            string compressedCenJson = "";
             try
             {
                 Global.curEvt.URL = Global.inf.centerURL + "/hsa-fsi-" + funNO;
                 cenJson = invokeCenterService(data);
-                cenInfV4Zip = JsonHelper.Compress(cenJson);
+                compressedCenJson = JsonHelper.Compress(cenJson);
                 return cenJson;
             }
             catch (Exception ex)
             {
                 cenJson.Add("infcode", -1);
                 cenJson.Add("err_msg", "invokeCenterService(3):" + ex.Message);
-                cenInfV4Zip = JsonHelper.Compress(cenJson);
+                compressedCenJson = JsonHelper.Compress(cenJson);
                 return cenJson;
             }
             finally
             {
-                Global.writeLog(funNO + "(" + Global.curEvt.URL + ")", JsonHelper.Compress(data), cenInfV4Zip);//记录日志(压缩)
-                saveCenterLog(data, cenInfV4Zip);//保存日志到数据库
+                Global.writeLog(funNO + "(" + Global.curEvt.URL + ")", JsonHelper.Compress(data), compressedCenJson);//记录日志(压缩)
+                saveCenterLog(data, compressedCenJson);//保存日志到数据库
             }
         }
         /// <summary>
@@ -223,7 +222,7 @@ namespace DordaVik.Helper
                 if (!Directory.Exists(Environment.CurrentDirectory + "\\Download"))
                 {
 
-                    DirectoryInfo d = Directory.CreateDirectory(Environment.CurrentDirectory + "\\Download");
+                    Directory.CreateDirectory(Environment.CurrentDirectory + "\\Download");
                 }
                 if (File.Exists(path))
                 {
@@ -243,8 +242,7 @@ namespace DordaVik.Helper
                 request.Headers.Add("_api_name", apiname);
                 request.Headers.Add("_api_signature", signature);
                 request.Headers.Add("_api_access_key", Global.inf.AK);
-                string postData = data;
-                byte[] bs = UTF8Encoding.UTF8.GetBytes(postData);
+                byte[] bs = UTF8Encoding.UTF8.GetBytes(data);
                 request.ContentLength = bs.Length;
                 Stream reqStream;
                 try
@@ -267,11 +265,11 @@ namespace DordaVik.Helper
                 HttpWebResponse response = request.GetResponse() as HttpWebResponse;
                 Stream stream = response.GetResponseStream();//获取字节流
                 byte[] bytes = new byte[1024];//创建数据缓存
-                int num = 0;//记录长度
+                int totalLen = 0;//记录长度
                 int len = stream.Read(bytes, 0, bytes.Length);    //每次读字节(读到字节尾等于1024就不再读)
                 while (len > 0)//读到字节尾
                 {
-                    num += len;//读取长度
+                    totalLen += len;//读取长度
                     fs.Write(bytes, 0, len);//将读取内容写入文件里
                     len = stream.Read(bytes, 0, bytes.Length);//长度叠加,直到字节尾
                 }
