@@ -84,23 +84,23 @@ namespace DordaVik.Common
         public int Init()
         {
             string msg = "";
-            int num = -1;
+            int retCode = -1;
             try
             {
-                StringBuilder u = new StringBuilder(URL);
-                StringBuilder c = new StringBuilder(User);
-                num = Init(u, c);
-                return num;
+                StringBuilder urlBuff = new StringBuilder(URL);
+                StringBuilder userBuff = new StringBuilder(User);
+                retCode = Init(urlBuff, userBuff);
+                return retCode;
             }
             catch (System.Exception ex)
             {
                 msg = ex.Message;
-                num = -100;
-                return num;
+                retCode = -100;
+                return retCode;
             }
             finally
             {
-                Global.writeLog("初始化", URL + ":" + User, num.ToString() + ":" + msg);
+                Global.writeLog("初始化", URL + ":" + User, retCode.ToString() + ":" + msg);
             }
         }
         /// <summary>
@@ -115,20 +115,20 @@ namespace DordaVik.Common
         {
             basInfo = "";
             regInfo = "";
-            int num = -1;
+            int retCode = -1;
             try
             {
                 StringBuilder outBuff = new StringBuilder(1024);
                 StringBuilder signBuff = new StringBuilder(1024);
-                num = ReadCardBas(outBuff, 1024, signBuff, 1024);
+                retCode = ReadCardBas(outBuff, 1024, signBuff, 1024);
                 basInfo = outBuff.ToString();
                 regInfo = signBuff.ToString();                
-                return num;
+                return retCode;
             }
             catch (System.Exception ex)
             {
                 basInfo = "ReadCardBas异常:" + ex.Message;
-                return num;
+                return retCode;
             }
             finally
             {
@@ -144,18 +144,18 @@ namespace DordaVik.Common
         public int VerifyPIN(out string outBuff)
         {
             outBuff = "";
-            int num = -1;
+            int retCode = -1;
             try
             {
                 StringBuilder outBuffs = new StringBuilder(1024);
-                num = VerifyPIN(outBuffs, 1024);
+                retCode = VerifyPIN(outBuffs, 1024);
                 outBuff = outBuffs.ToString();
-                return num;
+                return retCode;
             }
             catch (System.Exception ex)
             {
                 outBuff = "VerifyPIN:" + ex.Message;
-                return num;
+                return retCode;
             }
         }
 
@@ -167,18 +167,18 @@ namespace DordaVik.Common
         public int ChangePIN(out string outBuff)
         {
             outBuff = "";
-            int num = -1;
+            int retCode = -1;
             try
             {
                 StringBuilder outBuffs = new StringBuilder(1024);
-                num = ChangePIN(outBuffs, 1024);
+                retCode = ChangePIN(outBuffs, 1024);
                 outBuff = outBuffs.ToString();
-                return num;
+                return retCode;
             }
             catch (System.Exception ex)
             {
                 outBuff = "ChangePIN:" + ex.Message;
-                return num;
+                return retCode;
             }
         }
         /// <summary>
@@ -193,20 +193,20 @@ namespace DordaVik.Common
         {
             OutBuff = "";
             SignBuff = "";
-            int num = -1;
+            int retCode = -1;
             try
             {
                 StringBuilder outBuff = new StringBuilder(1024);
                 StringBuilder signBuff = new StringBuilder(1024);
-                num = ReadSFZ(outBuff, 1024, signBuff, 1024);
+                retCode = ReadSFZ(outBuff, 1024, signBuff, 1024);
                 OutBuff = outBuff.ToString();
                 SignBuff = signBuff.ToString();
-                return num;
+                return retCode;
             }
             catch (System.Exception ex)
             {
                 OutBuff = "ReadSFZ 异常:" + ex.Message;
-                return num;
+                return retCode;
             }
         }
         /// <summary>
@@ -222,20 +222,20 @@ namespace DordaVik.Common
         {
             OutBuff = "";
             SignBuff = "";
-            int num = -1;
+            int retCode = -1;
             try
             {
                 StringBuilder outBuff = new StringBuilder(1024);
                 StringBuilder signBuff = new StringBuilder(1024);
-                num = GetQRBase(timeout, outBuff, 1024, signBuff, 1024);
+                retCode = GetQRBase(timeout, outBuff, 1024, signBuff, 1024);
                 OutBuff = outBuff.ToString();
                 SignBuff = signBuff.ToString();
-                return num;
+                return retCode;
             }
             catch (System.Exception ex)
             {
                 OutBuff = "GetQRBase 异常:" + ex.Message;
-                return num;
+                return retCode;
             }
         }
         /// <summary>
@@ -255,9 +255,9 @@ namespace DordaVik.Common
                 StringBuilder strUrl = new StringBuilder(URL);
                 StringBuilder inData = new StringBuilder(InData);
                 StringBuilder outData = new StringBuilder(1024);
-                IntPtr myStr = NationEcTrans(strUrl, inData, outData);
+                IntPtr resultPtr = NationEcTrans(strUrl, inData, outData);
                 OutData = outData.ToString();
-                string result = Marshal.PtrToStringAnsi(myStr);
+                string result = Marshal.PtrToStringAnsi(resultPtr);
                 return result;
             }
             catch (System.Exception ex)
@@ -276,8 +276,8 @@ namespace DordaVik.Common
         public int ReadSFZ(out string outParam)
         {
             string signBuff = "";
-            int num = ReadSFZ(out outParam, out signBuff);
-            if (num == 0)
+            int retCode = ReadSFZ(out outParam, out signBuff);
+            if (retCode == 0)
             {
                 Global.pat.mdtrtcertType = "02";
                 Global.pat.mdtrtcertNO = tools.getDestPosStrBySpliter(outParam, 1, "^");
@@ -285,7 +285,7 @@ namespace DordaVik.Common
                 Global.pat.certNO = Global.pat.mdtrtcertNO;
                 Global.pat.name = tools.getDestPosStrBySpliter(outParam, 2, "^");
             }
-            return num;
+            return retCode;
         }
 
         /// <summary>
@@ -294,8 +294,8 @@ namespace DordaVik.Common
         public int ReadCardBas(out string outParam)
         {
             string regInfo = "";
-            int num = ReadCardBas(out outParam, out regInfo);
-            if (num == 0)
+            int retCode = ReadCardBas(out outParam, out regInfo);
+            if (retCode == 0)
             {
                 Global.pat.insuplc_admdvs = tools.getDestPosStrBySpliter(outParam, 1, "|");
                 Global.pat.mdtrtcertType = "03";
@@ -305,7 +305,7 @@ namespace DordaVik.Common
                 Global.pat.certNO = tools.getDestPosStrBySpliter(outParam, 2, "|");
                 Global.pat.name = tools.getDestPosStrBySpliter(outParam, 5, "|");
             }
-            return num;
+            return retCode;
         }
 
         /// <summary>
