@@ -38,10 +38,7 @@ namespace DordaVik.Common
         {
 
             IPHostEntry IpEntry = System.Net.Dns.GetHostEntry(System.Net.Dns.GetHostName());
-            string fIp;
-            fIp = (System.Array.Find(IpEntry.AddressList, a => a.AddressFamily == System.Net.Sockets.AddressFamily.InterNetwork) ?? IpEntry.AddressList[0]).ToString();
-
-            return fIp;
+            return (System.Array.Find(IpEntry.AddressList, a => a.AddressFamily == System.Net.Sockets.AddressFamily.InterNetwork) ?? IpEntry.AddressList[0]).ToString();
         }
     }
 

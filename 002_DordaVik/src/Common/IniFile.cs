@@ -39,8 +39,8 @@ namespace DordaVik.Common
             //的确是有数据读到
             if (bytesReturned != 0)
             {
-                string local = Marshal.PtrToStringAuto(pReturnedString, (int)bytesReturned).ToString();
-                result = local.Split(new char[1], System.StringSplitOptions.RemoveEmptyEntries);
+                string sectionNames = Marshal.PtrToStringAuto(pReturnedString, (int)bytesReturned);
+                result = sectionNames.Split(new char[1], System.StringSplitOptions.RemoveEmptyEntries);
             }
             Marshal.FreeCoTaskMem(pReturnedString);
             //释放内存
@@ -51,7 +51,7 @@ namespace DordaVik.Common
         public string ReadValue(string Section, string Key)
         {
             StringBuilder temp = new StringBuilder(255);
-            int i = GetPrivateProfileString(Section, Key, "", temp, 255, this.FullPath);
+            GetPrivateProfileString(Section, Key, "", temp, 255, this.FullPath);
             return temp.ToString();
         }
 

@@ -25,7 +25,7 @@ namespace DordaVik.Common
                 string sPath = path.Substring(0, path.LastIndexOf(@"\"));
                 if (Directory.Exists(sPath) || CreateFolder(sPath))
                 {
-                    DirectoryInfo fff = Directory.CreateDirectory(path);
+                    Directory.CreateDirectory(path);
                     return true;
                 }
                 return false;
