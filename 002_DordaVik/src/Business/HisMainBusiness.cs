@@ -1024,11 +1024,11 @@ namespace DordaVik.Business
             if (funNO == "2303")
             {
                 JObject joSettlementInfo = JObject.Parse(JsonHelper.getDestValue(joCenterRtn, "output.setlinfo"));
-                JObject joTemp = new JObject();
-                joTemp.Add("admID", Global.pat.adm_Dr);
-                joTemp.Add("recordID", Global.pat.recordID);
-                joTemp.Add("billID", Global.pat.billID);
-                if (hIS.preSettlementInfo(joTemp, joSettlementInfo, out outParam) != 0)
+                JObject joHisInfo = new JObject();
+                joHisInfo.Add("admID", Global.pat.adm_Dr);
+                joHisInfo.Add("recordID", Global.pat.recordID);
+                joHisInfo.Add("billID", Global.pat.billID);
+                if (hIS.preSettlementInfo(joHisInfo, joSettlementInfo, out outParam) != 0)
                 {
                     outParam = JsonHelper.setExceptionJson(-1, "出院预结算", outParam).ToString();
                     return -1;
