@@ -9,23 +9,23 @@ namespace DirectoryDownload
     {
 		private void queryCenterDirectory_09010012(int currentPage,int pageSize)
 		{
-			string locID = string.Empty;
+			string type = string.Empty;
 			switch (rbgDirecType_C.SelectedIndex)
 			{
 				case 0:
-					locID = "drugs";
+					type = "drugs";
 					break;
 				case 1:
-					locID = "diagnosi";
+					type = "diagnosi";
 					break;
 				case 2:
-					locID = "consumables";
+					type = "consumables";
 					break;
 			}
 			dynamic jsonObject = new JObject();
 			jsonObject.pagination = new JArray();
 			jsonObject.session = new JArray();
-			var FindType = new JArray();
+			var @params = new JArray();
 			dynamic param = new JObject();
 			param.code = "";
 			param.descripts = "";
@@ -35,10 +35,10 @@ namespace DirectoryDownload
 			param.include = "Hosp";
 			param.groupID = "324";
 			param.hospID = "25";
-			param.type = locID;
+			param.type = type;
 			param.specInput = "";
-			FindType.Add(param);
-			jsonObject.Add("params", JArray.FromObject(FindType));
+			@params.Add(param);
+			jsonObject.Add("params", JArray.FromObject(@params));
 			dynamic session = new JObject();
 			session.userID = "";
 			session.locID = "";
@@ -71,9 +71,8 @@ namespace DirectoryDownload
 				MessageBox.Show("该节点不存在");
 				return;
 			}
-			var resultObj1 = JObject.Parse(result);
-			var dt = (DataTable)resultObj1["result"]["Data"].ToObject(typeof(DataTable));
-			var count=int.Parse(resultObj1["result"]["TotalCount"].ToString());
+			var dt = (DataTable)resultObj["result"]["Data"].ToObject(typeof(DataTable));
+			var count=int.Parse(resultObj["result"]["TotalCount"].ToString());
 			pgCenterDirect.TotalCount = count;
 			pgCenterDirect.PageSize = 50;
 			dgvCenterDirectory.DataSource = dt;

@@ -63,17 +63,17 @@ namespace DirectoryDownload
             // SelectedValue must hold the interface's integer id: int.Parse throws on non-numeric
             // text, and a null SelectedValue throws before parsing.
             GlobalVariables.interfaceDr_Download = int.Parse(cbxInterface_down.SelectedValue.ToString());
-            IrisInterfaceService irisIS = new IrisInterfaceService();
-            JObject json = irisIS.getInterface(cbxInterface_down.SelectedValue.ToString());
+            IrisInterfaceService interfaceService = new IrisInterfaceService();
+            JObject interfaceInfo = interfaceService.getInterface(cbxInterface_down.SelectedValue.ToString());
             // Json.NET's explicit (string) cast gives null for a null token, while the (int) casts
             // below throw if HospitalDr or ID is absent or null.
-            GlobalVariables.hospitalNO = (string)json["HospitalNO"];
-            GlobalVariables.hospitalDr = (int)json["HospitalDr"];
-            GlobalVariables.InterfaceID = GlobalVariables.interfaceNO = (string)json["InterfaceNO"];
-            GlobalVariables.interfaceDr = (int)json["ID"];
-            GlobalVariables.centerURL = (string)json["CenterURL"];
-            GlobalVariables.businessDllName = (string)json["DLLName"];
-            GlobalVariables.patientMedInsuAreaCode = (string)json["AreaCode"];
+            GlobalVariables.hospitalNO = (string)interfaceInfo["HospitalNO"];
+            GlobalVariables.hospitalDr = (int)interfaceInfo["HospitalDr"];
+            GlobalVariables.InterfaceID = GlobalVariables.interfaceNO = (string)interfaceInfo["InterfaceNO"];
+            GlobalVariables.interfaceDr = (int)interfaceInfo["ID"];
+            GlobalVariables.centerURL = (string)interfaceInfo["CenterURL"];
+            GlobalVariables.businessDllName = (string)interfaceInfo["DLLName"];
+            GlobalVariables.patientMedInsuAreaCode = (string)interfaceInfo["AreaCode"];
         }
 
         private void panel5_Paint(object sender, PaintEventArgs e)

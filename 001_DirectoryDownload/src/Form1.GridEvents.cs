@@ -145,7 +145,6 @@ namespace DirectoryDownload
 
             DataTable dt = (DataTable)dgvInterface.DataSource;
 
-            int index = dgvInterface.CurrentRow.Index;
             // The row bound to the current grid row, so a new row without an ID can be deleted too.
             DataRow[] dr = { ((DataRowView)dgvInterface.CurrentRow.DataBoundItem).Row };
 

@@ -38,9 +38,9 @@ namespace DirectoryDownload
             }
 
 
-            dynamic jsons = new JObject();
-            jsons.pagination = new JArray();
-            jsons.session = new JArray();
+            dynamic request = new JObject();
+            request.pagination = new JArray();
+            request.session = new JArray();
             JArray @params = new JArray();
             JObject result = new JObject();
             InvokeHelper invokeHelper = new InvokeHelper();
@@ -64,31 +64,31 @@ namespace DirectoryDownload
                 param.specInput = "";
 
                 @params.Add(param);
-                jsons.Add("params", JArray.FromObject(@params));
+                request.Add("params", JArray.FromObject(@params));
 
-                dynamic inputParams = new JObject();
-                inputParams.userID = "";
-                inputParams.locID = "";
-                inputParams.groupID = "";
-                inputParams.hospID = "";
-                inputParams.sessionID = "";
-                inputParams.hospCode = "";
-                inputParams.language = "";
-                inputParams.hostName = "";
-                inputParams.ipv4 = "";
-                inputParams.ipv6 = "";
-                inputParams.mac = "";
-                jsons.session.Add(inputParams);
+                dynamic session = new JObject();
+                session.userID = "";
+                session.locID = "";
+                session.groupID = "";
+                session.hospID = "";
+                session.sessionID = "";
+                session.hospCode = "";
+                session.language = "";
+                session.hostName = "";
+                session.ipv4 = "";
+                session.ipv6 = "";
+                session.mac = "";
+                request.session.Add(session);
 
                 dynamic pagination = new JObject();
                 pagination.pageSize = pageSize;
                 pagination.currentPage = currentPage;
                 pagination.sortColumn = "Code";
                 pagination.sortOrder = "asc";
-                jsons.pagination.Add(pagination);
+                request.pagination.Add(pagination);
 
-                jsons.code = "05111002";//查询HIS目录
-                result = (JObject)invokeHelper.invokeHISService(jsons.ToString(), "查询HIS目录");
+                request.code = "05111002";//查询HIS目录
+                result = (JObject)invokeHelper.invokeHISService(request.ToString(), "查询HIS目录");
 
                 if (result["errorCode"].ToString() != "0")
                 {
@@ -102,7 +102,7 @@ namespace DirectoryDownload
                     return;
                 }
 
-                jsons = new JObject();
+                request = new JObject();
                 param = new JObject();
                 @params = new JArray();
 
@@ -111,10 +111,10 @@ namespace DirectoryDownload
                 param.InterfaceDr = cbxInterface.SelectedValue;
                 param.Data = result["result"]["Data"];
                 @params.Add(param);
-                jsons.code = "09010057";//加载目录
-                jsons.Add("params", @params);
+                request.code = "09010057";//加载目录
+                request.Add("params", @params);
 
-                result = (JObject)invokeHelper.invokeInsuService(jsons.ToString(), "转换HIS目录");
+                result = (JObject)invokeHelper.invokeInsuService(request.ToString(), "转换HIS目录");
             }
             else if (rbMaped.Checked)
             {
@@ -125,19 +125,19 @@ namespace DirectoryDownload
                 param.InterfaceDr = cbxInterface.SelectedValue;
                 param.hisType = type;
                 @params.Add(param);
-                jsons.Add("params", @params);
+                request.Add("params", @params);
 
                 dynamic pagination = new JObject();
                 pagination.pageSize = pageSize;
                 pagination.currentPage = currentPage;
                 pagination.sortColumn = "HisCode";
                 pagination.sortOrder = "asc";
-                jsons.pagination.Add(pagination);
+                request.pagination.Add(pagination);
 
-                jsons.code = "09010058";//查询已对照HIS目录
-                result = (JObject)invokeHelper.invokeInsuService(jsons.ToString(), "获取已对照目录分页");
+                request.code = "09010058";//查询已对照HIS目录
+                result = (JObject)invokeHelper.invokeInsuService(request.ToString(), "获取已对照目录分页");
 
-                jsons = new JObject();
+                request = new JObject();
                 param = new JObject();
                 @params = new JArray();
 
@@ -152,10 +152,10 @@ namespace DirectoryDownload
                 param.hospID = GlobalVariables.hospitalDr;
                 param.compareArr = result["result"]["Data"];
                 @params.Add(param);
-                jsons.code = "05111002";//转换HIS目录
-                jsons.Add("params", @params);
+                request.code = "05111002";//转换HIS目录
+                request.Add("params", @params);
 
-                result = (JObject)invokeHelper.invokeHISService(jsons.ToString(), "转换HIS目录");
+                result = (JObject)invokeHelper.invokeHISService(request.ToString(), "转换HIS目录");
             }
             else if (rbNoMaped.Checked)
             {

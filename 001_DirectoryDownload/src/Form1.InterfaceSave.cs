@@ -12,18 +12,18 @@ namespace DirectoryDownload
         private void btnInterfceSave_Click(object sender, EventArgs e)
         {
             DataTable dt = (DataTable)this.dgvInterface.DataSource;
-            dynamic param = new JObject();
-            dynamic param1 = new JObject();
-            dynamic param2 = new JObject();
+            dynamic addRequest = new JObject();
+            dynamic updateRequest = new JObject();
+            dynamic deleteRequest = new JObject();
 
 
 
-            JArray arraryAdd = new JArray();
-            JArray arraryUpdate = new JArray();
-            JArray arraryDelete = new JArray();
+            JArray addRows = new JArray();
+            JArray updateRows = new JArray();
+            JArray deleteRows = new JArray();
             for (int j = 0; j < dt.Rows.Count; j++)
             {
-                dynamic array = new JObject();
+                dynamic row = new JObject();
 
 
                 #region
@@ -32,10 +32,10 @@ namespace DirectoryDownload
                     //获取所有字段列对应的新增后的数据
                     for (int k = 0; k < dt.Columns.Count; k++)
                     {
-                        array.Add(new JProperty(dt.Columns[k].ColumnName, dt.Rows[j][k].ToString()));
+                        row.Add(new JProperty(dt.Columns[k].ColumnName, dt.Rows[j][k].ToString()));
                     }
-                    array.updateUserID = GlobalVariables.operatorNO;
-                    arraryAdd.Add(array);
+                    row.updateUserID = GlobalVariables.operatorNO;
+                    addRows.Add(row);
                 }
                 #endregion
 
@@ -46,10 +46,10 @@ namespace DirectoryDownload
                     for (int n = 0; n < dt.Columns.Count; n++)
                     {
                         string colName = dt.Columns[n].ColumnName;
-                        array.Add(new JProperty(colName, dt.Rows[j][colName, DataRowVersion.Original].ToString()));
+                        row.Add(new JProperty(colName, dt.Rows[j][colName, DataRowVersion.Original].ToString()));
                     }
-                    array.updateUserID = GlobalVariables.operatorNO;
-                    arraryDelete.Add(array);
+                    row.updateUserID = GlobalVariables.operatorNO;
+                    deleteRows.Add(row);
                 }
                 #endregion
 
@@ -59,34 +59,34 @@ namespace DirectoryDownload
                     //获取所有字段列对应的修改后的数据
                     for (int k = 0; k < dt.Columns.Count; k++)
                     {
-                        array.Add(new JProperty(dt.Columns[k].ColumnName, dt.Rows[j][k].ToString()));
+                        row.Add(new JProperty(dt.Columns[k].ColumnName, dt.Rows[j][k].ToString()));
                     }
-                    array.updateUserID = GlobalVariables.operatorNO;
-                    arraryUpdate.Add(array);
+                    row.updateUserID = GlobalVariables.operatorNO;
+                    updateRows.Add(row);
                 }
                 #endregion
             }
 
             //整理为中台服务调用格式
-            param.Add(new JProperty("params", arraryAdd));
-            param.code = "09010005";
-            param1.Add(new JProperty("params", arraryUpdate));
-            param1.code = "09010005";
-            param2.Add(new JProperty("params", arraryDelete));
-            param2.code = "09010006";
+            addRequest.Add(new JProperty("params", addRows));
+            addRequest.code = "09010005";
+            updateRequest.Add(new JProperty("params", updateRows));
+            updateRequest.code = "09010005";
+            deleteRequest.Add(new JProperty("params", deleteRows));
+            deleteRequest.code = "09010006";
             Helper.InvokeHelper helper = new Helper.InvokeHelper();
-            var data = new JObject();
+            var result = new JObject();
             // 前一次调用失败则不再继续，提示的是第一个失败
-            if (arraryAdd.Count != 0)
-                data = helper.invokeInsuService(param.ToString(), "插入");
-            if (arraryUpdate.Count != 0 && ((int?)data["errorCode"] ?? 0) == 0)
-                data = helper.invokeInsuService(param1.ToString(), "更新");
-            if (arraryDelete.Count != 0 && ((int?)data["errorCode"] ?? 0) == 0)
-                data = helper.invokeInsuService(param2.ToString(), "删除");
-            string ex = "";
-            if (Helper.JsonHelper.parseBusinessJson(data, out ex) != 0)
+            if (addRows.Count != 0)
+                result = helper.invokeInsuService(addRequest.ToString(), "插入");
+            if (updateRows.Count != 0 && ((int?)result["errorCode"] ?? 0) == 0)
+                result = helper.invokeInsuService(updateRequest.ToString(), "更新");
+            if (deleteRows.Count != 0 && ((int?)result["errorCode"] ?? 0) == 0)
+                result = helper.invokeInsuService(deleteRequest.ToString(), "删除");
+            string msg = "";
+            if (Helper.JsonHelper.parseBusinessJson(result, out msg) != 0)
             {
-                MessageBox.Show("保存失败：" + ex);
+                MessageBox.Show("保存失败：" + msg);
             }
             else
             {

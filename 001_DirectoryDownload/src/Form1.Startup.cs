@@ -85,19 +85,19 @@ namespace DirectoryDownload
 
             string error = string.Empty;
 
-            HisBusiness hisobj = new HisBusiness();
+            HisBusiness hisBusiness = new HisBusiness();
 
             if (rbgDirecType.SelectedIndex == 8)
             {
 
-                dynamic obj = new JObject();
-                obj.type = tbDicType.Text;
-                obj.parentValue = "";
-                obj.admdvs = "";
-                obj.date = tbDicDate.Text;
-                obj.vali_flag = "";
+                dynamic dicQuery = new JObject();
+                dicQuery.type = tbDicType.Text;
+                dicQuery.parentValue = "";
+                dicQuery.admdvs = "";
+                dicQuery.date = tbDicDate.Text;
+                dicQuery.vali_flag = "";
 
-                if (hisobj.downloadDicionary(obj, this.uiProcessBar1, out error) != 0)
+                if (hisBusiness.downloadDicionary(dicQuery, this.uiProcessBar1, out error) != 0)
                 {
                     MessageBox.Show(error);
                     return;
@@ -112,7 +112,7 @@ namespace DirectoryDownload
                     {
                         ver = this.tbVer.Text;
                     }
-                    if (hisobj.SingleDownload(ver, this.rbgDirecType.SelectedIndex, this.uiProcessBar1, out error) != 0)
+                    if (hisBusiness.SingleDownload(ver, this.rbgDirecType.SelectedIndex, this.uiProcessBar1, out error) != 0)
                     {
                         MessageBox.Show(error);
                         return;
@@ -121,7 +121,7 @@ namespace DirectoryDownload
 
                 if (rbAutoDown.Checked == true)
                 {
-                    if (hisobj.AutoDownload(this.rbgDirecType.SelectedIndex, this.uiProcessBar1, out error) != 0)
+                    if (hisBusiness.AutoDownload(this.rbgDirecType.SelectedIndex, this.uiProcessBar1, out error) != 0)
                     {
                         MessageBox.Show(error);
                     }
@@ -140,9 +140,9 @@ namespace DirectoryDownload
 
         private void btnQuery_Click(object sender, EventArgs e)
         {
-            int interfaceIndex = int.Parse(this.cbxInterface_down.SelectedValue.ToString());
+            int interfaceDr = int.Parse(this.cbxInterface_down.SelectedValue.ToString());
 
-            queryHISInsuDirectory(rbgDirecType.SelectedIndex, 1, 50, this.dgvDirectoy,interfaceIndex);
+            queryHISInsuDirectory(rbgDirecType.SelectedIndex, 1, 50, this.dgvDirectoy,interfaceDr);
         }
 
         private void btnQueryHISDirectory_Click(object sender, EventArgs e)
@@ -155,14 +155,14 @@ namespace DirectoryDownload
 
         private void btnQueryCenterDirectory_Click(object sender, EventArgs e)
         {
-            int interfaceIndex = int.Parse(this.cbxInterface.SelectedValue.ToString());
-            queryHISInsuDirectory(rbgDirecType_C.SelectedIndex, 1, 50, this.dgvCenterDirectory, interfaceIndex);
+            int interfaceDr = int.Parse(this.cbxInterface.SelectedValue.ToString());
+            queryHISInsuDirectory(rbgDirecType_C.SelectedIndex, 1, 50, this.dgvCenterDirectory, interfaceDr);
         }
 
         private void pgDownload_PageChanged(object sender, object pagingSource, int pageIndex, int count)
         {
-            int interfaceIndex = int.Parse(this.cbxInterface_down.SelectedValue.ToString());
-            queryHISInsuDirectory(rbgDirecType.SelectedIndex, pageIndex, count, this.dgvDirectoy, interfaceIndex);
+            int interfaceDr = int.Parse(this.cbxInterface_down.SelectedValue.ToString());
+            queryHISInsuDirectory(rbgDirecType.SelectedIndex, pageIndex, count, this.dgvDirectoy, interfaceDr);
 
         }
 

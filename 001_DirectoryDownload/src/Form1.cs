@@ -110,8 +110,8 @@ namespace DirectoryDownload
             switch (index)
             {
                 case 0:
-                    IrisInterfaceService hopService = new IrisInterfaceService();
-                    JObject jHospital = hopService.getHospital();
+                    IrisInterfaceService interfaceService = new IrisInterfaceService();
+                    JObject jHospital = interfaceService.getHospital();
                     // A nonzero result means a business error, and msg holds the text to show.
                     if (JsonHelper.parseBusinessJson(jHospital, out msg) != 0)
                     {
@@ -133,8 +133,7 @@ namespace DirectoryDownload
                     gdsetter.SetHeaderTextOfInterfaceMaintain(dt, dgvInterface);
                     // This second response is not run through parseBusinessJson, so only an empty
                     // data array is handled here.
-                    jHospital = hopService.getInterface();
-                    jarray = new JArray();
+                    jHospital = interfaceService.getInterface();
                     jarray = JArray.FromObject(jHospital["result"]["data"]);
                     if (jarray.Count == 0)
                     {
@@ -157,10 +156,10 @@ namespace DirectoryDownload
         }
 
         /// <summary>
-        /// The code argument picks the service query. directoryType and directoryDr are passed
+        /// The code argument picks the service query. directoryType and interfaceDr are passed
         /// through unchanged.
         /// </summary>
-        private void queryInsuDirectory(int currentPage, int pageSize, int directoryType, int directoryDr,string code)
+        private void queryInsuDirectory(int currentPage, int pageSize, int directoryType, int interfaceDr,string code)
         {
             string icode = this.tbDirectoryCode.Text;
             string iname = this.tbDircetoryName.Text;
@@ -185,7 +184,7 @@ namespace DirectoryDownload
             }
             IrisInterfaceService interfaceService = new IrisInterfaceService();
 
-            JObject jo = interfaceService.getDirectoryByPagination(currentPage, pageSize, code, directoryType, icode, iname, directoryDr);
+            JObject jo = interfaceService.getDirectoryByPagination(currentPage, pageSize, code, directoryType, icode, iname, interfaceDr);
             // errorCode "0" means success; any other value shows errorMessage and leaves the grid
             // as it was.
             if (jo["errorCode"].ToString() != "0")
@@ -266,7 +265,7 @@ namespace DirectoryDownload
         /// dgv is used only for header text. The grid that receives the rows is chosen inside
         /// queryInsuDirectory from the selected tab.
         /// </summary>
-        private void queryHISInsuDirectory(int directoryType, int pageIndex, int count, UIDataGridView dgv,int directoryDr)
+        private void queryHISInsuDirectory(int directoryType, int pageIndex, int count, UIDataGridView dgv,int interfaceDr)
         {
             var code = "";
             // Tab 0 sends one code. On tab 1 the code depends on whether type index 8 is selected.
@@ -291,7 +290,7 @@ namespace DirectoryDownload
 
             // The zero-based type index becomes the service's one-based type, so index 0 is sent
             // as 1. Headers still use the zero-based value.
-            queryInsuDirectory(pageIndex, count, directoryType + 1, directoryDr,code);
+            queryInsuDirectory(pageIndex, count, directoryType + 1, interfaceDr,code);
             setHeaderTxt(directoryType, dgv);
         }
     }
