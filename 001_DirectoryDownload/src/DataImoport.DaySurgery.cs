@@ -19,17 +19,17 @@ namespace DirectoryDownload
             json.ID = "";
             json.HospitalDr = GlobalVariables.hospitalDr;
             json.InterfaceDr = GlobalVariables.interfaceDr_Download;
-            json.Code = arr[1].ToString();
-            json.Name = arr[2].ToString();
+            json.Code = arr[1];
+            json.Name = arr[2];
             json.HisType = "8";//日间手术限制
             json.HisTypeName = "日间手术";
-            json.Connotation = arr[8].ToString();
-            json.ValidFlag = arr[3].ToString();
-            json.Note = arr[9].ToString();
-            json.VersionNO = arr[7].ToString();
-            json.VersionName = arr[10].ToString();
+            json.Connotation = arr[8];
+            json.ValidFlag = arr[3];
+            json.Note = arr[9];
+            json.VersionNO = arr[7];
+            json.VersionName = arr[10];
             json.UseFlag = 1;
-            json.UniqueRecordNO = arr[4].ToString();
+            json.UniqueRecordNO = arr[4];
 
             return json;
         }
@@ -40,7 +40,6 @@ namespace DirectoryDownload
         {
             JObject jo = new JObject();
             JObject joReturnMsg = new JObject();
-            string retMsg = "";
             try
             {
                 jo.Add(new JProperty("params", jaParam));
@@ -50,13 +49,11 @@ namespace DirectoryDownload
                 InvokeHelper invoker = new InvokeHelper();
                 string param = jo.ToString();
                 joReturnMsg = invoker.invokeInsuService(param, "applyDataToIris");
-                retMsg = joReturnMsg.ToString();
                 return joReturnMsg;
             }
             catch (Exception ex)
             {
                 joReturnMsg = JsonHelper.getIrisExceptionJson(-1, "applyDataToIris", ex.Message);
-                retMsg = joReturnMsg.ToString();
                 return joReturnMsg;
             }
         }

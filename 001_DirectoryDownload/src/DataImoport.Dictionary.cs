@@ -8,10 +8,10 @@ namespace DirectoryDownload
     {
         public JObject importDictinary(UIProcessBar uiProcessBar, JArray jaList)
         {
-            int num = 0;
-            string str = "";
-            string datas = "";
-            JObject element = new JObject();
+            int errorNum = 0;
+            string errorMsg = "";
+            string resultText = "";
+            JObject result = new JObject();
             try
             {
                 JArray values = new JArray();
@@ -20,58 +20,58 @@ namespace DirectoryDownload
                 for (int i = 0; i < jaList.Count; i++)
                 {
                     uiProcessBar.Value = i + 1;
-                    dynamic obj2 = new JObject();
-                    obj2.ID = "";
-                    obj2.updateUserID = GlobalVariables.operatorNO;
-                    obj2.HospitalDr = GlobalVariables.hospitalDr;
-                    obj2.InterfaceDr = GlobalVariables.interfaceDr_Download;
-                    obj2.Type = jaList[i]["type"].ToString();
-                    obj2.Code = jaList[i]["value"].ToString();
-                    obj2.Name = jaList[i]["label"].ToString();
-                    obj2.Description = jaList[i]["parent_value"].ToString();
-                    obj2.PinyinSearchCode = "";
-                    obj2.ValiFlag = jaList[i]["vali_flag"].ToString();
-                    obj2.UseFlag = 1;
-                    values.Add(obj2);
-                    int num4 = i + 1;
-                    string QueryID = "09010011";
-                    if ((num4 % 50) == 0)
+                    dynamic dictEntry = new JObject();
+                    dictEntry.ID = "";
+                    dictEntry.updateUserID = GlobalVariables.operatorNO;
+                    dictEntry.HospitalDr = GlobalVariables.hospitalDr;
+                    dictEntry.InterfaceDr = GlobalVariables.interfaceDr_Download;
+                    dictEntry.Type = jaList[i]["type"].ToString();
+                    dictEntry.Code = jaList[i]["value"].ToString();
+                    dictEntry.Name = jaList[i]["label"].ToString();
+                    dictEntry.Description = jaList[i]["parent_value"].ToString();
+                    dictEntry.PinyinSearchCode = "";
+                    dictEntry.ValiFlag = jaList[i]["vali_flag"].ToString();
+                    dictEntry.UseFlag = 1;
+                    values.Add(dictEntry);
+                    int done = i + 1;
+                    string entryCode = "09010011";
+                    if ((done % 50) == 0)
                     {
                         if (i != 0)
                         {
-                            JObject irisReturnJson = this.applyDataToIris(QueryID, values);
+                            JObject irisReturnJson = this.applyDataToIris(entryCode, values);
                             if (irisReturnJson["errorCode"].ToString() != "0")
                             {
-                                num++;
-                                str = str + "\r\n" + irisReturnJson["errorMessage"].ToString();
+                                errorNum++;
+                                errorMsg = errorMsg + "\r\n" + irisReturnJson["errorMessage"].ToString();
                             }
                             values = new JArray();
                         }
                     }
-                    if (((num4 == count) && ((num4 % 50) != 0)) && (num4 != 0))
+                    if (((done == count) && ((done % 50) != 0)) && (done != 0))
                     {
-                        JObject obj4 = this.applyDataToIris(QueryID, values);
-                        if (obj4["errorCode"].ToString() != "0")
+                        JObject irisReturnJson = this.applyDataToIris(entryCode, values);
+                        if (irisReturnJson["errorCode"].ToString() != "0")
                         {
-                            num++;
-                            str = str + "\r\n" + obj4["errorMessage"].ToString();
+                            errorNum++;
+                            errorMsg = errorMsg + "\r\n" + irisReturnJson["errorMessage"].ToString();
                         }
                         values = new JArray();
                     }
                 }
-                element = DirectoryDownload.Helper.JsonHelper.getIrisReturnJson(0 - num, str, new JObject());
-                datas = element.ToString();
-                return element;
+                result = DirectoryDownload.Helper.JsonHelper.getIrisReturnJson(0 - errorNum, errorMsg, new JObject());
+                resultText = result.ToString();
+                return result;
             }
             catch (Exception exception)
             {
-                element = DirectoryDownload.Helper.JsonHelper.getIrisExceptionJson(-1, "importDictinary", exception.Message);
-                datas = element.ToString();
-                return element;
+                result = DirectoryDownload.Helper.JsonHelper.getIrisExceptionJson(-1, "importDictinary", exception.Message);
+                resultText = result.ToString();
+                return result;
             }
             finally
             {
-                GlobalVariables.writeLog("importDictinary", jaList.ToString(), datas);
+                GlobalVariables.writeLog("importDictinary", jaList.ToString(), resultText);
             }
         }
     }

@@ -6,19 +6,19 @@ namespace DirectoryDownload
     {
         private JObject GetDrugsJsonByTxt(string[] arr)
         {
-            dynamic o2 = new JObject();
-            o2.ID = "";
-            o2.updateUserID = GlobalVariables.operatorNO;
-            o2.HospitalDr = GlobalVariables.hospitalDr; o2.InterfaceDr = GlobalVariables.interfaceDr_Download;
-            o2.Code = arr[0]; o2.Name = arr[7]; o2.HisType = "1"; o2.HisTypeName = "药品";
-            o2.LocateCode = ""; o2.LocateName = ""; o2.DosageFormCode = arr[9]; o2.DosageFormName = arr[10];
-            o2.CategoryCode = arr[11]; o2.CategoryName = arr[12]; o2.Specification = arr[13]; o2.SpecificationCode = arr[14];
-            o2.UnitOfPackag = arr[43]; o2.UnitOfValuation = arr[40]; o2.StartDate = convertArrayNull(arr[37]); o2.EndDate = convertArrayNull(arr[38]);
-            o2.PinyinSearchCode = arr[51]; o2.Instructions = arr[36]; o2.ExceptContent = ""; o2.Connotation = ""; o2.ValidFlag = 1;
-            o2.Note = arr[78]; o2.VersionNO = arr[83]; o2.VersionName = arr[84]; o2.UseFlag = 1; o2.DrugSafetyStandardCode = arr[9];
-            o2.ApprovalNO = arr[56]; o2.SpecialFlag = convertArrayNull(arr[62]); o2.LimitFlag = convertArrayNull(arr[58]);
-            o2.LimitRange = arr[57]; o2.UniqueRecordNO = arr[79]; o2.Manufacturers = arr[53];
-            return o2;
+            dynamic record = new JObject();
+            record.ID = "";
+            record.updateUserID = GlobalVariables.operatorNO;
+            record.HospitalDr = GlobalVariables.hospitalDr; record.InterfaceDr = GlobalVariables.interfaceDr_Download;
+            record.Code = arr[0]; record.Name = arr[7]; record.HisType = "1"; record.HisTypeName = "药品";
+            record.LocateCode = ""; record.LocateName = ""; record.DosageFormCode = arr[9]; record.DosageFormName = arr[10];
+            record.CategoryCode = arr[11]; record.CategoryName = arr[12]; record.Specification = arr[13]; record.SpecificationCode = arr[14];
+            record.UnitOfPackag = arr[43]; record.UnitOfValuation = arr[40]; record.StartDate = convertArrayNull(arr[37]); record.EndDate = convertArrayNull(arr[38]);
+            record.PinyinSearchCode = arr[51]; record.Instructions = arr[36]; record.ExceptContent = ""; record.Connotation = ""; record.ValidFlag = 1;
+            record.Note = arr[78]; record.VersionNO = arr[83]; record.VersionName = arr[84]; record.UseFlag = 1; record.DrugSafetyStandardCode = arr[9];
+            record.ApprovalNO = arr[56]; record.SpecialFlag = convertArrayNull(arr[62]); record.LimitFlag = convertArrayNull(arr[58]);
+            record.LimitRange = arr[57]; record.UniqueRecordNO = arr[79]; record.Manufacturers = arr[53];
+            return record;
         }
     }
 }

@@ -17,15 +17,15 @@ namespace DirectoryDownload
             string entryErrorNumMsg = "";
             try
             {
-                string[] str = System.IO.File.ReadAllLines(txtPath);
+                string[] lines = System.IO.File.ReadAllLines(txtPath);
                 dynamic jsonArray = new JArray();
-                int count = str.Length;
+                int count = lines.Length;
                 processBar.Maximum = count;
                 for (int i = 0; i < count; i++)
                 {
                     processBar.Value = (i + 1);
                     Application.DoEvents();
-                    string line = str[i];
+                    string line = lines[i];
                     string[] arrLines = line.Split('\t');
                     string entryCode = string.Empty;
                     switch (direcType)
@@ -56,24 +56,24 @@ namespace DirectoryDownload
                             break;
                     }
                     entryCode = "09010035";
-                    int n = (i + 1);
-                    if ((n) % size == 0 && i != 0)
+                    int done = i + 1;
+                    if (done % size == 0 && i != 0)
                     {
-                        JObject jobject1 = applyDataToIris(entryCode, jsonArray);
-                        if (jobject1["errorCode"].ToString() != "0")
+                        JObject irisReturnJson = applyDataToIris(entryCode, jsonArray);
+                        if (irisReturnJson["errorCode"].ToString() != "0")
                         {
                             entryErrorNum = entryErrorNum + 1;
-                            entryErrorNumMsg = "\r\n" + entryErrorNumMsg + jobject1["errorMessage"].ToString();
+                            entryErrorNumMsg = "\r\n" + entryErrorNumMsg + irisReturnJson["errorMessage"].ToString();
                         }
                         jsonArray = new JArray();
                     }
-                    if (n == count && n % size != 0)
+                    if (done == count && done % size != 0)
                     {
-                        JObject jobject1 = applyDataToIris(entryCode, jsonArray);
-                         if (jobject1["errorCode"].ToString() != "0")
+                        JObject irisReturnJson = applyDataToIris(entryCode, jsonArray);
+                         if (irisReturnJson["errorCode"].ToString() != "0")
                          {
                              entryErrorNum = entryErrorNum + 1;
-                             entryErrorNumMsg = "\r\n" + entryErrorNumMsg + jobject1["errorMessage"].ToString();
+                             entryErrorNumMsg = "\r\n" + entryErrorNumMsg + irisReturnJson["errorMessage"].ToString();
                          }
                          jsonArray = new JArray();
                     }
