@@ -31,25 +31,23 @@ namespace DirectoryDownload.Business
                 hospital.data = joData;
 
                 //获取需要下载的目录及文件接口
-                IrisInterfaceService hospData = new IrisInterfaceService();
-                JObject joInterface = hospData.getInterface(GlobalVariables.interfaceDr.ToString());
+                IrisInterfaceService interfaceService = new IrisInterfaceService();
+                JObject joInterface = interfaceService.getInterface(GlobalVariables.interfaceDr.ToString());
                 JArray jaParam = new JArray();
                 jaParam.Add(hospital);
 
-                dynamic joiParam = new JObject();
-                joiParam.businessType = "DirectoryDownload";
-                joiParam.hospitalDr = GlobalVariables.hospitalDr;
-                joiParam.InterfaceDr = GlobalVariables.interfaceDr;
-                joiParam.interfaceinfo = joInterface;
-                joiParam.code = ""; //安装前不需校验权限
+                dynamic joParam = new JObject();
+                joParam.businessType = "DirectoryDownload";
+                joParam.hospitalDr = GlobalVariables.hospitalDr;
+                joParam.InterfaceDr = GlobalVariables.interfaceDr;
+                joParam.interfaceinfo = joInterface;
+                joParam.code = ""; //安装前不需校验权限
 
-                joiParam.Add("params", JArray.FromObject(jaParam));
-                joiParam.Add("session", JArray.Parse("[{\"userID\":\"555\",\"userCode\":\"200006\",\"userName\":\"测试用户\",\"locID\":\"292\",\"locDesc\":\"住院收费处\",\"groupID\":\"315\",\"groupDesc\":\"住院收费\",\"hospID\":\"63\",\"hospCode\":\"H20\",\"hospDesc\":\"示例机构\",\"langID\":\"1\",\"langDesc\":\"简体中文\",\"changeFlag\":\"N\",\"changeDesc\":\"\",\"lastLoginDate\":\"2022-04-25\",\"lastLoginTime\":\"16:37:46\",\"directorAuth\":\"N\",\"defaultMenuType\":\"1\",\"titleDesc\":\"\",\"path\":\"\",\"sessionID\":\"SESSION_ID\",\"language\":\"CN\",\"messageTime\":1}]"));
+                joParam.Add("params", JArray.FromObject(jaParam));
+                joParam.Add("session", JArray.Parse("[{\"userID\":\"555\",\"userCode\":\"200006\",\"userName\":\"测试用户\",\"locID\":\"292\",\"locDesc\":\"住院收费处\",\"groupID\":\"315\",\"groupDesc\":\"住院收费\",\"hospID\":\"63\",\"hospCode\":\"H20\",\"hospDesc\":\"示例机构\",\"langID\":\"1\",\"langDesc\":\"简体中文\",\"changeFlag\":\"N\",\"changeDesc\":\"\",\"lastLoginDate\":\"2022-04-25\",\"lastLoginTime\":\"16:37:46\",\"directorAuth\":\"N\",\"defaultMenuType\":\"1\",\"titleDesc\":\"\",\"path\":\"\",\"sessionID\":\"SESSION_ID\",\"language\":\"CN\",\"messageTime\":1}]"));
 
-                string code = string.Empty;
-                string msg = string.Empty;
                 InvokeHelper invokeHelper = new InvokeHelper();
-                return invokeHelper.businessDLLInvoke("Download", joiParam.ToString());
+                return invokeHelper.businessDLLInvoke("Download", joParam.ToString());
             }
             catch (Exception ex)
             {
@@ -89,8 +87,8 @@ namespace DirectoryDownload.Business
                 joParam.code = "";
 
 
-                IrisInterfaceService hospData = new IrisInterfaceService();
-                JObject joInterface = hospData.getInterface(GlobalVariables.interfaceDr.ToString());
+                IrisInterfaceService interfaceService = new IrisInterfaceService();
+                JObject joInterface = interfaceService.getInterface(GlobalVariables.interfaceDr.ToString());
 
                 GlobalVariables.writeLog("joInterface:" + joInterface);
 

@@ -43,19 +43,19 @@ namespace DirectoryDownload.Business
             try
             {
                 CenterBusiness business = new CenterBusiness();
-                JObject _joData = business.DownDirecotry(directoryCode, ver);
-                if (JsonHelper.parseBusinessJson(_joData, out errorMessage) == 0)
+                JObject downloadResult = business.DownDirecotry(directoryCode, ver);
+                if (JsonHelper.parseBusinessJson(downloadResult, out errorMessage) == 0)
                 { 
-                    filePath = _joData["filePath"].ToString();
+                    filePath = downloadResult["filePath"].ToString();
                     DataImoport dataImoport = new DataImoport();
-                    JObject _joResult = dataImoport.importDataToIrisByTxt(filePath, 50, directoryType+1,uiProcessBar);
-                    if (JsonHelper.parseBusinessJson(_joResult, out errorMessage) == 0)
+                    JObject importResult = dataImoport.importDataToIrisByTxt(filePath, 50, directoryType+1,uiProcessBar);
+                    if (JsonHelper.parseBusinessJson(importResult, out errorMessage) == 0)
                     {
                         result = 0;
                     }
                     else
                     {
-                        GlobalVariables.writeLog(_joResult.ToString());
+                        GlobalVariables.writeLog(importResult.ToString());
                         errorMessage = "导入数据出现错误，请查看日志！";
                     }
                 }
@@ -75,19 +75,19 @@ namespace DirectoryDownload.Business
             try
             { 
                 CenterBusiness business = new CenterBusiness();
-                JObject _joData = business.DownDictionay(joData);
-                if (JsonHelper.parseCenterJson(_joData, out errorMessage) == 0)
+                JObject downloadResult = business.DownDictionay(joData);
+                if (JsonHelper.parseCenterJson(downloadResult, out errorMessage) == 0)
                 {
                     DataImoport dataImoport = new DataImoport();
-                    JArray ja = JArray.Parse(JsonHelper.getJsonValue(_joData, "output.list"));
-                    JObject _joResult = dataImoport.importDictinary(uiProcessBar, ja);
-                    if (JsonHelper.parseBusinessJson(_joResult, out errorMessage) == 0)
+                    JArray ja = JArray.Parse(JsonHelper.getJsonValue(downloadResult, "output.list"));
+                    JObject importResult = dataImoport.importDictinary(uiProcessBar, ja);
+                    if (JsonHelper.parseBusinessJson(importResult, out errorMessage) == 0)
                     {
                         result = 0;
                     }
                     else
                     {
-                        GlobalVariables.writeLog(_joResult.ToString());
+                        GlobalVariables.writeLog(importResult.ToString());
                         errorMessage = "导入数据出现错误，请查看日志！";
                     }
                 }
@@ -110,9 +110,9 @@ namespace DirectoryDownload.Business
                 while (result == 0)
                 {
                     IrisInterfaceService service = new IrisInterfaceService();
-                    JObject _joResult = service.getDirectoryMaxVersionNO(directoryType);
-                    string ver = _joResult["result"]["MaxVersionNO"].ToString();
-                    result = JsonHelper.parseBusinessJson(_joResult, out errorMessage);
+                    JObject versionResult = service.getDirectoryMaxVersionNO(directoryType);
+                    string ver = versionResult["result"]["MaxVersionNO"].ToString();
+                    result = JsonHelper.parseBusinessJson(versionResult, out errorMessage);
                     if (result != 0 || ver == lastVer) return result;
                     lastVer = ver;
                     result = SingleDownload(ver, directoryType, uiProcessBar, out errorMessage);   

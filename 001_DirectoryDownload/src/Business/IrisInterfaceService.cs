@@ -24,9 +24,7 @@ namespace DirectoryDownload.Business
                 JObject requestParam = JsonHelper.getIrisServiceInparamBaseJson("09010037", paramJson);
                 IrisServices irisServices = new IrisServices();
                 string result = irisServices.Invoke(requestParam.ToString());
-                JObject ajb = new JObject();
-                ajb = JObject.Parse(result);
-                return ajb;
+                return JObject.Parse(result);
             }
             catch (Exception ex)
             {
@@ -37,37 +35,36 @@ namespace DirectoryDownload.Business
         /// <summary>
         /// 获取目录分页数据
         /// </summary>
-        public JObject getDirectoryByPagination(int currentPage, int pageSize, string serviceCode, int directoryType, string directoryCode, string directoryName, int directoryDr)
+        public JObject getDirectoryByPagination(int currentPage, int pageSize, string serviceCode, int directoryType, string directoryCode, string directoryName, int interfaceDr)
         {
             try
             {
-                InvokeHelper ih = new InvokeHelper();
+                InvokeHelper invokeHelper = new InvokeHelper();
                 //服务编码
-                dynamic reqUrlObj = new JObject();
-                reqUrlObj.code = serviceCode;
+                dynamic request = new JObject();
+                request.code = serviceCode;
                 //输入参数
                 dynamic paramJson = new JObject();
                 JArray paramList = new JArray();
                 paramJson.HospitalDr = GlobalVariables.hospitalDr;
-                paramJson.InterfaceDr = directoryDr;
+                paramJson.InterfaceDr = interfaceDr;
                 paramJson.Code = directoryCode;
                 paramJson.Name = directoryName;
                 paramList.Add(paramJson);
 
-                reqUrlObj.Add("params", JArray.FromObject(paramList));
+                request.Add("params", JArray.FromObject(paramList));
 
-                JArray da = new JArray();
+                JArray pagination = new JArray();
                 paramJson = new JObject();
                 paramJson.pageSize = pageSize;
                 paramJson.currentPage = currentPage;
                 paramJson.sortColumn = "";
                 paramJson.sortOrder = "";
                 paramJson.hisType = directoryType;
-                da.Add(paramJson);
+                pagination.Add(paramJson);
 
-                reqUrlObj.Add("pagination", JArray.FromObject(da));
-                JObject result = ih.invokeInsuService(reqUrlObj.ToString(), "getDirectoryByPagination");
-                return result;
+                request.Add("pagination", JArray.FromObject(pagination));
+                return invokeHelper.invokeInsuService(request.ToString(), "getDirectoryByPagination");
             }
             catch (Exception ex)
             {
@@ -85,8 +82,8 @@ namespace DirectoryDownload.Business
             paramJson.hospID = "";
             paramJson.logonHospID = "";
             JObject requestParam = JsonHelper.getIrisServiceInparamBaseJson("05111001", paramJson);
-            InvokeHelper ih = new InvokeHelper();
-            return ih.invokeHISService(requestParam.ToString(), "获取医院列表");
+            InvokeHelper invokeHelper = new InvokeHelper();
+            return invokeHelper.invokeHISService(requestParam.ToString(), "获取医院列表");
         }
 
         /// <summary>
@@ -99,9 +96,8 @@ namespace DirectoryDownload.Business
             paramJson.HospitalDr = GlobalVariables.hospitalDr;
             paramJson.InterfaceID = "";
             JObject requestParam = JsonHelper.getIrisServiceInparamBaseJson("09010003", paramJson);
-            InvokeHelper ih = new InvokeHelper();
-            JObject json = ih.invokeInsuService(requestParam.ToString(), "获取接口信息");
-            return json;
+            InvokeHelper invokeHelper = new InvokeHelper();
+            return invokeHelper.invokeInsuService(requestParam.ToString(), "获取接口信息");
         }
 
         /// <summary>
@@ -115,13 +111,13 @@ namespace DirectoryDownload.Business
             paramJson.HospitalDr = GlobalVariables.hospitalDr;
             paramJson.InterfaceID = interfaceID;
             JObject requestParam = JsonHelper.getIrisServiceInparamBaseJson("09010003", paramJson);
-            InvokeHelper ih = new InvokeHelper();
-            JObject json = ih.invokeInsuService(requestParam.ToString(), "获取接口信息");
+            InvokeHelper invokeHelper = new InvokeHelper();
+            JObject json = invokeHelper.invokeInsuService(requestParam.ToString(), "获取接口信息");
 
-            JObject msg = JObject.Parse(JsonHelper.getJsonValue(json, "result.data[0]"));
-            msg.Add("operatorNO", "0");
-            msg.Add("operatorName", "管理员");
-            return msg;
+            JObject interfaceInfo = JObject.Parse(JsonHelper.getJsonValue(json, "result.data[0]"));
+            interfaceInfo.Add("operatorNO", "0");
+            interfaceInfo.Add("operatorName", "管理员");
+            return interfaceInfo;
         }
     }
 }

@@ -15,16 +15,15 @@ namespace DirectoryDownload.FormSetter
         /// <param name="cbx">下拉框</param>
         public void setCbxInterfaceDataSource(UIComboBox cbx)
         {
-            IrisInterfaceService iis = new IrisInterfaceService();
+            IrisInterfaceService interfaceService = new IrisInterfaceService();
 
             DataTable dtOfItem = new DataTable();
-            JObject joReturnOfItem = iis.getInterface();
-            JArray jaDataOfItem = new JArray();
-            jaDataOfItem = JArray.Parse(JsonHelper.getJsonValue(joReturnOfItem, "result.data"));
+            JObject joReturnOfItem = interfaceService.getInterface();
+            JArray jaDataOfItem = JArray.Parse(JsonHelper.getJsonValue(joReturnOfItem, "result.data"));
             if (jaDataOfItem.Count == 0)
             {
-                DataTableSetter ds = new DataTableSetter();
-                dtOfItem = ds.setDgvInterfaceDataTable();
+                DataTableSetter datasetter = new DataTableSetter();
+                dtOfItem = datasetter.setDgvInterfaceDataTable();
             }
             else
             {

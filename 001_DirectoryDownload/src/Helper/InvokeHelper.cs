@@ -28,9 +28,9 @@ namespace DirectoryDownload.Helper
                     ErrorMessage = "返回数据为空";
                     return -1;
                 }
-                var obj = JObject.Parse(result.ToString());
-                if (obj["errorCode"].ToString() != "0") {
-                    ErrorMessage = obj["errorMessage"].ToString();
+                var joResult = JObject.Parse(result.ToString());
+                if (joResult["errorCode"].ToString() != "0") {
+                    ErrorMessage = joResult["errorMessage"].ToString();
                     return -1;
                 }
                 outParam = result.ToString();
@@ -54,12 +54,10 @@ namespace DirectoryDownload.Helper
         public JObject businessDLLInvoke(string methodName, string inParam) {
             var outString = string.Empty;
             string dllName = "";
-            var json = new JObject();
             try {
                 dllName = GlobalVariables.currentDirectory + "\\" + GlobalVariables.businessDllName;
                 outString = DllInvoke.ManagedInvoke(dllName, GlobalVariables.businessDllNameSpace, "InsuBusiness", methodName, new string[] { inParam }).ToString();
-                json = JObject.Parse(outString);
-                return json;
+                return JObject.Parse(outString);
             }
             catch (Exception ex) {
                 outString = "businessDLLInvoke：原出参(" + outString + ")" + Environment.NewLine + " ,异常：" + ex.Message;
@@ -79,12 +77,10 @@ namespace DirectoryDownload.Helper
         public JObject invokeShellDll(string methodName, string inParam) {
             var outString = string.Empty;
             string dllName = "";
-            var json = new JObject();
             try {
                 dllName = GlobalVariables.currentDirectory + "\\PTMedInsuInterface.dll";
                 outString = DllInvoke.ManagedInvoke(dllName, "PTMedInsuInterface", "InsuBusiness", methodName, new string[] { inParam }).ToString();
-                json = JObject.Parse(outString);
-                return json;
+                return JObject.Parse(outString);
             }
             catch (Exception ex) {
                 outString = "invokeShellDll：原出参(" + outString + ")" + Environment.NewLine + " ,异常：" + ex.Message;
@@ -248,7 +244,7 @@ namespace DirectoryDownload.Helper
             string beginTime = DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss ffff");
             if (!Directory.Exists(path)) {
                 // Try to create the directory.
-                DirectoryInfo di = Directory.CreateDirectory(path);
+                Directory.CreateDirectory(path);
             }
 
             if (!File.Exists(path + "\\" + file)) {

@@ -19,16 +19,14 @@ namespace DirectoryDownload.Helper
         {
             try
             {
-                dynamic jb = new JObject();
-                jb.code = code;
+                dynamic request = new JObject();
+                request.code = code;
 
                 JArray jaParam = new JArray();
                 jaParam.Add(joParam);
-                jb.Add("params", JArray.FromObject(jaParam));
+                request.Add("params", JArray.FromObject(jaParam));
 
-                jb = (JObject)jb;
-
-                return jb;
+                return request;
             }
             catch (Exception exception)
             {
@@ -46,14 +44,12 @@ namespace DirectoryDownload.Helper
         {
             try
             {
-                dynamic jb = new JObject();
-                jb.code = code;
+                dynamic request = new JObject();
+                request.code = code;
 
-                jb.Add("params", JArray.FromObject(jaParams));
+                request.Add("params", JArray.FromObject(jaParams));
 
-                jb = (JObject)jb;
-
-                return jb;
+                return request;
             }
             catch (Exception exception)
             {
@@ -75,7 +71,6 @@ namespace DirectoryDownload.Helper
             dynamic jo = new JObject();
             jo.errorCode = -1;
             jo.errorMessage = eventName + "提示：" + errorMessage;
-            jo = (JObject)jo; /*将dynamic转换为JObject type*/
 
             return jo;
         }
@@ -155,7 +150,6 @@ namespace DirectoryDownload.Helper
                 jo.errorCode = errorCode;
                 jo.errorMessage = errorMessage;
                 jo.Add("result", JObject.FromObject(joResult));
-                jo = (JObject)jo; /*将dynamic转换为JObject type*/
                 return jo;
             }
             catch (Exception exception)
