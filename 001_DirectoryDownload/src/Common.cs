@@ -18,8 +18,8 @@ namespace DirectoryDownload
                 string mac="";
                 //用wql语言访问本地计算机
                 ManagementClass mc = new ManagementClass("Win32_NetworkAdapterConfiguration");
-                ManagementObjectCollection moc2 = mc.GetInstances();
-                foreach (ManagementObject mo in moc2)
+                ManagementObjectCollection moc = mc.GetInstances();
+                foreach (ManagementObject mo in moc)
                 {
                     //判断该对象是否是IP设置对象
                     if ((bool)mo["IPEnabled"] == true)
@@ -30,7 +30,7 @@ namespace DirectoryDownload
                     }
                 }
                 //释放资源
-                moc2 = null;
+                moc = null;
                 mc = null;
                 return mac;
             }

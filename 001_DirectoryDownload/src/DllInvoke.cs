@@ -61,7 +61,7 @@ namespace DirectoryDownload
                 if (ex.InnerException != null)
                 {
                     innerErrMessage = ex.InnerException.Message;
-                    returnValue = innerErrMessage.ToString();
+                    returnValue = innerErrMessage;
                 }
             }
             return returnValue;

@@ -102,7 +102,7 @@ namespace DirectoryDownload
             string filenameStr = System.DateTime.Now.ToString("yyyy-MM-dd") + "_Demo.Log";
             if (!Directory.Exists(filepathStr))
             {
-                DirectoryInfo directoryInfo = Directory.CreateDirectory(filepathStr);
+                Directory.CreateDirectory(filepathStr);
             }
             if (!File.Exists(filepathStr + "\\" + filenameStr))
             {
@@ -126,7 +126,7 @@ namespace DirectoryDownload
             string curTime = System.DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss ffff");
             if (!Directory.Exists(filepathStr))
             {
-                DirectoryInfo directoryInfo = Directory.CreateDirectory(filepathStr);
+                Directory.CreateDirectory(filepathStr);
             }
             if (!File.Exists(filepathStr + "\\" + filenameStr))
             {
@@ -156,7 +156,7 @@ namespace DirectoryDownload
             //设备信息
             Common com = new Common();
             content.dev_no = com.GetMAC();
-            content.dev_safe_info = deviceSafetyInfo; ;
+            content.dev_safe_info = deviceSafetyInfo;
             content.cainfo = certificationAuthorityInfo;
             content.signtype = signatureType;
             content.infver = interfaceVersion;

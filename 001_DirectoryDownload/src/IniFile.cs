@@ -41,7 +41,7 @@ namespace DirectoryDownload
         public string ReadValue(string Section, string Key)
         {
             StringBuilder temp = new StringBuilder(255);  //声明一个StringBuilder变量temp,并在构造器中传参255个字符;用来承放读取的结果值;
-            int i = GetPrivateProfileString(Section, Key, "", temp, 255, FullPath);        //调用系统API中的GetPrivateProfileString类函数，引用命名空间就可以调用;
+            GetPrivateProfileString(Section, Key, "", temp, 255, FullPath);        //调用系统API中的GetPrivateProfileString类函数，引用命名空间就可以调用;
             return temp.ToString();
         }   //ReadValue方法用于读取INI文件中的变量值，参数为键名，结果返回一个字符串变量值类型
     }

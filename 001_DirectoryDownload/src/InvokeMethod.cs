@@ -15,14 +15,12 @@ namespace DirectoryDownload
             GlobalVariables.writeLog("URL:"+Url);
             GlobalVariables.writeLog("jsonParas:" + jsonParas);
 
-            string strURL = Url;
             //创建一个HTTP请求  
-            HttpWebRequest request = (HttpWebRequest)WebRequest.Create(strURL);
+            HttpWebRequest request = (HttpWebRequest)WebRequest.Create(Url);
             //Post请求方式
             request.Method = "POST";
             request.ContentType = "application/json";
-            string paraUrlCoded = jsonParas;
-            byte[] payload = System.Text.Encoding.UTF8.GetBytes(paraUrlCoded);
+            byte[] payload = System.Text.Encoding.UTF8.GetBytes(jsonParas);
             request.ContentLength = payload.Length;
             //发送请求
             Stream writer;
@@ -103,8 +101,7 @@ namespace DirectoryDownload
                 HttpWebRequest myHttpRequest = (HttpWebRequest)WebRequest.Create(url);
                 myHttpRequest.Method = "POST";
                 myHttpRequest.ContentType = "application/json";
-                string postData = strParams;
-                Byte[] buf = Encoding.UTF8.GetBytes(postData);
+                Byte[] buf = Encoding.UTF8.GetBytes(strParams);
                 myHttpRequest.ContentLength = buf.Length;
                 Stream newStream;
                 try

@@ -20,7 +20,7 @@ namespace DirectoryDownload
             HttpWebRequest httpWebRequest = (HttpWebRequest)WebRequest.Create(IrisURL);
             byte[] bytes = Encoding.GetEncoding("UTF-8").GetBytes(data);
             httpWebRequest.Method = "POST";
-            httpWebRequest.ContentLength = (long)bytes.Length;
+            httpWebRequest.ContentLength = bytes.Length;
             httpWebRequest.ContentType = "application/json";
             httpWebRequest.Headers.Add("Authorization", GlobalVariables.irisServiceAuthorization);
             httpWebRequest.MaximumAutomaticRedirections = 1;

@@ -53,7 +53,7 @@ namespace DirectoryDownload
                     return false;
                 }
                 //创建目录
-                DirectoryInfo directoryInfo = Directory.CreateDirectory(path);
+                Directory.CreateDirectory(path);
                 return true;
             }
             catch (Exception ex)//如果创建失败      
@@ -108,11 +108,11 @@ namespace DirectoryDownload
             try
             {
                 string path = DirectoryPath + "\\" + LogName;             
-                FileStream fileInfo = new FileStream(path, FileMode.Append, FileAccess.Write);
-                StreamWriter fileStream = new StreamWriter(fileInfo);
-                fileStream.WriteLine(content);
-                fileStream.Close();
-                fileInfo.Close();
+                FileStream fs = new FileStream(path, FileMode.Append, FileAccess.Write);
+                StreamWriter sw = new StreamWriter(fs);
+                sw.WriteLine(content);
+                sw.Close();
+                fs.Close();
             }         
             catch(Exception ex)
             {

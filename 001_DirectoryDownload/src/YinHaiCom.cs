@@ -5,7 +5,7 @@ namespace DirectoryDownload
 {
     class YinHaiCom
     {
-        private string progID1 = "YinHai.CHS.InterfaceSCS";
+        private string progID = "YinHai.CHS.InterfaceSCS";
 
         Type YinHaiComType;
         object YinHaiComInstance;
@@ -16,7 +16,7 @@ namespace DirectoryDownload
         /// <returns>返回值0成功，非0失败</returns>
         public int Init()
         {
-            YinHaiComType = Type.GetTypeFromProgID(progID1);
+            YinHaiComType = Type.GetTypeFromProgID(progID);
             if (YinHaiComType != null)
             {
                 GlobalVariables.writeLog("开始COM组件Init");
