@@ -78,8 +78,8 @@ namespace DirectoryDownload
                 //写执行日志
                 GlobalVariables.writeLog("strParams" + strParams);
 
-                JObject obj = JObject.Parse(strParams);
-                string filename = (string)obj["input"]["fsDownloadIn"]["filename"];
+                JObject joParams = JObject.Parse(strParams);
+                string filename = (string)joParams["input"]["fsDownloadIn"]["filename"];
                 //写执行日志
                 GlobalVariables.writeLog("filename" + filename);
                 //临时路径
