@@ -475,7 +475,7 @@ namespace DordaVik.Business
 
 
             PatientInsuInfo frm = new PatientInsuInfo(serRtn);
-            if (DordaVik.Common.tools.ShowAppDiaglog(frm) == DialogResult.OK)
+            if (DordaVik.Common.tools.ShowAppDialog(frm) == DialogResult.OK)
             {
                 // An index outside the array throws here. With the cast, null is possible only for
                 // an explicit JSON null element.
@@ -771,7 +771,7 @@ namespace DordaVik.Business
                 // The grid shows the filtered, renumbered list, and that same list is sent as
                 // diseinfo.
                 frm.DtDiagnose = (DataTable)jaInDiagInfo.ToObject(typeof(DataTable));
-                if (tools.ShowAppDiaglog(frm) == DialogResult.OK)
+                if (tools.ShowAppDialog(frm) == DialogResult.OK)
                 {
                     string tmp_diseCodg = "";
                     string tmp_diseName = "";
@@ -1062,7 +1062,7 @@ namespace DordaVik.Business
                 frm.DtDiagnose = (DataTable)jaDIS.ToObject(typeof(DataTable));
                 frm.hideBaseInfo();
 
-                if (tools.ShowAppDiaglog(frm) == DialogResult.OK)
+                if (tools.ShowAppDialog(frm) == DialogResult.OK)
                 {
 
                     string tmp_diseCodg = "";
@@ -1269,7 +1269,7 @@ namespace DordaVik.Business
 
 
                 frm.DtDiagnose = (DataTable)jaDiagInfo.ToObject(typeof(DataTable));
-                if (tools.ShowAppDiaglog(frm) == DialogResult.OK)
+                if (tools.ShowAppDialog(frm) == DialogResult.OK)
                 {
                     string tmp_diseCodg = frm.diseCodg;
                     string tmp_diseName = frm.diseName;
@@ -1798,7 +1798,7 @@ namespace DordaVik.Business
                 }
 
                 SettlementForm frm = new SettlementForm(joSettlement);
-                if (tools.ShowAppDiaglog(frm) == DialogResult.OK)
+                if (tools.ShowAppDialog(frm) == DialogResult.OK)
                 {
                     return 0;
                 }

@@ -15,7 +15,7 @@ namespace DordaVik.Business
             try
             {
                 // Cancelling the card dialog returns an exception result rather than success.
-                if (DordaVik.Common.tools.ShowAppDiaglog(form) == System.Windows.Forms.DialogResult.OK)
+                if (DordaVik.Common.tools.ShowAppDialog(form) == System.Windows.Forms.DialogResult.OK)
                 {
                     // Business type is cleared on every read and refilled only for card type "01".
                     DordaVik.Variables.Global.businessType = "";

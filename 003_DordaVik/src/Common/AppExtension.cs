@@ -45,7 +45,7 @@ namespace DordaVik.Common
         {
             System.Type type = tradeEnum.GetType();
             System.Reflection.FieldInfo field = type.GetField(tradeEnum.ToString());
-            TradeAttribute ta = getAttribte(field);
+            TradeAttribute ta = getAttribute(field);
             // A member without a TradeAttribute falls back to REST mode.
             if (ta != null) return ta.Mode;
             return ModeEnum.REST;
@@ -65,7 +65,7 @@ namespace DordaVik.Common
             FieldInfo[] fis = type.GetFields();
             foreach (FieldInfo fi in fis)
             {
-                TradeAttribute ta = getAttribte(fi);
+                TradeAttribute ta = getAttribute(fi);
                 // A null code throws NullReferenceException; the first matching field wins if two
                 // members share a code.
                 if (code.Equals(ta?.Code))
@@ -83,7 +83,7 @@ namespace DordaVik.Common
         /// </summary>
         /// <param name="fd">字段</param>
         /// <returns></returns>
-        private static TradeAttribute getAttribte(FieldInfo fd)
+        private static TradeAttribute getAttribute(FieldInfo fd)
         {
             TradeAttribute ta = null;
             if (fd == null)
@@ -139,13 +139,13 @@ namespace DordaVik.Common
 
         private static string getFieldCode(FieldInfo fd)
         {
-            TradeAttribute ta = getAttribte(fd);
+            TradeAttribute ta = getAttribute(fd);
             return ta?.Code;
         }
 
         private static string getFieldName(FieldInfo fd)
         {
-            TradeAttribute ta = getAttribte(fd);
+            TradeAttribute ta = getAttribute(fd);
             return ta?.Name;
         }
 

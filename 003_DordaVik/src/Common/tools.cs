@@ -58,7 +58,7 @@ namespace DordaVik.Common
         /// Parents the dialog to the window found by GetWindowHandle("prBrowser") so it stays above
         /// it; if no handle is found, it shows with the default owner.
         /// </summary>
-        public static DialogResult ShowAppDiaglog(Form winForm)
+        public static DialogResult ShowAppDialog(Form winForm)
         {
             IntPtr mainWindowHd = WinApi.GetWindowHandle("prBrowser");
             DialogResult dialogResult = DialogResult.None;

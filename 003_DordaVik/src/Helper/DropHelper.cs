@@ -45,7 +45,7 @@ namespace DordaVik.Helper
         /// 证件类型
         /// </summary>
         /// <returns></returns>
-        public Dictionary<string, string> CredenecType()
+        public Dictionary<string, string> CredentialType()
         {
             // Codes are kept as strings, so leading zeros survive. Dictionary.Add throws on a
             // duplicate key, so each code may appear only once in each list.

@@ -54,11 +54,8 @@ namespace DordaVik
     {
         [Trade("9001", "签到")]
         SignIn,
-        /// <summary>
-        /// The member name is spelled SingOut; callers use it as spelled.
-        /// </summary>
         [Trade("9002", "签退")]
-        SingOut,
+        SignOut,
         [Trade("1101", "获取个人信息")]
         PatientInfo,
         [Trade("1161", "读卡并获取个人信息")]
