@@ -39,7 +39,6 @@ namespace DirectoryDownload
         private JObject applyDataToIris(string code, JArray jaParam)
         {
             JObject jo = new JObject();
-            JObject joReturnMsg = new JObject();
             try
             {
                 jo.Add(new JProperty("params", jaParam));
@@ -47,14 +46,11 @@ namespace DirectoryDownload
                 jo.Add("updateUserID", GlobalVariables.operatorNO);
 
                 InvokeHelper invoker = new InvokeHelper();
-                string param = jo.ToString();
-                joReturnMsg = invoker.invokeInsuService(param, "applyDataToIris");
-                return joReturnMsg;
+                return invoker.invokeInsuService(jo.ToString(), "applyDataToIris");
             }
             catch (Exception ex)
             {
-                joReturnMsg = JsonHelper.getIrisExceptionJson(-1, "applyDataToIris", ex.Message);
-                return joReturnMsg;
+                return JsonHelper.getIrisExceptionJson(-1, "applyDataToIris", ex.Message);
             }
         }
         #endregion

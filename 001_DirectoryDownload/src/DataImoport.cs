@@ -7,17 +7,17 @@ namespace DirectoryDownload
     {
         string convertArrayNull(string arrayValue)
         {
-            string arrayValueEMPTY = string.Empty;
+            string converted = string.Empty;
             if (arrayValue == "null")
             {
-                arrayValueEMPTY = "";
+                converted = "";
             }
             else
             {
-                arrayValueEMPTY = arrayValue;
+                converted = arrayValue;
             }
 
-            return arrayValueEMPTY;
+            return converted;
         }
     }
 }
