@@ -88,7 +88,7 @@ namespace DirectoryDownload
                 request.pagination.Add(pagination);
 
                 request.code = "05111002";//查询HIS目录
-                result = (JObject)invokeHelper.invokeHISService(request.ToString(), "查询HIS目录");
+                result = invokeHelper.invokeHISService(request.ToString(), "查询HIS目录");
 
                 if (result["errorCode"].ToString() != "0")
                 {
@@ -114,7 +114,7 @@ namespace DirectoryDownload
                 request.code = "09010057";//加载目录
                 request.Add("params", @params);
 
-                result = (JObject)invokeHelper.invokeInsuService(request.ToString(), "转换HIS目录");
+                result = invokeHelper.invokeInsuService(request.ToString(), "转换HIS目录");
             }
             else if (rbMaped.Checked)
             {
@@ -135,7 +135,7 @@ namespace DirectoryDownload
                 request.pagination.Add(pagination);
 
                 request.code = "09010058";//查询已对照HIS目录
-                result = (JObject)invokeHelper.invokeInsuService(request.ToString(), "获取已对照目录分页");
+                result = invokeHelper.invokeInsuService(request.ToString(), "获取已对照目录分页");
 
                 request = new JObject();
                 param = new JObject();
@@ -155,7 +155,7 @@ namespace DirectoryDownload
                 request.code = "05111002";//转换HIS目录
                 request.Add("params", @params);
 
-                result = (JObject)invokeHelper.invokeHISService(request.ToString(), "转换HIS目录");
+                result = invokeHelper.invokeHISService(request.ToString(), "转换HIS目录");
             }
             else if (rbNoMaped.Checked)
             {

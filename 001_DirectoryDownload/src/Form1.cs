@@ -125,10 +125,9 @@ namespace DirectoryDownload
                         MessageBox.Show("未查询到数据");
                         return;
                     }
-                    DataTable dt = new DataTable();
                     // The hospital rows are used only to set up dgvInterface headers; the grid is
                     // bound later to the interface rows.
-                    dt = (DataTable)jHospital["result"]["data"].ToObject(typeof(DataTable));
+                    DataTable dt = (DataTable)jHospital["result"]["data"].ToObject(typeof(DataTable));
                     GridViewSetter gdsetter = new GridViewSetter();
                     gdsetter.SetHeaderTextOfInterfaceMaintain(dt, dgvInterface);
                     // This second response is not run through parseBusinessJson, so only an empty
