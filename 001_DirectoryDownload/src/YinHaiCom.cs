@@ -37,14 +37,14 @@ namespace DirectoryDownload
 
                 YinHaiComType.InvokeMember("yh_CHS_init", BindingFlags.InvokeMethod, null, YinHaiComInstance, args, pmArray, null, null);
 
-                string m = "加载成功：" + args[1].ToString();
-                GlobalVariables.writeLog(m + "___" + args[0].ToString());
+                string msg = "加载成功：" + args[1].ToString();
+                GlobalVariables.writeLog(msg + "___" + args[0].ToString());
                 return (int)args[0];
             }
             else
             {
-                string m = "YinHaiComType加载失败！";
-                GlobalVariables.writeLog(m);
+                string msg = "YinHaiComType加载失败！";
+                GlobalVariables.writeLog(msg);
                 return 1;
             }
         }
