@@ -236,7 +236,7 @@ namespace DordaVik.Forms
                     setter.SetHeaderTextOfDrug(dgv);
                     break;
                 case 1:
-                    setter.SetHeaderTextOfMedicalService(dgv); ;
+                    setter.SetHeaderTextOfMedicalService(dgv);
                     break;
                 case 2:
                     setter.SetHeaderTextOfMaterials(dgv);

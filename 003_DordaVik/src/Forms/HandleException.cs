@@ -130,7 +130,7 @@ namespace DordaVik.Forms
                 Global.pat.insuplc_admdvs = tbCBD_Log.Text;
             }
             else
-                Global.pat.insuplc_admdvs = dt.Rows[index]["insuplc_admdvs"].ToString(); ;
+                Global.pat.insuplc_admdvs = dt.Rows[index]["insuplc_admdvs"].ToString();
             jsonCenter.Add("omsgid", dt.Rows[index]["msgid"].ToString());
             jsonCenter.Add("psn_no", dt.Rows[index]["psn_no"].ToString());
             jsonCenter.Add("oinfno", dt.Rows[index]["infno"].ToString());
