@@ -33,8 +33,7 @@ namespace DordaVik.Common
             };
             // The out parameter must be assigned before the call that fills it.
             sOutPar = "";
-            int iRet = callECQuery(eCToken, "ec.query", out sOutPar);
-            return iRet;
+            return callECQuery(eCToken, "ec.query", out sOutPar);
         }
 
 

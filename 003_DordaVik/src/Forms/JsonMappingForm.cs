@@ -20,7 +20,6 @@ namespace DordaVik.Forms
     using Common;
     using MessageBox = System.Windows.Forms.MessageBox;
     using Newtonsoft.Json.Linq;
-    using DordaVik.Helper;
     using Microsoft.VisualBasic;
 
     public partial class JsonMappingForm : Form

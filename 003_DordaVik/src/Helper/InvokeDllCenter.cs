@@ -179,7 +179,7 @@ namespace DordaVik.Helper
                
                 if (!Directory.Exists(Global.curEvt.path + "\\YBDLOAD"))// 若文件夹不存在则新建文件夹  
                 {
-                    DirectoryInfo di = Directory.CreateDirectory(Global.curEvt.path + "\\YBDLOAD");
+                    Directory.CreateDirectory(Global.curEvt.path + "\\YBDLOAD");
                 }
 
                 if (File.Exists(downloadFile))
@@ -251,7 +251,6 @@ namespace DordaVik.Helper
         {
             int ret = -1;
             pErrMsg = "";
-            JObject inputObj = new JObject();
 
             try
             {
@@ -280,7 +279,6 @@ namespace DordaVik.Helper
         {
             pErrMsg = "";
             outputData = "";
-            JObject inputObj = new JObject();
             try
             {
                 // The same whitespace stripping as Business, so the logged input is the cleaned

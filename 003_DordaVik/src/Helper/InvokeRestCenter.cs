@@ -132,7 +132,7 @@ namespace DordaVik.Helper
                 }
                 if (!System.IO.Directory.Exists(Global.curEvt.path + "\\Download"))
                 {
-                    System.IO.DirectoryInfo dir = System.IO.Directory.CreateDirectory(Global.curEvt.path + "\\Download");
+                    System.IO.Directory.CreateDirectory(Global.curEvt.path + "\\Download");
                 }
                 // The old file is deleted first, so opening in Append mode still starts from an
                 // empty file.

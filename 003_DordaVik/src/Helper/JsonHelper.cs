@@ -357,7 +357,6 @@ namespace DordaVik.Helper
                 dynamic data = new JObject();
 
                 data.code = code;
-                dynamic joParams = new JObject();
                 JArray jaParams = new JArray();
                 // The wrapper is removed from the parameter before it is placed as the single
                 // element of the params array.
