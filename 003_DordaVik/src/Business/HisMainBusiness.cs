@@ -467,11 +467,11 @@ namespace DordaVik.Business
 
             // This array is parsed from the original output, not from serRtn. frm.insuInfoIndex
             // must index the same order as the centre's insuinfo.
-            JArray JAout_insuInfo = JArray.Parse(DordaVik.Helper.JsonHelper.getDestValue(joRtnOutput, "insuinfo"));
-            JArray JAserRtnidetinfo = JArray.Parse(DordaVik.Helper.JsonHelper.getDestValue(serRtn, "idetinfo"));
+            JArray jaOutputInsuInfo = JArray.Parse(DordaVik.Helper.JsonHelper.getDestValue(joRtnOutput, "insuinfo"));
+            JArray jaSerRtnIdetinfo = JArray.Parse(DordaVik.Helper.JsonHelper.getDestValue(serRtn, "idetinfo"));
 
-            JObject newJOserbaseinfo = JObject.Parse(DordaVik.Helper.JsonHelper.getDestValue(serRtn, "baseinfo"));
-            joRtnOutput["baseinfo"] = newJOserbaseinfo;
+            JObject joSerRtnBaseinfo = JObject.Parse(DordaVik.Helper.JsonHelper.getDestValue(serRtn, "baseinfo"));
+            joRtnOutput["baseinfo"] = joSerRtnBaseinfo;
 
 
             PatientInsuInfo frm = new PatientInsuInfo(serRtn);
@@ -479,38 +479,38 @@ namespace DordaVik.Business
             {
                 // An index outside the array throws here. With the cast, null is possible only for
                 // an explicit JSON null element.
-                JObject joinsuInfo = (JObject)JAout_insuInfo[frm.insuInfoIndex];
+                JObject joInsuInfo = (JObject)jaOutputInsuInfo[frm.insuInfoIndex];
 
 
 
-                if (joinsuInfo != null)
+                if (joInsuInfo != null)
                 {
 
 
                     // Add throws if the record already has these keys, which can happen when the
                     // same output is converted twice.
-                    joinsuInfo.Add("mdtrt_cert_type", Global.pat.mdtrtcertType);
-                    joinsuInfo.Add("mdtrt_cert_no", Global.pat.mdtrtcertNO);
+                    joInsuInfo.Add("mdtrt_cert_type", Global.pat.mdtrtcertType);
+                    joInsuInfo.Add("mdtrt_cert_no", Global.pat.mdtrtcertNO);
 
                     // Both selected properties are inserted before "output", so they come first in
                     // the serialised JSON. Both point to the same record object.
                     if (joOutput["selectedInsuInfo"] != null)
                     {
-                        joOutput["selectedInsuInfo"] = joinsuInfo;
+                        joOutput["selectedInsuInfo"] = joInsuInfo;
                     }
                     else
                     {
-                        joOutput.Property("output").AddBeforeSelf(new JProperty("selectedInsuInfo", joinsuInfo));
+                        joOutput.Property("output").AddBeforeSelf(new JProperty("selectedInsuInfo", joInsuInfo));
                     }
 
                     //选中的信息(身份信息+医保信息)
                     if (joOutput["selectedIdInfo"] != null)
                     {
-                        joOutput["selectedIdInfo"] = joinsuInfo;
+                        joOutput["selectedIdInfo"] = joInsuInfo;
                     }
                     else
                     {
-                        joOutput.Property("output").AddBeforeSelf(new JProperty("selectedIdInfo", joinsuInfo));
+                        joOutput.Property("output").AddBeforeSelf(new JProperty("selectedIdInfo", joInsuInfo));
                     }
                 }
             }
@@ -778,23 +778,23 @@ namespace DordaVik.Business
                     tmp_diseCodg = frm.diseCodg ?? "";
                     tmp_diseName = frm.diseName ?? "";
 
-                    JObject joDiseinfo_inputParam = new JObject();//诊断信息
-                    joDiseinfo_inputParam.Add("local_dise", frm.local_dise_code);
-                    joDiseinfo_inputParam.Add("sin_dise_codg", "");//单病种编码
-                    joDiseinfo_inputParam.Add("cla_trt_flag", frm.claTrtFlag);
-                    joDiseinfo_inputParam.Add("unif_pay_std_typ", frm.unifPayStdType);
-                    joDiseinfo_inputParam.Add("bydise_setl_disediag_codg", ""); //按病种结算病种
-                    joDiseinfo_inputParam.Add("bydise_setl_oprn_oprt_code", "");//按病种结算手术
+                    JObject joExpContentInputParam = new JObject();//诊断信息
+                    joExpContentInputParam.Add("local_dise", frm.local_dise_code);
+                    joExpContentInputParam.Add("sin_dise_codg", "");//单病种编码
+                    joExpContentInputParam.Add("cla_trt_flag", frm.claTrtFlag);
+                    joExpContentInputParam.Add("unif_pay_std_typ", frm.unifPayStdType);
+                    joExpContentInputParam.Add("bydise_setl_disediag_codg", ""); //按病种结算病种
+                    joExpContentInputParam.Add("bydise_setl_oprn_oprt_code", "");//按病种结算手术
 
-                    joDiseinfo_inputParam.Add("trum_flag", frm.traumaFlag);
+                    joExpContentInputParam.Add("trum_flag", frm.traumaFlag);
 
-                    joDiseinfo_inputParam.Add("medcasno", "");//病案号
+                    joExpContentInputParam.Add("medcasno", "");//病案号
 
-                    joDiseinfo_inputParam.Add("ipt_type", frm.iptTypeCode); //离院方式
-                    joDiseinfo_inputParam.Add("rel_ttp_flag", frm.relTtpFlag);
-                    joDiseinfo_inputParam.Add("mdtrt_grp_type", frm.mdtrtGrpType);
-                    joDiseinfo_inputParam.Add("iden_crit_falg", frm.dangerFlag);
-                    joDiseinfo_inputParam.Add("setl_way", frm.psn_setlway);
+                    joExpContentInputParam.Add("ipt_type", frm.iptTypeCode); //离院方式
+                    joExpContentInputParam.Add("rel_ttp_flag", frm.relTtpFlag);
+                    joExpContentInputParam.Add("mdtrt_grp_type", frm.mdtrtGrpType);
+                    joExpContentInputParam.Add("iden_crit_falg", frm.dangerFlag);
+                    joExpContentInputParam.Add("setl_way", frm.psn_setlway);
 
                     // Extra parameters stored on the patient are merged into the ones built from
                     // the form. For a key present in both, the stored value replaces the form
@@ -804,7 +804,7 @@ namespace DordaVik.Business
                         try
                         {
                             JObject exp_content = JObject.Parse(Global.pat.ExpContent);
-                            joDiseinfo_inputParam.Merge(exp_content, new JsonMergeSettings
+                            joExpContentInputParam.Merge(exp_content, new JsonMergeSettings
                             {
                                 MergeArrayHandling = MergeArrayHandling.Union
                             });
@@ -819,7 +819,7 @@ namespace DordaVik.Business
                     }
                     // The merged result is written back, so the next registration merges onto it
                     // again.
-                    Global.pat.ExpContent = joDiseinfo_inputParam.ToString();
+                    Global.pat.ExpContent = joExpContentInputParam.ToString();
 
                     JObject joMdtrtinfoInputParam = new JObject();//就诊信息
                     joMdtrtinfoInputParam.Add("psn_no", Global.pat.psn_no);
@@ -842,23 +842,23 @@ namespace DordaVik.Business
                     joMdtrtinfoInputParam.Add("atddr_no", DordaVik.Helper.JsonHelper.getDestValue(joHisRtnInfo, "mdtrtinfo.atddr_no"));
                     joMdtrtinfoInputParam.Add("chfpdr_name", DordaVik.Helper.JsonHelper.getDestValue(joHisRtnInfo, "mdtrtinfo.chfpdr_name"));
 
-                    string attachContent = DordaVik.Helper.JsonHelper.getDestValue(joHisRtnInfo, "mdtrtinfo.dscg_maindiag_name");
-                    string dscg_maindiag_name = DordaVik.Helper.JsonHelper.getDestValue(joHisRtnInfo, "mdtrtinfo.adm_diag_dscr");
+                    string dscgMaindiagName = DordaVik.Helper.JsonHelper.getDestValue(joHisRtnInfo, "mdtrtinfo.dscg_maindiag_name");
+                    string admDiagDscr = DordaVik.Helper.JsonHelper.getDestValue(joHisRtnInfo, "mdtrtinfo.adm_diag_dscr");
 
                     // adm_diag_dscr prefers the admission description and falls back to the
                     // discharge main-diagnosis name, while dscg_maindiag_name always gets the
                     // latter.
-                    if (string.IsNullOrEmpty(dscg_maindiag_name))
+                    if (string.IsNullOrEmpty(admDiagDscr))
                     {
-                        dscg_maindiag_name = attachContent;
+                        admDiagDscr = dscgMaindiagName;
                     }
 
-                    joMdtrtinfoInputParam.Add("adm_diag_dscr", dscg_maindiag_name);
+                    joMdtrtinfoInputParam.Add("adm_diag_dscr", admDiagDscr);
                     joMdtrtinfoInputParam.Add("adm_dept_codg", DordaVik.Helper.JsonHelper.getDestValue(joHisRtnInfo, "mdtrtinfo.adm_dept_codg"));
                     joMdtrtinfoInputParam.Add("adm_dept_name", DordaVik.Helper.JsonHelper.getDestValue(joHisRtnInfo, "mdtrtinfo.adm_dept_name"));
                     joMdtrtinfoInputParam.Add("adm_bed", DordaVik.Helper.JsonHelper.getDestValue(joHisRtnInfo, "mdtrtinfo.adm_bed"));
                     joMdtrtinfoInputParam.Add("dscg_maindiag_code", DordaVik.Helper.JsonHelper.getDestValue(joHisRtnInfo, "mdtrtinfo.dscg_maindiag_code"));
-                    joMdtrtinfoInputParam.Add("dscg_maindiag_name", attachContent);
+                    joMdtrtinfoInputParam.Add("dscg_maindiag_name", dscgMaindiagName);
                     joMdtrtinfoInputParam.Add("main_cond_dscr", DordaVik.Helper.JsonHelper.getDestValue(joHisRtnInfo, "mdtrtinfo.main_cond_dscr"));
                     joMdtrtinfoInputParam.Add("dise_codg", tmp_diseCodg);
                     joMdtrtinfoInputParam.Add("dise_name", tmp_diseName);
@@ -875,7 +875,7 @@ namespace DordaVik.Business
                     joMdtrtinfoInputParam.Add("birctrl_matn_date", "");
                     joMdtrtinfoInputParam.Add("dise_type_code", DordaVik.Helper.JsonHelper.getDestValue(joHisRtnInfo, "mdtrtinfo.dise_type_code"));
                     // exp_content is sent as a nested object, not as a string.
-                    joMdtrtinfoInputParam.Add("exp_content", joDiseinfo_inputParam);
+                    joMdtrtinfoInputParam.Add("exp_content", joExpContentInputParam);
                     joMdtrtinfoInputParam.Add("insuplc_admdvs", Global.pat.insuplc_admdvs);
                     joMdtrtinfoInputParam.Add("mdtrtarea_admvs", Global.inf.areaCode);
                     joMdtrtinfoInputParam.Add("card_sn", Global.pat.card.SN);
@@ -1084,76 +1084,76 @@ namespace DordaVik.Business
                     joDscgExpContent.Add("local_dise", local_diseIn);
                     joDscgExpContent.Add("old_mdtrt_id", "");
 
-                    JObject joDiseinfo_inputParam = new JObject();//诊断信息
-                    joDiseinfo_inputParam.Add("mdtrt_id", Global.pat.mdtrtID);
-                    joDiseinfo_inputParam.Add("psn_no", Global.pat.psn_no); 
-                    joDiseinfo_inputParam.Add("insutype", frm.insuType);
+                    JObject joDscginfoInputParam = new JObject();//诊断信息
+                    joDscginfoInputParam.Add("mdtrt_id", Global.pat.mdtrtID);
+                    joDscginfoInputParam.Add("psn_no", Global.pat.psn_no); 
+                    joDscginfoInputParam.Add("insutype", frm.insuType);
                     // The discharge time comes from HIS as set by GetRegPatInfo or
                     // GetSettlementHisInfo, while dscgTime below is the local clock.
-                    joDiseinfo_inputParam.Add("endtime", Global.pat.hisDischargeTime);
-                    joDiseinfo_inputParam.Add("dise_codg", tmp_diseCodg);
-                    joDiseinfo_inputParam.Add("dise_name", tmp_diseName);
-                    joDiseinfo_inputParam.Add("oprn_oprt_code", frm.oprn_oprt_code);
-                    joDiseinfo_inputParam.Add("oprn_oprt_name", frm.oprn_oprt_name);
-                    joDiseinfo_inputParam.Add("fpsc_no", DordaVik.Helper.JsonHelper.getDestValue(joHisRtnInfo, "mdtrtinfo.fpsc_no"));
-                    joDiseinfo_inputParam.Add("matn_type", DordaVik.Helper.JsonHelper.getDestValue(joHisRtnInfo, "mdtrtinfo.matn_type"));
-                    joDiseinfo_inputParam.Add("birctrl_type", DordaVik.Helper.JsonHelper.getDestValue(joHisRtnInfo, "mdtrtinfo.birctrl_type"));
-                    joDiseinfo_inputParam.Add("latechb_flag", DordaVik.Helper.JsonHelper.getDestValue(joHisRtnInfo, "mdtrtinfo.latechb_flag"));
-                    joDiseinfo_inputParam.Add("pret_flag", DordaVik.Helper.JsonHelper.getDestValue(joHisRtnInfo, "mdtrtinfo.pret_flag"));
-                    joDiseinfo_inputParam.Add("cop_flag", DordaVik.Helper.JsonHelper.getDestValue(joHisRtnInfo, "mdtrtinfo.dise_type_code"));
-                    joDiseinfo_inputParam.Add("dscg_dept_codg", DordaVik.Helper.JsonHelper.getDestValue(joHisRtnInfo, "mdtrtinfo.adm_dept_codg"));
-                    joDiseinfo_inputParam.Add("dscg_dept_name", DordaVik.Helper.JsonHelper.getDestValue(joHisRtnInfo, "mdtrtinfo.adm_dept_name"));
-                    joDiseinfo_inputParam.Add("dscg_bed", DordaVik.Helper.JsonHelper.getDestValue(joHisRtnInfo, "mdtrtinfo.adm_bed"));
+                    joDscginfoInputParam.Add("endtime", Global.pat.hisDischargeTime);
+                    joDscginfoInputParam.Add("dise_codg", tmp_diseCodg);
+                    joDscginfoInputParam.Add("dise_name", tmp_diseName);
+                    joDscginfoInputParam.Add("oprn_oprt_code", frm.oprn_oprt_code);
+                    joDscginfoInputParam.Add("oprn_oprt_name", frm.oprn_oprt_name);
+                    joDscginfoInputParam.Add("fpsc_no", DordaVik.Helper.JsonHelper.getDestValue(joHisRtnInfo, "mdtrtinfo.fpsc_no"));
+                    joDscginfoInputParam.Add("matn_type", DordaVik.Helper.JsonHelper.getDestValue(joHisRtnInfo, "mdtrtinfo.matn_type"));
+                    joDscginfoInputParam.Add("birctrl_type", DordaVik.Helper.JsonHelper.getDestValue(joHisRtnInfo, "mdtrtinfo.birctrl_type"));
+                    joDscginfoInputParam.Add("latechb_flag", DordaVik.Helper.JsonHelper.getDestValue(joHisRtnInfo, "mdtrtinfo.latechb_flag"));
+                    joDscginfoInputParam.Add("pret_flag", DordaVik.Helper.JsonHelper.getDestValue(joHisRtnInfo, "mdtrtinfo.pret_flag"));
+                    joDscginfoInputParam.Add("cop_flag", DordaVik.Helper.JsonHelper.getDestValue(joHisRtnInfo, "mdtrtinfo.dise_type_code"));
+                    joDscginfoInputParam.Add("dscg_dept_codg", DordaVik.Helper.JsonHelper.getDestValue(joHisRtnInfo, "mdtrtinfo.adm_dept_codg"));
+                    joDscginfoInputParam.Add("dscg_dept_name", DordaVik.Helper.JsonHelper.getDestValue(joHisRtnInfo, "mdtrtinfo.adm_dept_name"));
+                    joDscginfoInputParam.Add("dscg_bed", DordaVik.Helper.JsonHelper.getDestValue(joHisRtnInfo, "mdtrtinfo.adm_bed"));
                     // The discharge way is fixed at "1" in the request, regardless of the form's
                     // leaving type.
-                    joDiseinfo_inputParam.Add("dscg_way", "1");
-                    joDiseinfo_inputParam.Add("exp_content", joDscgExpContent);
-                    joDiseinfo_inputParam.Add("insuplc_admdvs", Global.pat.insuplc_admdvs);
-                    joDiseinfo_inputParam.Add("mdtrtarea_admvs", Global.inf.areaCode);
+                    joDscginfoInputParam.Add("dscg_way", "1");
+                    joDscginfoInputParam.Add("exp_content", joDscgExpContent);
+                    joDscginfoInputParam.Add("insuplc_admdvs", Global.pat.insuplc_admdvs);
+                    joDscginfoInputParam.Add("mdtrtarea_admvs", Global.inf.areaCode);
 
 
 
                     JObject joDischargeInfoInputParam = new JObject();//出院登记信息
-                    joDischargeInfoInputParam.Add("dscginfo", joDiseinfo_inputParam);
+                    joDischargeInfoInputParam.Add("dscginfo", joDscginfoInputParam);
                     joDischargeInfoInputParam.Add("diseinfo", jaDIS);
 
-                    JObject joWindowstInputParam = new JObject();//窗口界面结算信息
-                    joWindowstInputParam.Add("psn_no", Global.pat.psn_no);
+                    JObject joSettlementInputParam = new JObject();//窗口界面结算信息
+                    joSettlementInputParam.Add("psn_no", Global.pat.psn_no);
                     // The charge batch number is the HIS admission ID, the same value the fee
                     // upload writes into chrg_bchno.
-                    joWindowstInputParam.Add("chrg_bchno", Global.pat.adm_Dr.ToString());
-                    joWindowstInputParam.Add("mdtrt_cert_type", Global.pat.mdtrtcertType);
-                    joWindowstInputParam.Add("mdtrt_cert_no", Utils.ConvertMdtrtcertNo(false));//医保业务标识
-                    joWindowstInputParam.Add("med_type", Global.pat.medType);
+                    joSettlementInputParam.Add("chrg_bchno", Global.pat.adm_Dr.ToString());
+                    joSettlementInputParam.Add("mdtrt_cert_type", Global.pat.mdtrtcertType);
+                    joSettlementInputParam.Add("mdtrt_cert_no", Utils.ConvertMdtrtcertNo(false));//医保业务标识
+                    joSettlementInputParam.Add("med_type", Global.pat.medType);
                     // Amounts are copied as the strings found under data in joSumFee. A missing
                     // key gives the absent-value result of getDestValue.
-                    joWindowstInputParam.Add("medfee_sumamt", DordaVik.Helper.JsonHelper.getDestValue(joSumFee, "data.Sumamt"));
-                    joWindowstInputParam.Add("psn_setlway", frm.psn_setlway);
-                    joWindowstInputParam.Add("mdtrt_id", Global.pat.mdtrtID);
-                    joWindowstInputParam.Add("acct_used_flag", frm.personAccountUsedFlag);
-                    joWindowstInputParam.Add("insutype", frm.insuType);
-                    joWindowstInputParam.Add("insuplc_admdvs", Global.pat.insuplc_admdvs);
-                    joWindowstInputParam.Add("mdtrtarea_admvs", Global.inf.areaCode);
-                    joWindowstInputParam.Add("invono", "");
+                    joSettlementInputParam.Add("medfee_sumamt", DordaVik.Helper.JsonHelper.getDestValue(joSumFee, "data.Sumamt"));
+                    joSettlementInputParam.Add("psn_setlway", frm.psn_setlway);
+                    joSettlementInputParam.Add("mdtrt_id", Global.pat.mdtrtID);
+                    joSettlementInputParam.Add("acct_used_flag", frm.personAccountUsedFlag);
+                    joSettlementInputParam.Add("insutype", frm.insuType);
+                    joSettlementInputParam.Add("insuplc_admdvs", Global.pat.insuplc_admdvs);
+                    joSettlementInputParam.Add("mdtrtarea_admvs", Global.inf.areaCode);
+                    joSettlementInputParam.Add("invono", "");
                     // mid_setl_flag "0" marks this as a final settlement, not an interim one.
-                    joWindowstInputParam.Add("mid_setl_flag", "0");
-                    joWindowstInputParam.Add("fulamt_ownpay_amt", DordaVik.Helper.JsonHelper.getDestValue(joSumFee, "data.FullOwnPayAmount"));
-                    joWindowstInputParam.Add("overlmt_selfpay", DordaVik.Helper.JsonHelper.getDestValue(joSumFee, "data.OverLimitAmount"));
-                    joWindowstInputParam.Add("preselfpay_amt", DordaVik.Helper.JsonHelper.getDestValue(joSumFee, "data.PreSelfPayAmount"));
-                    joWindowstInputParam.Add("dscgTime", System.DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss"));
+                    joSettlementInputParam.Add("mid_setl_flag", "0");
+                    joSettlementInputParam.Add("fulamt_ownpay_amt", DordaVik.Helper.JsonHelper.getDestValue(joSumFee, "data.FullOwnPayAmount"));
+                    joSettlementInputParam.Add("overlmt_selfpay", DordaVik.Helper.JsonHelper.getDestValue(joSumFee, "data.OverLimitAmount"));
+                    joSettlementInputParam.Add("preselfpay_amt", DordaVik.Helper.JsonHelper.getDestValue(joSumFee, "data.PreSelfPayAmount"));
+                    joSettlementInputParam.Add("dscgTime", System.DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss"));
 
                     JObject exp_content = new JObject();
-                    joWindowstInputParam.Add("exp_content", exp_content);
+                    joSettlementInputParam.Add("exp_content", exp_content);
 
-                    joWindowstInputParam.Add("card_sn", Global.pat.card.SN);
-                    joWindowstInputParam.Add("psn_cert_type", Global.pat.certType);
-                    joWindowstInputParam.Add("certno", Global.pat.certNO);
-                    joWindowstInputParam.Add("psn_type", Global.pat.psn_type);
-                    joWindowstInputParam.Add("psn_name", Global.pat.name);
+                    joSettlementInputParam.Add("card_sn", Global.pat.card.SN);
+                    joSettlementInputParam.Add("psn_cert_type", Global.pat.certType);
+                    joSettlementInputParam.Add("certno", Global.pat.certNO);
+                    joSettlementInputParam.Add("psn_type", Global.pat.psn_type);
+                    joSettlementInputParam.Add("psn_name", Global.pat.name);
 
                     JObject joOutputToHis = new JObject();
                     joOutputToHis.Add("DischargeRegister", joDischargeInfoInputParam);
-                    joOutputToHis.Add("Settlement", joWindowstInputParam);
+                    joOutputToHis.Add("Settlement", joSettlementInputParam);
                     joOutputToHis.Add("errorCode", 0);
                     outParam = joOutputToHis.ToString();
                     return 0;
@@ -1288,33 +1288,33 @@ namespace DordaVik.Business
                     }
                     
                     //入院登记参数封装
-                    JObject joDiseinfo_inputParam = new JObject();//诊断信息
+                    JObject joRegDataInputParam = new JObject();//诊断信息
                     string tmp_begntime = System.DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss");
-                    joDiseinfo_inputParam.Add("psn_no", Global.pat.psn_no);
-                    joDiseinfo_inputParam.Add("insutype", frm.insuType);
+                    joRegDataInputParam.Add("psn_no", Global.pat.psn_no);
+                    joRegDataInputParam.Add("insutype", frm.insuType);
                     // The form's insurance and medical types are written back to Global.pat, and
                     // settlement reads them from there.
                     Global.pat.insuType = frm.insuType;
-                    joDiseinfo_inputParam.Add("begntime", DordaVik.Helper.JsonHelper.getDestValue(joHisRtnInfo, "mdtrtinfo.begntime"));
-                    joDiseinfo_inputParam.Add("mdtrt_cert_type", Global.pat.mdtrtcertType);
-                    joDiseinfo_inputParam.Add("mdtrt_cert_no", Utils.ConvertMdtrtcertNo(true));
+                    joRegDataInputParam.Add("begntime", DordaVik.Helper.JsonHelper.getDestValue(joHisRtnInfo, "mdtrtinfo.begntime"));
+                    joRegDataInputParam.Add("mdtrt_cert_type", Global.pat.mdtrtcertType);
+                    joRegDataInputParam.Add("mdtrt_cert_no", Utils.ConvertMdtrtcertNo(true));
 
                     // The outpatient number is the HIS admission ID after convertAdmDr.
                     string tmpAdmNo = Utils.convertAdmDr(Global.pat.adm_Dr.ToString());
-                    joDiseinfo_inputParam.Add("ipt_otp_no", tmpAdmNo);
-                    joDiseinfo_inputParam.Add("atddr_no", DordaVik.Helper.JsonHelper.getDestValue(joHisRtnInfo, "mdtrtinfo.atddr_no"));
-                    joDiseinfo_inputParam.Add("dr_name", DordaVik.Helper.JsonHelper.getDestValue(joHisRtnInfo, "mdtrtinfo.chfpdr_name"));
-                    joDiseinfo_inputParam.Add("dept_code", DordaVik.Helper.JsonHelper.getDestValue(joHisRtnInfo, "mdtrtinfo.adm_dept_codg"));
-                    joDiseinfo_inputParam.Add("dept_name", DordaVik.Helper.JsonHelper.getDestValue(joHisRtnInfo, "mdtrtinfo.adm_dept_name"));
-                    joDiseinfo_inputParam.Add("exp_content", "");
-                    joDiseinfo_inputParam.Add("caty", "A10");
-                    joDiseinfo_inputParam.Add("card_sn", Global.pat.card.SN);
-                    joDiseinfo_inputParam.Add("psn_cert_type", Global.pat.certType);
-                    joDiseinfo_inputParam.Add("certno", Global.pat.certNO);
-                    joDiseinfo_inputParam.Add("psn_type", Global.pat.psn_type);
-                    joDiseinfo_inputParam.Add("psn_name", Global.pat.name);
-                    joDiseinfo_inputParam.Add("insuplc_admdvs", Global.pat.insuplc_admdvs);
-                    joDiseinfo_inputParam.Add("mdtrtarea_admvs", Global.inf.areaCode);
+                    joRegDataInputParam.Add("ipt_otp_no", tmpAdmNo);
+                    joRegDataInputParam.Add("atddr_no", DordaVik.Helper.JsonHelper.getDestValue(joHisRtnInfo, "mdtrtinfo.atddr_no"));
+                    joRegDataInputParam.Add("dr_name", DordaVik.Helper.JsonHelper.getDestValue(joHisRtnInfo, "mdtrtinfo.chfpdr_name"));
+                    joRegDataInputParam.Add("dept_code", DordaVik.Helper.JsonHelper.getDestValue(joHisRtnInfo, "mdtrtinfo.adm_dept_codg"));
+                    joRegDataInputParam.Add("dept_name", DordaVik.Helper.JsonHelper.getDestValue(joHisRtnInfo, "mdtrtinfo.adm_dept_name"));
+                    joRegDataInputParam.Add("exp_content", "");
+                    joRegDataInputParam.Add("caty", "A10");
+                    joRegDataInputParam.Add("card_sn", Global.pat.card.SN);
+                    joRegDataInputParam.Add("psn_cert_type", Global.pat.certType);
+                    joRegDataInputParam.Add("certno", Global.pat.certNO);
+                    joRegDataInputParam.Add("psn_type", Global.pat.psn_type);
+                    joRegDataInputParam.Add("psn_name", Global.pat.name);
+                    joRegDataInputParam.Add("insuplc_admdvs", Global.pat.insuplc_admdvs);
+                    joRegDataInputParam.Add("mdtrtarea_admvs", Global.inf.areaCode);
 
                     JObject joMdtrtinfoInputParam = new JObject();
 
@@ -1352,30 +1352,30 @@ namespace DordaVik.Business
                     joMdtrtinfoInputParam.Add("exp_content", tmp_exp_content);
 
                     //窗口结算界面所需信息封装
-                    JObject joWindowstInputParam = new JObject();//窗口界面结算信息
-                    joWindowstInputParam.Add("psn_no", Global.pat.psn_no);
-                    joWindowstInputParam.Add("mdtrt_cert_type", Global.pat.mdtrtcertType);
-                    joWindowstInputParam.Add("mdtrt_cert_no", Utils.ConvertMdtrtcertNo(true));
-                    joWindowstInputParam.Add("med_type", Global.pat.medType);
+                    JObject joSettlementInputParam = new JObject();//窗口界面结算信息
+                    joSettlementInputParam.Add("psn_no", Global.pat.psn_no);
+                    joSettlementInputParam.Add("mdtrt_cert_type", Global.pat.mdtrtcertType);
+                    joSettlementInputParam.Add("mdtrt_cert_no", Utils.ConvertMdtrtcertNo(true));
+                    joSettlementInputParam.Add("med_type", Global.pat.medType);
                     // The fee total is left empty here and filled later in the settlement flow.
-                    joWindowstInputParam.Add("medfee_sumamt", "");
-                    joWindowstInputParam.Add("psn_setlway", frm.psn_setlway);
-                    joWindowstInputParam.Add("mdtrt_id", Global.pat.mdtrtID);
-                    joWindowstInputParam.Add("chrg_bchno", Global.pat.adm_Dr.ToString());
-                    joWindowstInputParam.Add("acct_used_flag", frm.personAccountUsedFlag);
-                    joWindowstInputParam.Add("insutype", frm.insuType);
-                    joWindowstInputParam.Add("pub_hosp_rfom_flag", ""); //公立医院改革标识
-                    joWindowstInputParam.Add("exp_content", "");
-                    joWindowstInputParam.Add("card_sn", Global.pat.card.SN);
-                    joWindowstInputParam.Add("psn_cert_type", Global.pat.certType);
-                    joWindowstInputParam.Add("certno", Global.pat.certNO);
-                    joWindowstInputParam.Add("psn_type", Global.pat.psn_type);
-                    joWindowstInputParam.Add("psn_name", Global.pat.name);
+                    joSettlementInputParam.Add("medfee_sumamt", "");
+                    joSettlementInputParam.Add("psn_setlway", frm.psn_setlway);
+                    joSettlementInputParam.Add("mdtrt_id", Global.pat.mdtrtID);
+                    joSettlementInputParam.Add("chrg_bchno", Global.pat.adm_Dr.ToString());
+                    joSettlementInputParam.Add("acct_used_flag", frm.personAccountUsedFlag);
+                    joSettlementInputParam.Add("insutype", frm.insuType);
+                    joSettlementInputParam.Add("pub_hosp_rfom_flag", ""); //公立医院改革标识
+                    joSettlementInputParam.Add("exp_content", "");
+                    joSettlementInputParam.Add("card_sn", Global.pat.card.SN);
+                    joSettlementInputParam.Add("psn_cert_type", Global.pat.certType);
+                    joSettlementInputParam.Add("certno", Global.pat.certNO);
+                    joSettlementInputParam.Add("psn_type", Global.pat.psn_type);
+                    joSettlementInputParam.Add("psn_name", Global.pat.name);
 
-                    joRegInfo.Add("data", joDiseinfo_inputParam);
+                    joRegInfo.Add("data", joRegDataInputParam);
                     joRegInfo.Add("mdtrtinfo", joMdtrtinfoInputParam);
                     joRegInfo.Add("diseinfo", jaDiagInfo);
-                    joRegInfo.Add("settlement", joWindowstInputParam);
+                    joRegInfo.Add("settlement", joSettlementInputParam);
 
                     regInfo = joRegInfo.ToString();
 
@@ -1740,15 +1740,15 @@ namespace DordaVik.Business
                 string filename = JsonHelper.getDestValue(joCenterRtn, "output.filename");
                 // SaveFile writes the downloaded content. Its result uses the HIS return format,
                 // which is why parseIrisRtnValue is used here.
-                JObject joInpar = cBus.SaveFile(joCenterRtn, inParam);//保存文件
+                JObject joSaveRtn = cBus.SaveFile(joCenterRtn, inParam);//保存文件
  
-                if (JsonHelper.parseIrisRtnValue(joInpar,out strMsg) != 0)
+                if (JsonHelper.parseIrisRtnValue(joSaveRtn,out strMsg) != 0)
                 {
                     rtn = JsonHelper.setExceptionJson(-100, "保存文件异常", strMsg);
                     return rtn;
                 }
                    
-                filePath = joInpar["filePath"].ToString();   
+                filePath = joSaveRtn["filePath"].ToString();   
                 string path = Environment.CurrentDirectory + "\\YBDLOAD";  
                 // The extracted path is the file name with its last four characters removed. For
                 // example, "data.zip" gives YBDLOAD\data. A name shorter than four characters
@@ -1761,7 +1761,7 @@ namespace DordaVik.Business
                     return rtn;
                 }
 
-                rtn = (JObject)joInpar.DeepClone();
+                rtn = (JObject)joSaveRtn.DeepClone();
                 rtn["filePath"] = destfile; //重新复制文件路径为解压后文件
                 return rtn;
             }
@@ -1780,7 +1780,7 @@ namespace DordaVik.Business
         /// <summary>
         /// 费用结算收费窗口
         /// </summary>
-        /// <param name="j"></param>
+        /// <param name="joSettlement"></param>
         /// <param name="outParam"></param>
         /// <returns></returns>
         public int showSettlementForm(JObject joSettlement, out string outParam)
@@ -1821,14 +1821,14 @@ namespace DordaVik.Business
             outParam = "";
             try
             {
-                JObject insuCutp_serv_rslt = JObject.Parse(JsonHelper.getDestValue(joHisServieRtn, "result"));
+                JObject joHisResult = JObject.Parse(JsonHelper.getDestValue(joHisServieRtn, "result"));
                 // setl_id is added to the HIS service result. Add throws if that result already
                 // has one.
-                insuCutp_serv_rslt.Add("setl_id", JsonHelper.getDestValue(joCenterRtn, "output.setlinfo.setl_id"));
+                joHisResult.Add("setl_id", JsonHelper.getDestValue(joCenterRtn, "output.setlinfo.setl_id"));
 
                 // The centre reply is copied so the caller's object stays unchanged.
                 JObject joOutParam = (JObject)joCenterRtn.DeepClone();
-                joOutParam.Add("hisInsuInfo", insuCutp_serv_rslt);
+                joOutParam.Add("hisInsuInfo", joHisResult);
 
                 outParam = joOutParam.ToString();
 
@@ -1905,14 +1905,14 @@ namespace DordaVik.Business
                         return -1;
                     }
                 }
-                PreAndInProcessAnalysis parm = new PreAndInProcessAnalysis(outparam);
-                if(parm.setPatientByHisBaseInfo(out outparam)!= 0)
+                PreAndInProcessAnalysis analysis = new PreAndInProcessAnalysis(outparam);
+                if(analysis.setPatientByHisBaseInfo(out outparam)!= 0)
                 {
                     return -1;
                 }
 
                 //通过his基础信息
-                JObject joInpar = parm.Get3101Inpar(trig_scen, Variables.Global.pat);
+                JObject joInpar = analysis.Get3101Inpar(trig_scen, Variables.Global.pat);
                 JObject joCenterRtn = invoker.invokeCenterService(TradeEnum.PreAnalysis, joInpar);
 
                 if (JsonHelper.parseCenterRtnValue(joCenterRtn, out outparam) != 0)
@@ -1964,17 +1964,17 @@ namespace DordaVik.Business
                     return -1;
                 }
 
-                PreAndInProcessAnalysis parm = new PreAndInProcessAnalysis(outparam); 
+                PreAndInProcessAnalysis analysis = new PreAndInProcessAnalysis(outparam); 
 
               
 
-                if (parm.setPatientByHisBaseInfo(out outparam) != 0)
+                if (analysis.setPatientByHisBaseInfo(out outparam) != 0)
                 {
                     return -1;
                 }
                  
                 //通过his基础信息
-                JObject joInpar = parm.Get3101Inpar("5",Variables.Global.pat);
+                JObject joInpar = analysis.Get3101Inpar("5",Variables.Global.pat);
                 JObject joCenterRtn = invoker.invokeCenterService(TradeEnum.InProcessAnalysis, joInpar); 
 
                 return JsonHelper.parseCenterRtnValue(joCenterRtn,out outparam);
