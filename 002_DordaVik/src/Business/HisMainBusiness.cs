@@ -52,13 +52,13 @@ namespace DordaVik.Business
                         joEcInpar.Add("data", joEC);
 
                         CardReader cr = new CardReader();
-                        string debugMsg = "";
+                        string ecOutData = "";
                         string inpar = joEcInpar.ToString();
-                        string retVal = cr.NationEcTrans(Global.inf.ecURL, inpar, out debugMsg);
+                        string retVal = cr.NationEcTrans(Global.inf.ecURL, inpar, out ecOutData);
 
                         if (retVal == "0000")
                         {
-                            JObject joRtn = JObject.Parse(debugMsg);
+                            JObject joRtn = JObject.Parse(ecOutData);
 
                             if (JsonHelper.getDestValue(joRtn, "code") != "0")
                             {
@@ -74,7 +74,7 @@ namespace DordaVik.Business
                         }
                         else
                         {
-                            outParam = debugMsg;
+                            outParam = ecOutData;
                             return -1;
                         }
                     }
@@ -86,8 +86,8 @@ namespace DordaVik.Business
                             CardReader cr = new CardReader(Global.inf.cardURL, Global.inf.hospitalNO);
                             cr.Init();
                             string strMsg = "";
-                            string debugMsg = "";
-                            int retVal = cr.ReadSFZ(out strMsg, out debugMsg);
+                            string signBuff = "";
+                            int retVal = cr.ReadSFZ(out strMsg, out signBuff);
                             if (retVal != 0)
                             {
                                 outParam = strMsg;
@@ -114,8 +114,8 @@ namespace DordaVik.Business
                         CardReader cr = new CardReader(Global.inf.cardURL, Global.inf.areaCode);
                         cr.Init();
                         string strMsg = "";
-                        string debugMsg = "";
-                        int retVal = cr.ReadCardBas(out strMsg, out debugMsg);
+                        string regInfo = "";
+                        int retVal = cr.ReadCardBas(out strMsg, out regInfo);
                         if (retVal != 0)
                         {
                             outParam = strMsg;
@@ -423,13 +423,12 @@ namespace DordaVik.Business
                         frm.med_type = dtMedcinetype.Rows[k]["Code"].ToString();
                     }
                 }
-                DataTable dtMedcinetype1 = (DataTable)frm.dblkcbxMedicalType.DataSource;
-                for (int k = 0; k < dtMedcinetype1.Rows.Count; k++)
+                for (int k = 0; k < dtMedcinetype.Rows.Count; k++)
                 {
-                    if (string.IsNullOrEmpty(frm.med_type) && dtMedcinetype1.Rows[k]["Code"].ToString() == "21")
+                    if (string.IsNullOrEmpty(frm.med_type) && dtMedcinetype.Rows[k]["Code"].ToString() == "21")
                     {
-                        frm.dblkcbxMedicalType.Text = dtMedcinetype1.Rows[k]["Name"].ToString();
-                        frm.med_type = dtMedcinetype1.Rows[k]["Code"].ToString();
+                        frm.dblkcbxMedicalType.Text = dtMedcinetype.Rows[k]["Name"].ToString();
+                        frm.med_type = dtMedcinetype.Rows[k]["Code"].ToString();
                     }
                 }
                 
@@ -966,17 +965,17 @@ namespace DordaVik.Business
             JObject joSumFee = JObject.Parse(strSumFee);
 
             //查询登记信息（mdtrtinfo  insuinfo）
-            int businessType;
+            int regType;
             if (funNO == "2206")
             {
-                businessType = 3;
+                regType = 3;
             }
             else
             {
-                businessType = 1;
+                regType = 1;
             }
 
-            if (mIS.queryRegisterInfo(businessType, out outParam) != 0)
+            if (mIS.queryRegisterInfo(regType, out outParam) != 0)
             {
                 outParam = JsonHelper.setExceptionJson(-1, "查询患者云平台登记信息", outParam).ToString();
                 return -1;
