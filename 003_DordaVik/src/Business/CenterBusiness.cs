@@ -20,8 +20,7 @@ namespace DordaVik.Business
             {
                 dynamic joInput = new JObject();
                 joInput.data = joData;
-                JObject joRtn = invoker.invokeCenterService(TradeEnum.DictionaryDownload, joInput);
-                return joRtn;
+                return invoker.invokeCenterService(TradeEnum.DictionaryDownload, joInput);
             }
             catch (Exception ex)
             {
@@ -119,7 +118,6 @@ namespace DordaVik.Business
         public int signIn(out JObject joRtn)
         {
             string RespMsg = "";
-            string errMsg = "";
             try
             {
                 dynamic joSignIn = new JObject();

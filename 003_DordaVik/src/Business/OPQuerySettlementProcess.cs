@@ -18,11 +18,11 @@ namespace DordaVik.Business
             cmd += " AND SettlementID ='" + Global.pat.settlID?.Replace("'", "''") + "'";
             JObject param = new JObject();
             param.Add("sqlStr", cmd);
-            JObject paramJo = mIS.QuerySettlementInfo(param);
+            JObject joQueryRtn = mIS.QuerySettlementInfo(param);
             // Only the first matching row supplies insuplc_admdvs, and later cancellation steps
             // read it from Global.pat.
-            Global.pat.insuplc_admdvs = JsonHelper.getDestValue(paramJo, "result.data[0].insuplc_admdvs");
-            outParam = JsonHelper.toJsonString(paramJo);
+            Global.pat.insuplc_admdvs = JsonHelper.getDestValue(joQueryRtn, "result.data[0].insuplc_admdvs");
+            outParam = JsonHelper.toJsonString(joQueryRtn);
             return Success();
         }
 

@@ -40,8 +40,8 @@ namespace DordaVik.Business
                     sql += " AND SettlementID ='" + Global.pat.settlID?.Replace("'", "''") + "'";
                     JObject param = new JObject();
                     param.Add("sqlStr", sql);
-                    JObject paramJo = mIS.QuerySettlementInfo(param);
-                    JArray jaRow = JArray.Parse(JsonHelper.getDestValue(paramJo, "result.data"));
+                    JObject joQueryRtn = mIS.QuerySettlementInfo(param);
+                    JArray jaRow = JArray.Parse(JsonHelper.getDestValue(joQueryRtn, "result.data"));
                     // Only when exactly one refund row exists is the user offered a forced HIS
                     // refund. Both zero rows and several rows are treated as "not refunded".
                     if (jaRow.Count == 1)

@@ -65,8 +65,7 @@ namespace DordaVik.Business
                     msg = outpar;
                     return -1;
                 }
-                JObject jsonResult;
-                jsonResult = JObject.Parse(outpar);
+                JObject jsonResult = JObject.Parse(outpar);
                 // Fields are copied into the shared Global.pat, so later steps that fall back to
                 // Global.pat see this patient.
                 Global.pat.name = JsonHelper.getDestValue(jsonResult, "result.patName");
@@ -331,7 +330,7 @@ namespace DordaVik.Business
         /// <returns></returns>
         public JArray GetFsi__order_dtos(string trig_scen, Patients p)
         {
-            string errmsg = "";
+            string outParam = "";
             try
             {
 
@@ -346,12 +345,12 @@ namespace DordaVik.Business
                 }
                 // On success the out parameter carries the converted JSON, not an error; its data
                 // node is the result.
-                if (mis.convertFsiOrderDtos(fsi_order_dtos, out errmsg) != 0)
+                if (mis.convertFsiOrderDtos(fsi_order_dtos, out outParam) != 0)
                 {
-                    MessageBox.Show("GetFsi__order_dtos:" + errmsg);
+                    MessageBox.Show("GetFsi__order_dtos:" + outParam);
                     return null;
                 }
-                JObject outpar = JObject.Parse(errmsg);
+                JObject outpar = JObject.Parse(outParam);
                 return JArray.FromObject(outpar["data"]);
             }
             catch (System.Exception ex)

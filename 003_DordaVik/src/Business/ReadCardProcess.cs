@@ -9,9 +9,7 @@ namespace DordaVik.Business
     {
         public override CallResult Process(JObject input)
         {
-            JObject joInput = new JObject();
             ChooseCard form = new ChooseCard();
-            JObject joRtn = new JObject();
             try
             {
                 // Cancelling the card dialog returns an exception result rather than success.
@@ -141,9 +139,7 @@ namespace DordaVik.Business
             JObject joInput = new JObject();
             joInput.Add("begntime", DordaVik.Common.Utils.GetShortDateTimeNow());
 
-            JObject joRtn = new JObject();
-
-            joRtn = invoker.invokeCenterService(TradeEnum.ReadCardInfo, joInput);
+            JObject joRtn = invoker.invokeCenterService(TradeEnum.ReadCardInfo, joInput);
 
 
             if (JsonHelper.parseCenterRtnValue(joRtn, out errMsg) != 0)
