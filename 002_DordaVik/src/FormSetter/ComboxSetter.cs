@@ -24,8 +24,7 @@ namespace DordaVik.FormSetter
         {
             DataTable dt = new DataTable();
             JObject jobj = mIS.getInterface();
-            JArray jArray = new JArray();
-            jArray = JArray.Parse(JsonHelper.getDestValue(jobj, "result.data"));
+            JArray jArray = JArray.Parse(JsonHelper.getDestValue(jobj, "result.data"));
             if (jArray.Count == 0)
             {
                 DataTableSetter dataTableSetter = new DataTableSetter();

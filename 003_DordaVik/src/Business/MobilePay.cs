@@ -130,10 +130,9 @@ namespace DordaVik.Business
                     outPar = outParam;
                     return -1;
                 }
-                string param = outParam;
 
                 //人员信息获取
-                JObject joOut = invoker.invokeCenterService(TradeEnum.PatientInfo, JObject.Parse(param));
+                JObject joOut = invoker.invokeCenterService(TradeEnum.PatientInfo, JObject.Parse(outParam));
                 if (JsonHelper.parseCenterRtnValue(joOut, out outParam) != 0)
                 {
                     outPar = outParam;
@@ -236,15 +235,13 @@ namespace DordaVik.Business
         public int MobilePayQuery(out string outPar)
         {
             outPar = "";
-            string param = "";
             //查询医保退标业务入参
             if (Get6301Inpar(out outPar) != 0)
             {
                 return -1;
             }
-            param = outPar;
             //查询医保退标业务中心端
-            JObject joOutput = invoker.invokeMPService("6301", param);
+            JObject joOutput = invoker.invokeMPService("6301", outPar);
             if (JsonHelper.parseMPRtnValue(joOutput, out outPar) != 0)
             {
                 return -1;
@@ -330,9 +327,8 @@ namespace DordaVik.Business
                     outPar = outParam;
                     return -1;
                 }
-                string param = outParam;
 
-                JObject joOutput = invoker.invokeMPService("6203", param);
+                JObject joOutput = invoker.invokeMPService("6203", outParam);
                 if (JsonHelper.parseMPRtnValue(joOutput, out outParam) != 0)
                 {
                     outPar = outParam;
