@@ -16,9 +16,9 @@ namespace DordaVik.Business
         public override CallResult Process(JObject input)
         {
             //查询医保平台结算数据表
-            String strWhere_query = "SELECT * FROM  BS_MedInsuSettlement WHERE billType = 1 and Hospital_Dr=" + Global.inf.hospitalDr.ToString() + " and Adm_Dr='" + Global.pat.adm_Dr.ToString().Replace("'", "''") +"' and MdtrtID='"+("" + Global.pat.mdtrtID).Replace("'", "''")+"' Order By ID DESC " ;
+            String strQuerySql = "SELECT * FROM  BS_MedInsuSettlement WHERE billType = 1 and Hospital_Dr=" + Global.inf.hospitalDr.ToString() + " and Adm_Dr='" + Global.pat.adm_Dr.ToString().Replace("'", "''") +"' and MdtrtID='"+("" + Global.pat.mdtrtID).Replace("'", "''")+"' Order By ID DESC " ;
             JObject queryJO = new JObject();
-            queryJO.Add("sqlStr", strWhere_query);
+            queryJO.Add("sqlStr", strQuerySql);
             JObject queryrtn = mIS.QuerySettlementInfo(queryJO);
             Global.pat.insuplc_admdvs = JsonHelper.getDestValue(queryrtn, "result.data[0].insuplc_admdvs");
             Global.pat.SettID_YBJSB = JsonHelper.getDestValue(queryrtn, "result.data[0].SettlementID");

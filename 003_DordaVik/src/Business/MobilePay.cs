@@ -375,8 +375,8 @@ namespace DordaVik.Business
             try
             {
                 //获取用户信息
-                int reConnt = ECTokenReader.ECQuery("1", out outPar);
-                if (reConnt != 0)
+                int retCode = ECTokenReader.ECQuery("1", out outPar);
+                if (retCode != 0)
                 {
 
                     outPar = errMsg;
@@ -1047,8 +1047,8 @@ namespace DordaVik.Business
                 {
                     Decimal cnt = Decimal.Parse(jaFeeInfo[i]["cnt"].ToString());
                     Decimal pric = Decimal.Parse(jaFeeInfo[i]["pric"].ToString());
-                    Decimal feefsum = Decimal.Parse(jaFeeInfo[i]["det_item_fee_sumamt"].ToString());
-                    sum = sum + feefsum;
+                    Decimal feeSum = Decimal.Parse(jaFeeInfo[i]["det_item_fee_sumamt"].ToString());
+                    sum = sum + feeSum;
                     JObject joFeeDetail = new JObject();
                     joFeeDetail.Add("feedetlSn", jaFeeInfo[i]["feedetl_sn"]);
                     // Only the batch number of the last line survives. All lines are expected to
@@ -1063,7 +1063,7 @@ namespace DordaVik.Business
                     joFeeDetail.Add("medinsListCodg", jaFeeInfo[i]["medins_list_codg"]);
                     // Amounts are sent as fixed-point text: totals to 2 decimals, counts to 4 and
                     // prices to 6. For example, a price of 3.5 becomes 3.500000.
-                    joFeeDetail.Add("detItemFeeSumamt", feefsum.ToString("#0.00"));
+                    joFeeDetail.Add("detItemFeeSumamt", feeSum.ToString("#0.00"));
                     joFeeDetail.Add("cnt", cnt.ToString("#0.0000"));
                     joFeeDetail.Add("pric", pric.ToString("#0.000000"));
                     joFeeDetail.Add("sinDosDscr", jaFeeInfo[i]["sin_dos_dscr"]);
