@@ -130,10 +130,9 @@ namespace DordaVik.Business
                     outPar = outParam;
                     return -1;
                 }
-                string param = outParam;
 
                 //人员信息获取
-                JObject joOut = invoker.invokeCenterService(TradeEnum.PatientInfo, JObject.Parse(param));
+                JObject joOut = invoker.invokeCenterService(TradeEnum.PatientInfo, JObject.Parse(outParam));
                 if (JsonHelper.parseCenterRtnValue(joOut, out outParam) != 0)
                 {
                     outPar = outParam;
@@ -236,15 +235,13 @@ namespace DordaVik.Business
         public int MobilePayQuery(out string outPar)
         {
             outPar = "";
-            string param = "";
             //查询医保退标业务入参
             if (Get6301Inpar(out outPar) != 0)
             {
                 return -1;
             }
-            param = outPar;
             //查询医保退标业务中心端
-            JObject joOutput = invoker.invokeMPService("6301", param);
+            JObject joOutput = invoker.invokeMPService("6301", outPar);
             if (JsonHelper.parseMPRtnValue(joOutput, out outPar) != 0)
             {
                 return -1;
@@ -330,9 +327,8 @@ namespace DordaVik.Business
                     outPar = outParam;
                     return -1;
                 }
-                string param = outParam;
 
-                JObject joOutput = invoker.invokeMPService("6203", param);
+                JObject joOutput = invoker.invokeMPService("6203", outParam);
                 if (JsonHelper.parseMPRtnValue(joOutput, out outParam) != 0)
                 {
                     outPar = outParam;
@@ -379,8 +375,8 @@ namespace DordaVik.Business
             try
             {
                 //获取用户信息
-                int reConnt = ECTokenReader.ECQuery("1", out outPar);
-                if (reConnt != 0)
+                int retCode = ECTokenReader.ECQuery("1", out outPar);
+                if (retCode != 0)
                 {
 
                     outPar = errMsg;
@@ -1051,8 +1047,8 @@ namespace DordaVik.Business
                 {
                     Decimal cnt = Decimal.Parse(jaFeeInfo[i]["cnt"].ToString());
                     Decimal pric = Decimal.Parse(jaFeeInfo[i]["pric"].ToString());
-                    Decimal feefsum = Decimal.Parse(jaFeeInfo[i]["det_item_fee_sumamt"].ToString());
-                    sum = sum + feefsum;
+                    Decimal feeSum = Decimal.Parse(jaFeeInfo[i]["det_item_fee_sumamt"].ToString());
+                    sum = sum + feeSum;
                     JObject joFeeDetail = new JObject();
                     joFeeDetail.Add("feedetlSn", jaFeeInfo[i]["feedetl_sn"]);
                     // Only the batch number of the last line survives. All lines are expected to
@@ -1067,7 +1063,7 @@ namespace DordaVik.Business
                     joFeeDetail.Add("medinsListCodg", jaFeeInfo[i]["medins_list_codg"]);
                     // Amounts are sent as fixed-point text: totals to 2 decimals, counts to 4 and
                     // prices to 6. For example, a price of 3.5 becomes 3.500000.
-                    joFeeDetail.Add("detItemFeeSumamt", feefsum.ToString("#0.00"));
+                    joFeeDetail.Add("detItemFeeSumamt", feeSum.ToString("#0.00"));
                     joFeeDetail.Add("cnt", cnt.ToString("#0.0000"));
                     joFeeDetail.Add("pric", pric.ToString("#0.000000"));
                     joFeeDetail.Add("sinDosDscr", jaFeeInfo[i]["sin_dos_dscr"]);
